@@ -1,0 +1,23 @@
+namespace SYDATO.A5.EAP.Common
+{
+    /// <summary>
+    /// 图档状态
+    /// </summary>
+    public enum StateExtEnum
+    {
+        /// <summary>
+        /// 新建未保存
+        /// </summary>
+        NewFile,
+
+        /// <summary>
+        /// 检入
+        /// </summary>
+        CheckIn,
+
+        /// <summary>
+        /// 检出
+        /// </summary>
+        CheckOut
+    }
+}

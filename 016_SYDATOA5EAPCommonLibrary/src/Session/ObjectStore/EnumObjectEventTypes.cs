@@ -1,0 +1,20 @@
+namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
+{
+	public enum EnumObjectEventTypes
+	{
+		UpdateBefore=0,
+		UpdateAfter=1,
+		DeleteBefore=2,
+		DeleteAfter=3,
+		/// <summary>
+		/// The values are spaced out, not consecutive; code that stores or compares the numbers
+		/// relies on them as written.
+		/// </summary>
+		CheckOutBefore=10,
+		CheckOutAfter=15,
+		CheckInBefore=20,
+		CheckInAfter=25,
+		CancelCheckOutBefore=30,
+		CancelCheckOutAfter=35
+	};
+}

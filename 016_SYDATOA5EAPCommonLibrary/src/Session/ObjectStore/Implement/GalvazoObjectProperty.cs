@@ -1,0 +1,360 @@
+using System;
+using System.Text;
+using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
+using SYDATO.A5.EAP.CommonLibrary;
+using SYDATO.A5.CAD.Integration.Common;
+
+namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
+{
+    /// <summary>
+    /// 对象属性
+    /// </summary>
+    class GalvazoObjectProperty : IGalvazoObjectProperty
+    {
+        /// <summary>
+        /// 类属性引用
+        /// </summary>
+        private IGalvazoClassAttribute mClassAttribute = null;
+        /// <summary>
+        /// 属性值
+        /// </summary>
+        private object mPropertyValue = null;
+        /// <summary>
+        /// 属性值的字符串形式
+        /// </summary>
+        private string mPropertyValueToString = string.Empty;
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        /// <param name="ClassAttribute">元数据类属性引用</param>
+        public GalvazoObjectProperty(IGalvazoClassAttribute ClassAttribute)
+        {
+            //检查参数
+            if (ClassAttribute == null)
+                throw new Exception(ApplicationService.Instance.GetString("CommonLibErrorNull"));
+
+            mClassAttribute = ClassAttribute;
+        }
+        /// <summary>
+        /// 属性名
+        /// </summary>
+        public string PropertyName
+        {
+            get { return mClassAttribute.Name; }
+        }
+
+        public string DisplayName
+        {
+            get { return mClassAttribute.ExternalName; }
+        }
+
+
+        /// <summary>
+        /// 属性值
+        /// </summary>
+        public object PropertyValue
+        {
+            get
+            {
+                // Defaults are filled in lazily and stored, so the first read fixes the value. A
+                // null default for a linked-object property stays null and is looked up again on
+                // each read.
+                if (mPropertyValue == null)
+                {
+                    //设置默认值
+                    mPropertyValue = RefClassAttribute.DefaultValue;
+                    if (mPropertyValue == null)
+                    {
+                        switch (RefClassAttribute.AttributeType)
+                        {
+                            // Object, Enum, DateTime and String fall back to empty text, while the
+                            // numeric kinds fall back to a boxed int 0 whatever their declared
+                            // width.
+                            case EnumMetaDataTypes.Object://ObjectProperty
+                                {
+                                    mPropertyValue = "";
+                                }
+                                break;
+                            case EnumMetaDataTypes.Boolean:
+                                {
+                                    mPropertyValue = false;
+                                }
+                                break;
+                            case EnumMetaDataTypes.SByte:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.DateTime:
+                                {
+                                    mPropertyValue = string.Empty;
+                                }
+                                break;
+                            case EnumMetaDataTypes.String:
+                                {
+                                    mPropertyValue = string.Empty;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Double:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Single:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Integer:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Currency:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.ObjectPropertys:
+                                {
+                                    mPropertyValue = null;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Short:
+                                {
+                                    mPropertyValue = 0;
+                                }
+                                break;
+                            case EnumMetaDataTypes.Enum:
+                                {
+                                    mPropertyValue = "";
+                                }
+                                break;
+                        }
+                    }
+                }
+                return mPropertyValue;
+            }
+            set
+            {
+                try
+                {
+                    // Identifier objects are checked before the type switch, so they bypass
+                    // numeric conversion entirely. They are resolved through the lookup class when
+                    // the attribute is a lookup, through the session when it is a linked-object
+                    // property, and are otherwise stored unchanged.
+                    if (value is Interop.EAPLib.ICxOtlIdentifierObject)
+                    {
+                       Interop.EAPLib.ICxOtlIdentifierObject cxOtlIdentifier = value as Interop.EAPLib.ICxOtlIdentifierObject;
+                        int id = (int)cxOtlIdentifier.id;
+
+                        //LookUp对象属性
+                        if (mClassAttribute.IsLookUp)
+                        {
+                            mPropertyValue = mClassAttribute.LookupClass.GetValue(id);
+                        }
+                        //直通对象属性
+                        else if (mClassAttribute.AttributeType == EnumMetaDataTypes.ObjectPropertys)
+                        {
+                            mPropertyValue = SessionGlobal.GetGalvazoObject(value as Interop.EAPLib.ICxOtlIdentifierObject, false);
+                        }
+                        else
+                        {
+                            mPropertyValue = value;
+                        }                       
+                    }
+                    else
+                    {
+                        switch (RefClassAttribute.AttributeType)
+                        {
+                            case EnumMetaDataTypes.Boolean:
+                                {
+                                    mPropertyValue = Convert.ToBoolean(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.SByte:
+                                {
+                                    mPropertyValue = Convert.ToSByte(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.Double:
+                                {
+                                    mPropertyValue = Convert.ToDouble(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.Single:
+                                {
+                                    mPropertyValue = Convert.ToSingle(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.Integer:
+                                {
+                                    // Integer attributes are stored as Int64 (long) values, while
+                                    // the default filled in by the getter is an int 0. Callers
+                                    // should not rely on one boxed type.
+                                    mPropertyValue = Convert.ToInt64(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.Currency:
+                                {
+                                    mPropertyValue = Convert.ToDecimal(value);
+                                }
+                                break;
+                            case EnumMetaDataTypes.Short:
+                                {
+                                    mPropertyValue = Convert.ToInt16(value);
+                                }
+                                break;
+                            // For a lookup, the value is accepted as a ready lookup value, a name
+                            // to resolve, or a raw int ID. Any other input, and any non-lookup
+                            // object property, leaves the previous value in place; the text cache
+                            // is still cleared below.
+                            case EnumMetaDataTypes.ObjectPropertys:
+                                {
+                                    if (mClassAttribute.IsLookUp)
+                                    {
+                                        if (value is IGalvazoLookUpValue)
+                                            mPropertyValue = value;
+                                        else if (value is string)//通过名称设置值
+                                        {
+                                            mPropertyValue = mClassAttribute.LookupClass.GetValue(value.ToString());
+                                        }
+                                        else if (value is int)//通过ID设置值
+                                        {
+                                            mPropertyValue =value;
+                                        }
+                                    }
+                                }
+                                break;
+                            default:
+                                {
+                                    mPropertyValue = value;
+                                }
+                                break;
+                        }
+                    }
+
+                  
+                }
+                catch
+                {
+                    // Any failure, whether a conversion overflow, a format error or a failed
+                    // lookup, falls back to the declared default instead of propagating. That
+                    // default may be null, in which case the next read rebuilds the type default.
+                    mPropertyValue = RefClassAttribute.DefaultValue;
+                }
+
+                //设置字符串属性值无效
+                mPropertyValueToString = string.Empty;
+
+            }
+        }
+
+        /// <summary>
+        /// 属性值的字符串形式
+        /// </summary>
+        public string PropertyValueToString
+        {
+            get
+            {
+                // An empty string stands for "not yet computed", so a value whose text really is
+                // empty is converted again on every read. The cache is cleared by every assignment
+                // through the setter, but not when the getter fills in a default.
+                if (mPropertyValueToString == string.Empty && mPropertyValue != null && mClassAttribute != null)
+                {
+                    try
+                    {
+                        //非对象属性
+                        mPropertyValueToString = mPropertyValue.ToString();
+                        //对象属性
+                        if (mClassAttribute.AttributeType == EnumMetaDataTypes.ObjectPropertys)
+                        {
+                            //LookUp属性
+                            if (mClassAttribute.IsLookUp)
+                            {
+                                // Lookup properties show the lookup entry's name rather than its
+                                // ToString text. Anything that is not a lookup value shows as
+                                // empty.
+                                IGalvazoLookUpValue lookupValue = mPropertyValue as IGalvazoLookUpValue;
+                                if (lookupValue != null)
+                                    mPropertyValueToString = lookupValue.Name;
+                                else
+                                    mPropertyValueToString = string.Empty;
+                            }
+                            else
+                            {
+                            }
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        ErroLogClass.WriteErroMessage(e);
+                        // Errors are logged and then rethrown in translated form, unlike the
+                        // setter, which swallows them.
+                        throw GalvazoExceptionManager.Instance.TransformException(e);
+                    }
+                }
+                return mPropertyValueToString;
+            }
+        }
+
+        public bool IsIdentity
+        {
+            get
+            {
+                // This is true when the attribute's name is one of the keys of its referenced
+                // class's primary identifier.
+                return mClassAttribute != null ? mClassAttribute.ReferencedClass.PrimaryIdentifier.ContainsKey(mClassAttribute.Name) : false;
+            }
+        }
+
+        public IGalvazoClassAttribute RefClassAttribute
+        {
+            get { return mClassAttribute; }
+        }
+
+        public object RealValue
+        {
+            get
+            {
+                 object retObj = null;
+                    if (RefClassAttribute.IsLookUp)
+                    {
+                        // The lookup key is the value's ID padded to 12 digits, followed by the
+                        // lookup class ID padded to 12 digits. For example, ID 35 in class 7 gives
+                        // "000000000035000000000007". This requires the stored value to be an
+                        // IGalvazoLookUpValue; a value set by name that the lookup does not resolve,
+                        // or an int set by ID, makes the cast yield null and the read throw.
+                        retObj = string.Format("{0}{1}", (mPropertyValue as IGalvazoLookUpValue).ID.ToString().PadLeft(12, '0'),
+                                RefClassAttribute.LookupClass.ClassId.ToString().PadLeft(12, '0'));
+                    }
+                    else if (RefClassAttribute.ReferencedClass != null)
+                    {
+                        // The same 24-character layout is used for linked objects: the object ID
+                        // followed by the referenced class ID, each padded to 12 digits. This
+                        // reads the raw field rather than PropertyValue, so no default is filled
+                        // in first, and a stored value that is not an IGalvazoObjectBase makes the
+                        // read throw.
+                        retObj = string.Format("{0}{1}", (mPropertyValue as IGalvazoObjectBase).ObjectId.ToString().PadLeft(12, '0'),
+                                RefClassAttribute.ReferencedClass.ClassId.ToString().PadLeft(12, '0'));
+
+                    }
+                    else
+                        retObj = PropertyValue;
+
+
+                return retObj;
+            }
+
+        }
+        /// <summary>
+        /// 调试方法
+        /// </summary>
+        /// <returns>对象属性信息</returns>
+        public override string ToString()
+        {
+            // Output format is DisplayName(PropertyName):value text.
+            return string.Format("{0}({1}):{2}", this.DisplayName, this.PropertyName, this.PropertyValueToString);
+        }
+    }
+}
