@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using org.in2bits.MyXls;
 using System.Data.SqlClient;
 using BraneVik;
 namespace BraneVik

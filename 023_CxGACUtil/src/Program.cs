@@ -83,9 +83,7 @@ namespace CxGACUtil
                 }
                 catch (Exception ex)
                 {
-                    // This catch-all reports a registration failure even though this branch
-                    // uninstalls.
-                    Console.WriteLine(string.Format("将{0}注册到GAC中失败：{1}", args[0], ex.Message));
+                    Console.WriteLine(string.Format("将{0}从GAC中注销失败：{1}", args[0], ex.Message));
                 }
             }
 
