@@ -16,6 +16,7 @@ using SYDATO.A5.Integration.Common;
 using SYDATO.A5.Collection;
 using SYDATO.A5.EventSupport;
 using SYDATO.A5.LanguageHelper;
+using PSTaskDialog = SYDATO.A5.UI.CustomDialog;
 
 namespace SYDATO.A5.Integration.CAD2D
 {
