@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.IO;
 using SYDATO.A5.CAD.Integration.Common;
+using SYDATO.A5.Collection;
 using System.Linq;
 using System.Reflection;
 using System.Diagnostics;

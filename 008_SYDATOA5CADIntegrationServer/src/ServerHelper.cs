@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SYDATO.A5.CAD.Integration.Common;
+using SYDATO.A5.Collection;
 namespace SYDATO.A5.CAD.Integration.Server{
     public class ServerHelper{
         private ServerHelper() { }

@@ -12,7 +12,7 @@ namespace SYDATO.A5.Collection
         /// <summary>
         ///  标题
         /// </summary>
-        private static readonly string Title = "CAXA协同管理";
+        public static string Title { get; set; } = "CAXA协同管理";
 
         public ExMessage() { }
 
@@ -34,6 +34,22 @@ namespace SYDATO.A5.Collection
         public static DialogResult Error(string message)
         {
             return MessageBox.Show(message, Title, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+        }
+
+        /// <summary>
+        /// 错误：异常的信息
+        /// </summary>
+        public static DialogResult Error(System.Exception error)
+        {
+            return Error(error.Message);
+        }
+
+        /// <summary>
+        /// 警告
+        /// </summary>
+        public static DialogResult Warn(string message)
+        {
+            return MessageBox.Show(message, Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace SYDATO.A5.Collection
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     [Guid("14C09983-FA4B-44e2-9910-6461728F7810")]
     [ComVisible(true)]
-    public interface IDictionary
+    public interface IDictionary : SYDATO.A5.CAD.Integration.Common.IDictionary
     {
         /// <summary>
         /// 字典

@@ -39,6 +39,9 @@ namespace SYDATO.A5.Collection
             IntPtr hWnd);
 
 
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(IntPtr hWnd);
+
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SetParent(IntPtr hChild, IntPtr hParent);
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SYDATO.A5.CAD.Integration.Common;  
 using SYDATO.A5.CAD.Integration.Server;
+using SYDATO.A5.Collection;
 using SYDATO.EB.Interop;
 using System.Text;
 using System.IO;
@@ -91,6 +92,7 @@ namespace SYDATO.A5.CAD.EB.AddOn
                     // The name must be set before Engine is first read, because the engine is
                     // built from ApplicationName.
                     AddOnHelper.Instance.ApplicationName = ADDON_NAME;
+                    AddOnHelper.Instance.CADClientVersion = VirtualCADClientVersion;
                     ModuleLoaded = true;
                 }
                 AddCurrentTemplateUI();
@@ -289,6 +291,8 @@ namespace SYDATO.A5.CAD.EB.AddOn
         }
 
         public string ApplicationName { get; set; }
+
+        public string CADClientVersion { get; set; }
 
         /// <summary>
         /// CAD相关

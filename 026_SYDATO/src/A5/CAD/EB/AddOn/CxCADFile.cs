@@ -7,7 +7,9 @@ using System.IO;
 using System.Diagnostics;
 
 using SYDATO.A5.CAD.Integration.Common;
+using SYDATO.A5.Collection;
 using SYDATO.EB.Interop;
+using IDictionary = SYDATO.A5.CAD.Integration.Common.IDictionary;
 using System.Windows.Forms;
 
 namespace SYDATO.A5.CAD.EB.AddOn
@@ -90,8 +92,7 @@ namespace SYDATO.A5.CAD.EB.AddOn
         public string SaveType{set; get;}
 
         /// <summary>
-        /// Built on first read and cached. DicTypes is filled only here, so SaveAs can only map
-        /// SaveType after this getter has run.
+        /// Built on first read and cached, together with DicTypes, which SaveAs reads through it.
         /// </summary>
         public string[] SaveTypes
         {
@@ -365,11 +366,12 @@ namespace SYDATO.A5.CAD.EB.AddOn
 
         public bool SaveAs(string newpath)
         {
-            // Save type 16 is used when SaveType is null, whatever version the file was opened
-            // with.
+            // With SaveType null the file keeps the version it was opened with, when that is one of
+            // the listed codes; otherwise save type 16 is used.
             int savetype = 16;
             try
             {
+                string[] knownTypes = SaveTypes;
                 if (SaveType == null)
                 {
                     int version = Document.GetOpenedFileVersion();
@@ -377,12 +379,15 @@ namespace SYDATO.A5.CAD.EB.AddOn
                     {
                         savetype = 16;
                     }
+                    else
+                    {
+                        savetype = version;
+                    }
                 }
                 else
                 {
                     // SaveType must be one of the SaveTypes descriptions, e.g. "AutoCAD 2007
-                    // DXF(*.dxf)" gives 130. An unknown key, or DicTypes not yet built, lands in
-                    // the catch and uses 16.
+                    // DXF(*.dxf)" gives 130. An unknown key lands in the catch and uses 16.
                     savetype = Convert.ToInt32(DicTypes[SaveType]);
                 }
             }
@@ -490,7 +495,7 @@ namespace SYDATO.A5.CAD.EB.AddOn
 
                     var curpaper = varpaper as ICxDbPaper;
 
-                    ICxDictionary dict = curpaper.GetDictionary();
+                    ICxDbDictionary dict = curpaper.GetDictionary();
 
                     ICxPaperInfo paperinfo = dict.GetItem("PaperInfo") as ICxPaperInfo;
                     string[] result = new string[100];

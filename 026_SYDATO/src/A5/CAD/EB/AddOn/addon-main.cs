@@ -105,8 +105,8 @@ namespace SYDATO.A5.CAD.EB.AddOn
                     try
                     {
                         fileVersion = active.GetOpenedFileVersion();
-                        // DicTypes is filled only by the SaveTypes getter; if that getter has not
-                        // run yet, this throws and the catch below sets the version to 16.
+                        // DicTypes is filled by the SaveTypes getter.
+                        string[] knownTypes = SaveTypes;
                         if (!DicTypes.ContainsValue(fileVersion.ToString()))
                         {
                             fileVersion = 16;

@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+
+namespace SYDATO.Tests.AddOn
+{
+    /// <summary>
+    /// Runs the EB host stand-in (EBHost.exe) with the add-on, as a user does: a PLM folder of its
+    /// own and a script of commands on standard input. Returns what the host printed.
+    /// </summary>
+    internal static class EBHostSession
+    {
+        public static string NewPlmFolder(string autoSave = null)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ebhost-" + Path.GetRandomFileName());
+            if (autoSave != null)
+            {
+                Directory.CreateDirectory(Path.Combine(dir, "AddOn", "Config"));
+                File.WriteAllText(Path.Combine(dir, "AddOn", "Config", "AutoSave.xml"), autoSave);
+            }
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public static string Run(string plm, params string[] commands)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{plm}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = plm,
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var host = Process.Start(start))
+            {
+                var input = new StreamWriter(host.StandardInput.BaseStream, new UTF8Encoding(false));
+                foreach (var line in commands) input.WriteLine(line);
+                input.Close();
+                var error = host.StandardError.ReadToEndAsync();
+                string output = host.StandardOutput.ReadToEnd();
+                if (!host.WaitForExit(180000)) host.Kill();
+                return output + error.Result;
+            }
+        }
+    }
+}
