@@ -21,7 +21,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
 		PROPERTY_DATETIME = 8,//Date时间
 		PROPERTY_STRING = 9,  //String
 		PROPERTY_BLOB = 10,   //Blob
-		PROPERTY_REFCLASS = 11 //参考类
+		PROPERTY_REFCLASS = 11, //参考类
+		PROPERTY_ENUM = 12   //枚举
 	}
 
 }

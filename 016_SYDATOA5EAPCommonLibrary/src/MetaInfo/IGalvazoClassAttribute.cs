@@ -105,5 +105,10 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
 		/// 获得ICxMetaProperty这个接口
 		/// </summary>
         Interop.EAPLib.ICxMetaProperty RawMetaProperty{get;}
+
+        /// <summary>
+        /// Display order from the client's attribute settings; 0 when none is set.
+        /// </summary>
+        int ExIndex { get; }
 	}
 }

@@ -83,6 +83,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
         /// </summary>
         bool IsMaster { get; }
 
+        /// <summary>
+        /// The link classes whose end A is this class or one of its parents.
+        /// </summary>
+        IGalvazoReadOnlyCollection<IGalvazoLinkClass> ChildLinks { get; }
+
 		#endregion
 
 		#region 公共方法

@@ -52,6 +52,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
 		/// <returns></returns>
 		 IGalvazoLookUpValue GetValue(int lookupID);
 
+		/// <summary>
+		/// 由名称获得CaxLookupValue
+		/// </summary>
+		IGalvazoLookUpValue GetValue(string lookupName);
+
         #endregion    
 	}
 }

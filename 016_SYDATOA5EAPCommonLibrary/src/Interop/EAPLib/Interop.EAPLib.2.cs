@@ -4,12 +4,10 @@ namespace Interop.EAPLib
 	using System.Runtime.InteropServices;
 
 	/// <summary>
-	/// The GUID is the interface's identity on the COM server and the key by which embedded interop
-	/// types are matched across assemblies. Changing it makes the cast of a server object to this
-	/// interface fail.
+	/// The GUID is the interface's identity on the COM server. Changing it makes the cast of a server
+	/// object to this interface fail.
 	/// </summary>
 	[System.Runtime.InteropServices.GuidAttribute("5CA1F183-96FA-4246-865D-681C00000001")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlNode
 	{
@@ -19,12 +17,11 @@ namespace Interop.EAPLib
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(1)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.ICxOtlRole query_role([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _role_name);
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("5CA1F183-96FA-4246-865D-681C00000006")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlPersistObject
 	{
@@ -33,19 +30,19 @@ namespace Interop.EAPLib
 		/// must not be closed by renumbering.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(1)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void store();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(2)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void restore();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void update();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(4)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void erase();
 		
 		/// <summary>
@@ -53,12 +50,11 @@ namespace Interop.EAPLib
 		/// reads as true and 0 reads as false.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(7)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		bool is_exist();
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("5CA1F183-96FA-4246-865D-681C00000007")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlManagedObject
 	{
@@ -66,12 +62,12 @@ namespace Interop.EAPLib
 		string name
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
 			
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -81,11 +77,11 @@ namespace Interop.EAPLib
 		System.DateTime creation_date
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 			
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			set;
 		}
@@ -94,13 +90,13 @@ namespace Interop.EAPLib
 		string creator
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(3)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(3)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -110,12 +106,12 @@ namespace Interop.EAPLib
 		System.DateTime last_modify_date
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(4)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(4)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			set;
 		}
@@ -124,13 +120,13 @@ namespace Interop.EAPLib
 		string last_modifier
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(5)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(5)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -138,47 +134,44 @@ namespace Interop.EAPLib
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("05B4A0A7-5F9F-4F42-99C4-27798E5530A0")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlMaster
 	{
 		[System.Runtime.InteropServices.DispIdAttribute(1)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.ICxOtlRevision get_current_revision();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(2)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void set_current_revision([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.ICxOtlRevision _cur_rev);
 		
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.ICxOtlIteration get_current_iteration();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(4)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void set_current_iteration([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.ICxOtlIteration _cur_itr);
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("5CA1F183-96FA-4246-865D-681C00000012")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlObjectFactory
 	{
 		[System.Runtime.InteropServices.DispIdAttribute(2)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.ICxOtlObject raw_create([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _class_name);
 		
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxOtlObjectCollectionIterator get_all_objects([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string class_name);
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("1923B873-CB55-45F1-912E-8A2D2A8C3503")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlObjectGraphNode
 	{
@@ -187,11 +180,11 @@ namespace Interop.EAPLib
 		{
 		    [System.Runtime.InteropServices.DispIdAttribute(1)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
    			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -202,12 +195,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -221,33 +214,31 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(3)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 		}
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("1923B873-CB55-45F1-912E-8A2D2A8C3501")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlObjectGraphTraversal
 	{
 		[System.Runtime.InteropServices.DispIdAttribute(1)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void visit_node([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxOtlObjectGraphNode node);
 	
 		[System.Runtime.InteropServices.DispIdAttribute(2)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxOtlObjectGraphNode traverse([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxOtlObjectGraphTraversalCriteria _criteria);
 		
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxOtlObjectGraphNode reverse_traverse([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxOtlObjectGraphTraversalCriteria _criteria);
 	}
 	
 	[System.Runtime.InteropServices.GuidAttribute("5CA1F183-96FA-4246-865D-681C00000015")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlRole
 	{
@@ -256,16 +247,15 @@ namespace Interop.EAPLib
 		/// VARIANTs, which the caller must unpack and cast.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void get_related_object([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _rels, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _objs);
 		
 		[System.Runtime.InteropServices.DispIdAttribute(4)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void get_related_object_by([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxExpression _exp, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _rels, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _objs);
 	}
 	
 	[System.Runtime.InteropServices.GuidAttribute("B2E052A1-76FC-42ED-8470-EB4B8CD21F04")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlVault
 	{
@@ -275,12 +265,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 			
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -288,18 +278,16 @@ namespace Interop.EAPLib
 	}
 	
 	[System.Runtime.InteropServices.GuidAttribute("B2E052A1-76FC-42ED-8470-EB4B8CD21F13")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxOtlVaultFactory
 	{
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		object get_all_vaults();
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("BD188430-94FE-47BD-A926-1913D9EA0217")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmMetaMgr
 	{
@@ -308,14 +296,13 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 		}
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("BD188430-94FE-47BD-A926-1913D9EA0218")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmSession
 	{
@@ -324,11 +311,11 @@ namespace Interop.EAPLib
 		/// server's non-contiguous numbers (3, 4, 5, 10, 14, 16), which must be kept as they are.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(1)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void open();
 
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		bool is_open();
 		/// <summary>
 		/// is_open is declared directly before create_transaction without a blank line, but it
@@ -336,32 +323,31 @@ namespace Interop.EAPLib
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(4)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxCslTransaction create_transaction();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(5)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxDalPersistenceDeviceInfo get_persistence_device();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(10)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxPlmConnection get_connection();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(14)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxCslSecurityCenter get_security_center();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(16)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxOtlVault get_vault();
 	}
 	
 	[System.Runtime.InteropServices.GuidAttribute("CB889FD5-9A39-47CE-83D3-C5922897D303")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmDomain
 	{
@@ -374,12 +360,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 			
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -387,20 +373,20 @@ namespace Interop.EAPLib
 		
 		[System.Runtime.InteropServices.DispIdAttribute(3)]
 		[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		Interop.EAPLib.CxPlmConnection get_connection();
 
 		[System.Runtime.InteropServices.DispIdAttribute(7)]
 		string domain_name
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(7)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(7)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -408,7 +394,6 @@ namespace Interop.EAPLib
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("CB889FD5-9A39-47CE-83D3-C5922897D304")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmConnection
 	{
@@ -417,13 +402,13 @@ namespace Interop.EAPLib
 		string server_address
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -437,12 +422,12 @@ namespace Interop.EAPLib
 		uint server_port
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			set;
 		}
@@ -451,12 +436,12 @@ namespace Interop.EAPLib
 		uint client_port
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(4)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(4)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			set;
 		}
@@ -465,12 +450,12 @@ namespace Interop.EAPLib
 		bool remote_connection
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(5)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(5)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			set;
 		}
@@ -480,12 +465,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(6)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 
 			[System.Runtime.InteropServices.DispIdAttribute(6)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -496,18 +481,18 @@ namespace Interop.EAPLib
 		/// further with it.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(7)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void login([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxCslPerson _person, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _pwd);
 		
 		/// <summary>
 		/// is_login reports the server's state through a VARIANT_BOOL-marshalled bool.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(8)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		bool is_login();
 		
 		[System.Runtime.InteropServices.DispIdAttribute(9)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void logout([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxCslPerson _person);
 		
 		/// <summary>
@@ -515,20 +500,19 @@ namespace Interop.EAPLib
 		/// strategy data string is passed through unchanged as a BSTR.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(11)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		bool singlesign_login([System.Runtime.InteropServices.InAttribute()] short _login_strategy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _login_strategy_data, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.CxCslPerson _person);
 
 		[System.Runtime.InteropServices.DispIdAttribute(15)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void use_license([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _appname, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _b_can_use, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] out object _trial_message);
 
 		[System.Runtime.InteropServices.DispIdAttribute(16)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 		void release_license([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string _appname);
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("CB889FD5-9A39-47CE-83D3-C5922897D308")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmEventParameter
 	{
@@ -541,12 +525,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 			
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -557,12 +541,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 
 			
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -571,7 +555,6 @@ namespace Interop.EAPLib
 	}
 
 	[System.Runtime.InteropServices.GuidAttribute("CB889FD5-9A39-47CE-83D3-C5922897D307")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	public interface ICxPlmBehaviorParameter
 	{
@@ -580,12 +563,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 			
 			
 			[System.Runtime.InteropServices.DispIdAttribute(1)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;
@@ -596,12 +579,12 @@ namespace Interop.EAPLib
 		{
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
 			[return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			get;
 			
 			
 			[System.Runtime.InteropServices.DispIdAttribute(2)]
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
 			[param: System.Runtime.InteropServices.InAttribute()]
 			[param: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			set;

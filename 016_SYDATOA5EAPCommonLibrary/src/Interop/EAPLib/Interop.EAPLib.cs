@@ -4,11 +4,10 @@ namespace Interop.EAPLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// GUIDs and DispIds must match the native type library exactly; TypeIdentifier lets this local
-    /// copy stand in for the library's own type, so renaming members is allowed but changing the
-    /// GUID breaks type equivalence.
+    /// GUIDs and DispIds must match the native type library exactly. These declarations are built
+    /// into one interop assembly (no longer embedded), so the library and the server share them.
     /// </summary>
-    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D82"), TypeIdentifier, ComImport]
+    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D82"), ComImport]
     public interface ICxMetaLookupItem
     {
         /// <summary>
@@ -27,7 +26,7 @@ namespace Interop.EAPLib
         int index { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
     }
 
-    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D66"), TypeIdentifier, ComImport]
+    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D66"), ComImport]
     public interface ICxMetaProperty
     {
         [DispId(1)]
@@ -58,7 +57,7 @@ namespace Interop.EAPLib
         CxStringArray get_enum_value();
     }
 
-    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D67"), TypeIdentifier, ComImport]
+    [Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D67"), ComImport]
     public interface ICxMetaReferenceClassDescriptor
     {
         [DispId(1)]
@@ -69,7 +68,7 @@ namespace Interop.EAPLib
         bool ref_by_value_flag { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
     }
 
-    [ComImport, Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D72"), TypeIdentifier]
+    [ComImport, Guid("BCF0276B-9C05-416F-B6C3-C4FB6B485D72")]
     public interface ICxMetaRelationship
     {
         /// <summary>
@@ -95,7 +94,7 @@ namespace Interop.EAPLib
         bool applied_to_child_class_flag { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
     }
 
-    [Guid("5CA1F183-96FA-4246-865D-681C00000005"), TypeIdentifier, ComImport]
+    [Guid("5CA1F183-96FA-4246-865D-681C00000005"), ComImport]
     public interface ICxOtlAttribute
     {
         /// <summary>
@@ -110,7 +109,7 @@ namespace Interop.EAPLib
         void set_info([In, MarshalAs(UnmanagedType.Interface)] CxPropertySet _info);
     }
 
-    [Guid("5CA1F183-96FA-4246-865D-681C00000000"), TypeIdentifier, ComImport]
+    [Guid("5CA1F183-96FA-4246-865D-681C00000000"), ComImport]
     public interface ICxOtlIdentifierObject
     {
         /// <summary>
@@ -128,7 +127,7 @@ namespace Interop.EAPLib
         void set_class_name([In, MarshalAs(UnmanagedType.BStr)] string _name);
     }
 
-    [ComImport, Guid("5CA1F183-96FA-4246-865D-681C00000014"), TypeIdentifier]
+    [ComImport, Guid("5CA1F183-96FA-4246-865D-681C00000014")]
     public interface ICxOtlLink
     {
         [DispId(1)]
@@ -143,7 +142,7 @@ namespace Interop.EAPLib
         void destroy();
     }
 
-    [ComImport, Guid("5CA1F183-96FA-4246-865D-681C00000017"), TypeIdentifier]
+    [ComImport, Guid("5CA1F183-96FA-4246-865D-681C00000017")]
     public interface ICxOtlLinkedObject
     {
         [DispId(1)]

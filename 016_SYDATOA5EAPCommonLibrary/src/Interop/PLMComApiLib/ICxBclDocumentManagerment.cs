@@ -2,13 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 namespace Interop.PLMComApiLib{
 	/// <summary>
-	/// COM interface embedded by type equivalence: the Guid must match the server's interface and
+	/// COM interface of the server: the Guid must match the server's interface and
 	/// each DispId must match its dispatch member, so renaming a method is harmless but changing an
 	/// id or Guid breaks the binding.
 	/// </summary>
 	[ComImport()]
 	[Guid("DF730676-ADDC-4716-9266-33ECEBD9A413")]
-	[TypeIdentifier()]
 	public interface ICxBclDocumentManagerment
 	{
 		/// <summary>

@@ -7,7 +7,6 @@ namespace Interop.PLMComApiLib{
 	/// </summary>
 	[ComImport()]
 	[Guid("DF730676-ADDC-4716-9266-33ECEBD9A414")]
-	[TypeIdentifier()]
 	public interface ICxBclLifecycleControl
 	{
 		[DispId(1)]

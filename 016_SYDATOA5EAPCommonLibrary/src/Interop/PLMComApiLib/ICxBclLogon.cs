@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 namespace Interop.PLMComApiLib{
 	[ComImport()]
 	[Guid("DF730676-ADDC-4716-9266-33ECEBD9A410")]
-	[TypeIdentifier()]
 	public interface ICxBclLogon
 	{
 		/// <summary>

@@ -5,10 +5,8 @@ namespace Interop.PLMComApiLib {
     
     
     /// <summary>
-    /// TypeIdentifier lets this enum be embedded and matched to the native type by scope GUID and
-    /// name, so both strings must stay unchanged.
+    /// Built into the interop assembly with the other declarations; the GUID must stay unchanged.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifierAttribute("12b3a535-06b9-4766-871d-9f7acfc6e1b3", "Interop.PLMComApiLib.TRANSACTION_MODE")]
     [System.Runtime.InteropServices.GuidAttribute("B076CD43-DAD6-49DD-985B-CAB6E7FF7225")]
     public enum TRANSACTION_MODE {
         /// <summary>
@@ -21,17 +19,16 @@ namespace Interop.PLMComApiLib {
     }
 
     /// <summary>
-    /// An embedded COM interface; its GUID identifies it to the native component, so it must not be
+    /// A COM interface; its GUID identifies it to the native component, so it must not be
     /// edited.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("DF730676-ADDC-4716-9266-33ECEBD9A412")]
     public interface ICxBclRevisionControl {
         
         /// <summary>
         /// Dispatch IDs and parameter order must match the native component exactly; reordering
-        /// methods or changing attributes breaks late-bound and embedded calls.
+        /// methods or changing attributes breaks late-bound calls.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -66,7 +63,6 @@ namespace Interop.PLMComApiLib {
         Interop.EAPLib.CxPropertySet get_checkout_info([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.EAPLib.ICxOtlMaster _master_obj);
     }
 
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("DF730676-ADDC-4716-9266-33ECEBD9A402")]
     public interface ICxToolLotinputRetriever {

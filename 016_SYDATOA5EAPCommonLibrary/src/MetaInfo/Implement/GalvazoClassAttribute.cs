@@ -73,7 +73,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
         /// <summary>
         /// 类的属性数数据类型
         /// </summary>
-        private EnumMetaDataTypes mDataType = EnumMetaDataTypes.META_STRING;
+        private EnumMetaDataTypes mDataType = EnumMetaDataTypes.PROPERTY_STRING;
         /// <summary>
         /// 类的属性数数据类型的标记
         /// </summary>
@@ -128,79 +128,79 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
                     {
                         case METAPROPERTYTYPE.PROPERTY_BLOB:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_BLOB;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_BLOB;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_BOOL:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_BOOL;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_BOOL;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_BYTE:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_BYTE;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_BYTE;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_DATE:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_DATE;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_DATE;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_DATETIME:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_DATETIME;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_DATETIME;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_DOUBLE:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_DOUBLE;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_DOUBLE;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_FLOAT:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_FLOAT;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_FLOAT;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_LONG:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_LONG;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_LONG;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_MONEY:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_MONEY;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_MONEY;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_REFCLASS:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_REFCLASS;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_REFCLASS;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_SHORT:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_SHORT;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_SHORT;
 
                                 break;
                             }
                         case METAPROPERTYTYPE.PROPERTY_STRING:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_STRING;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_STRING;
 
                                 break;
                             }
                         default:
                             {
-                                this.mDataType = EnumMetaDataTypes.META_STRING;
+                                this.mDataType = EnumMetaDataTypes.PROPERTY_STRING;
 
                                 break;
                             }
@@ -332,7 +332,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
         /// <summary>
         /// 类的属性对应的类ID
         /// </summary>
-        public uint ReferencedClassId
+        public short ReferencedClassId
         {
             get
             {
@@ -448,6 +448,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
         /// <summary>
         /// 类的属性数拥有的类
         /// </summary>
+        public IGalvazoClass ParentMetaClass
+        {
+            get { return OwnerClass as IGalvazoClass; }
+        }
+
         public IGalvazoClassBase OwnerClass
         {
             get;
@@ -520,7 +525,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
                 return mLookupClass;
             }
         }
-        public object RawMetaProperty
+        public ICxMetaProperty RawMetaProperty
         {
             get { return this.mMetaProperty; }
         }

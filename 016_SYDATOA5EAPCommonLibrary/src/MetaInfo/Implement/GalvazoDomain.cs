@@ -1,5 +1,6 @@
 using System;
 using Interop.EAPLib;
+using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
 
 namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
 {
@@ -407,13 +408,13 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
                                 // class type is dropped.
                                 switch (temp.ClassType)
                                 {
-                                    case EnumClassTypes.enum_ABSTRACT:
+                                    case EnumClassTypes.CLASS_SUPER:
                                         if (!this.mAllSuperClasses.ContainsValue(temp))
                                         {
                                             this.mAllSuperClasses.Add(temp.ClassName, temp);
                                         }
                                         break;
-                                    case EnumClassTypes.enum_LOOKUP:
+                                    case EnumClassTypes.CLASS_LOOKUP:
                                         if (!this.mAllLookUpClasses.ContainsValue(temp as IGalvazoLookUpClass))
                                         {
                                             this.mAllLookUpClasses.Add(temp.ClassName, temp as IGalvazoLookUpClass);
@@ -454,7 +455,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
                     }
                     // Class-type behaviours go to one collection and every other type to the
                     // other, so each behaviour is in exactly one of them.
-                    if (temp.BehaviorTypes == EnumBehaviorTypes.enum_CLASS)
+                    if (temp.BehaviorTypes == EnumBehaviorTypes.CLASS_BEHAVIOR)
                     {
                         if (!this.mAllClassBehaviors.ContainsValue(temp))
                         {

@@ -1,5 +1,6 @@
 using System;  
 using Interop.EAPLib;
+using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
 
 namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
 {

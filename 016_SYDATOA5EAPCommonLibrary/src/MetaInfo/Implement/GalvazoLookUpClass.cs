@@ -135,17 +135,17 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
             // LIKE gives % and _ in the value wildcard meaning, so an existing row can match a
             // pattern and stop the insert.
             System.String sql = System.String.Format("Select * from {0} where Lookup like '{1}'", this.TableName, escapedValue);
-            SQLQuery _query = new SYDATO.A5.EAP.CommonLibrary.Session.SQLQuery(sql);
+            Session.ObjectStore.Implement.SQLQuery _query = new SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement.SQLQuery(sql);
             _query.Query();
             if (_query.Count > 0)
                 return;
             sql = System.String.Format("Select * from {0}", this.TableName);
-            _query = new SQLQuery(sql);
+            _query = new Session.ObjectStore.Implement.SQLQuery(sql);
             _query.Query();
             // The new Obj_id is the row count plus one, e.g. 4 rows give id 5; if ids are not
             // contiguous from 1, this can collide with an existing id.
             sql = System.String.Format("Insert Into {0} (Obj_id,Class_id, Lookup) values ({1},{2},'{3}')", this.TableName, _query.Count + 1, this.ClassId, escapedValue);
-            _query = new SQLQuery(sql);
+            _query = new Session.ObjectStore.Implement.SQLQuery(sql);
             _query.Query();
         }
         #endregion

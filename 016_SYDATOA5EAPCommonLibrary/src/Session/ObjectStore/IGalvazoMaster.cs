@@ -69,5 +69,15 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// Check-out details keyed by name; the values are untyped objects.
         /// </summary>
         System.Collections.Generic.Dictionary<string, object> CheckOutInfo { get; }
+
+        /// <summary>
+        /// File name of the current iteration.
+        /// </summary>
+        string FileName { get; }
+
+        /// <summary>
+        /// Whether the local file differs from the current iteration's file.
+        /// </summary>
+        bool IsFileChanged(string filePath);
     }
 }

@@ -17,6 +17,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         IGalvazoLinkObject LinkToRoleAObject(short LinkClassId, IGalvazoObject RoleAObject, List<IGalvazoObjectProperty> LinkAttributes);
 
         /// <summary>
+        /// The same, through the link class that joins the two objects' classes.
+        /// </summary>
+        IGalvazoLinkObject LinkToRoleAObject(IGalvazoObject RoleAObject, List<IGalvazoObjectProperty> LinkAttributes);
+
+        /// <summary>
         /// 在其他对象（A端）上创建到该对象（B端）的连接
         /// </summary>
         /// <param name="LinkClassId">创建连接的Class名称</param>
@@ -123,6 +128,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         /// <returns>连接关系对像数组</returns>
         IGalvazoReadOnlyCollection<IGalvazoLinkObject> RetrieveAllLinks();
+
+        /// <summary>
+        /// The links that lead from this object (at their end A) to its children.
+        /// </summary>
+        IGalvazoReadOnlyCollection<IGalvazoLinkObject> GetAllChildLinks();
 
         /// <summary>
         /// 附加签名 为附加到产品结构树的文档签名

@@ -141,6 +141,21 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         void RaiseEvent(EnumObjectEventTypes eventtype);
 
+        /// <summary>
+        /// Raises OnObjectEvent with the given arguments, whose object may be another one (e.g. a new link).
+        /// </summary>
+        void TriggerEvent(GalvazoObjectEventArgs e);
+
+        /// <summary>
+        /// The object's name attribute.
+        /// </summary>
+        string Name { get; }
+
+        /// <summary>
+        /// The class of the object.
+        /// </summary>
+        IGalvazoClassBase RawClass { get; }
+
         #endregion
     }
 }

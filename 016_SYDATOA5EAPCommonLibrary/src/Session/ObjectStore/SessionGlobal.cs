@@ -213,10 +213,10 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         internal static IGalvazoObjectBase GetGalvazoObject(Interop.EAPLib.ICxOtlIdentifierObject _IdentifierObject)
         {
             IGalvazoObjectBase CurGalvazoObject = null;
-            IGalvazoClassBase CurClass = SessionGlobal.GetClassByName(_IdentifierObject.class_name);
+            IGalvazoClassBase CurClass = SessionGlobal.GetClassByName(_IdentifierObject.get_class_name());
             short ClassID = CurClass.ClassId;
             // The COM id is cast to int, matching the int ObjectID used in cache keys.
-            int ObjectID = (int)_IdentifierObject.id;
+            int ObjectID = (int)_IdentifierObject.get_id();
 
             if (AllGalvazoObjects.ContainsKey(ClassID.ToString() + "|" + ObjectID.ToString()))
             {
@@ -254,6 +254,39 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
                 AllGalvazoObjects.Add(ClassID.ToString() + "|" + ObjectID.ToString(), CurGalvazoObject);
             }
             return CurGalvazoObject;
+        }
+
+        /// <summary>
+        /// Returns the cached class for the server class, or builds and caches the link, lookup or
+        /// plain class that its class type calls for.
+        /// </summary>
+        internal static IGalvazoClass CreateClass(Interop.EAPLib.ICxMetaClass MetaClass)
+        {
+            if (MetaClass == null) return null;
+            IGalvazoClassBase cached;
+            if (AllClassesByID.TryGetValue(MetaClass.class_id, out cached)) return (IGalvazoClass)cached;
+            MetaInfo.Implement.GalvazoClass created;
+            switch ((EnumClassTypes)MetaClass.class_type)
+            {
+                case EnumClassTypes.CLASS_LINK:
+                    created = new MetaInfo.Implement.GalvazoLinkClass(MetaClass);
+                    break;
+                case EnumClassTypes.CLASS_LOOKUP:
+                    created = new MetaInfo.Implement.GalvazoLookUpClass(MetaClass);
+                    LookupClasses[MetaClass.class_id] = (IGalvazoLookUpClass)created;
+                    break;
+                default:
+                    created = new MetaInfo.Implement.GalvazoClass(MetaClass);
+                    break;
+            }
+            AllClassesByID[MetaClass.class_id] = created;
+            ClassNameIDPair[created.ClassName] = created.ClassId;
+            return created;
+        }
+
+        internal static IGalvazoClass CreateClass(Interop.EAPLib.ICxMetaElement MetaElement)
+        {
+            return CreateClass(MetaElement as Interop.EAPLib.ICxMetaClass);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         /// <param name="classID">类ID。</param>
         /// <returns>是否可有用。</returns>
-        bool IsValid( uint classID );
+        bool IsValid( short classID );
 
         /// <summary>
         /// 判断指定的类名可以被当前资料管理器使用。

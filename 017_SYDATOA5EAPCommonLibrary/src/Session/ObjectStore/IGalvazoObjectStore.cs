@@ -15,7 +15,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// Three overloads create an object by class ID, by class name, or by class name with a
         /// given object ID.
         /// </summary>
-        IGalvazoObjectBase NewObject( uint ClassID );
+        IGalvazoObjectBase NewObject( short ClassID );
         IGalvazoObjectBase NewObject( String classname );
         IGalvazoFile NewFile( IGalvazoObjectBase _ObjectBase );
         IGalvazoObjectBase NewObject(String classname , Int32 objectid);
@@ -23,9 +23,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// Builds a one-level link from raw class and object IDs of both ends; the object overloads
         /// take the role A and role B objects directly.
         /// </summary>
-        IGalvazoLinkObject NewOneLevelLink(UInt32 LinkClassId, UInt32 ClassIdA, Int32 ObjectIdA, UInt32 ClassIdB, Int32 ObjectIdB);
+        IGalvazoLinkObject NewOneLevelLink(Int16 LinkClassId, Int16 ClassIdA, Int32 ObjectIdA, Int16 ClassIdB, Int32 ObjectIdB);
         IGalvazoLinkObject NewOneLevelLink(
-            UInt32 LinkClassId,
+            Int16 LinkClassId,
             IGalvazoObject RoleAObject,
             IGalvazoObject RoleBObject,
             List<IGalvazoObjectProperty> ObjectProperties
@@ -44,7 +44,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         IGalvazoQuery NewQuery( string queryString );
         // 指示数据库一次性处理多个SQL语句
         IGalvazoQuery NewQuery(List<string> queryString);
-        IGalvazoObjectBase RetrieveObject( uint ClassId, Int32 ObjectId );
+        IGalvazoObjectBase RetrieveObject( short ClassId, Int32 ObjectId );
         IGalvazoObjectBase RetrieveObject(String className, int ObjectId);
         /// <summary>
         /// Looks up an object by class name together with two integer values rather than by object
@@ -69,13 +69,13 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// Returns the whole lookup table of a lookup class keyed by lookup ID; GetLookUpValue
         /// fetches a single entry.
         /// </summary>
-        Dictionary<Int32, IGalvazoLookUpValue> GetLookUpList(UInt32 LookUpClassId);
-        IGalvazoLookUpValue GetLookUpValue(UInt32 LookUpClassId, Int32 LookUpId);
+        Dictionary<Int32, IGalvazoLookUpValue> GetLookUpList(Int16 LookUpClassId);
+        IGalvazoLookUpValue GetLookUpValue(Int16 LookUpClassId, Int32 LookUpId);
         /// <summary>
         /// Identity properties are keyed by property name; compare IsIdentity on
         /// IGalvazoObjectProperty.
         /// </summary>
-        IGalvazoObject RetrieveObjectByPrimaryIdentity(UInt32 ClassID, Dictionary<String, IGalvazoObjectProperty> IdentityProperties);
+        IGalvazoObject RetrieveObjectByPrimaryIdentity(Int16 ClassID, Dictionary<String, IGalvazoObjectProperty> IdentityProperties);
         IGalvazoQueryCondition NewQueryCondition();
         IGalvazoQueryCondition NewQueryCondition(string queryString);
         IGalvazoQueryWhere NewQueryWhere();

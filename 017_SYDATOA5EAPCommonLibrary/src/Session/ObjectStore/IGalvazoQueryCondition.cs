@@ -10,7 +10,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
     /// </summary>
     public interface IGalvazoQueryCondition
     {
-        uint QueriedClassID
+        short QueriedClassID
         {
             get;
             set;

@@ -28,7 +28,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// <summary>
         /// 链接
         /// </summary>
-        QueryLink
+        QueryLink,
+        /// <summary>
+        /// 任意角色
+        /// </summary>
+        QueryAll
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         /// <param name="classID">类的ID编号。</param>
         /// <returns>指定的类是否能正常使用ILifecycleControl接口。</returns>
-        bool IsValid( uint classID );
+        bool IsValid( short classID );
 
         /// <summary>
         /// 判断指定的类名对应类可以正常使用ILifecycleControl接口。

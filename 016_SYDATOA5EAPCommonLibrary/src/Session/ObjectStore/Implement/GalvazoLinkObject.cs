@@ -28,7 +28,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             mRawObject = RefObject;
         }
 
-        public GalvazoLinkObject(uint ClassID, int ObjectID) 
+        public GalvazoLinkObject(short ClassID, int ObjectID) 
             : base(ClassID, ObjectID, true)
         {
             mRefLinkClass = (IGalvazoLinkClass)SessionGlobal.GetClassByID(ClassID);
@@ -70,7 +70,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                     if (((ICxOtlIdentifierObject)mRawObject.nodeA).get_id() == 0)
                         mRoleAObject = EAPLibEngine.Instance.CurSession.ObjectStore.GetSingletonEmptyObject(((ICxOtlIdentifierObject)mRawObject.nodeA).get_class_name());
                     else
-                        mRoleAObject = (IGalvazoObject)SessionGlobal.GetGalvazoObject((ICxOtlIdentifierObject)mRawObject.nodeA, false);
+                        mRoleAObject = (IGalvazoObject)SessionGlobal.GetGalvazoObject((ICxOtlIdentifierObject)mRawObject.nodeA);
                 }
                 return mRoleAObject; 
             }
@@ -93,7 +93,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                 {
                     // Unlike role A, node B gets no id-0 check and always goes through the session
                     // lookup.
-                    mRoleBObject = (IGalvazoObject)SessionGlobal.GetGalvazoObject((ICxOtlIdentifierObject)mRawObject.nodeB, false);
+                    mRoleBObject = (IGalvazoObject)SessionGlobal.GetGalvazoObject((ICxOtlIdentifierObject)mRawObject.nodeB);
                 }
                 return mRoleBObject; 
             }
@@ -111,7 +111,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         /// <summary>
         /// 角色A的类编号
         /// </summary>
-        public uint RoleAClassID
+        public short RoleAClassID
         {
             get { return RawClass.ClassA.ClassId; }
         }
@@ -143,7 +143,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         /// <summary>
         /// 角色B的类编号
         /// </summary>
-        public uint RoleBClassID
+        public short RoleBClassID
         {
             get { return RawClass.ClassB.ClassId; }
         }

@@ -70,62 +70,62 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                             // Object, Enum, DateTime and String fall back to empty text, while the
                             // numeric kinds fall back to a boxed int 0 whatever their declared
                             // width.
-                            case EnumMetaDataTypes.Object://ObjectProperty
+                            case EnumMetaDataTypes.PROPERTY_BLOB://ObjectProperty
                                 {
                                     mPropertyValue = "";
                                 }
                                 break;
-                            case EnumMetaDataTypes.Boolean:
+                            case EnumMetaDataTypes.PROPERTY_BOOL:
                                 {
                                     mPropertyValue = false;
                                 }
                                 break;
-                            case EnumMetaDataTypes.SByte:
+                            case EnumMetaDataTypes.PROPERTY_BYTE:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.DateTime:
+                            case EnumMetaDataTypes.PROPERTY_DATETIME:
                                 {
                                     mPropertyValue = string.Empty;
                                 }
                                 break;
-                            case EnumMetaDataTypes.String:
+                            case EnumMetaDataTypes.PROPERTY_STRING:
                                 {
                                     mPropertyValue = string.Empty;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Double:
+                            case EnumMetaDataTypes.PROPERTY_DOUBLE:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Single:
+                            case EnumMetaDataTypes.PROPERTY_FLOAT:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Integer:
+                            case EnumMetaDataTypes.PROPERTY_LONG:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Currency:
+                            case EnumMetaDataTypes.PROPERTY_MONEY:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.ObjectPropertys:
+                            case EnumMetaDataTypes.PROPERTY_REFCLASS:
                                 {
                                     mPropertyValue = null;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Short:
+                            case EnumMetaDataTypes.PROPERTY_SHORT:
                                 {
                                     mPropertyValue = 0;
                                 }
                                 break;
-                            case EnumMetaDataTypes.Enum:
+                            case EnumMetaDataTypes.PROPERTY_ENUM:
                                 {
                                     mPropertyValue = "";
                                 }
@@ -146,7 +146,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                     if (value is Interop.EAPLib.ICxOtlIdentifierObject)
                     {
                        Interop.EAPLib.ICxOtlIdentifierObject cxOtlIdentifier = value as Interop.EAPLib.ICxOtlIdentifierObject;
-                        int id = (int)cxOtlIdentifier.id;
+                        int id = (int)cxOtlIdentifier.get_id();
 
                         //LookUp对象属性
                         if (mClassAttribute.IsLookUp)
@@ -154,9 +154,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                             mPropertyValue = mClassAttribute.LookupClass.GetValue(id);
                         }
                         //直通对象属性
-                        else if (mClassAttribute.AttributeType == EnumMetaDataTypes.ObjectPropertys)
+                        else if (mClassAttribute.AttributeType == EnumMetaDataTypes.PROPERTY_REFCLASS)
                         {
-                            mPropertyValue = SessionGlobal.GetGalvazoObject(value as Interop.EAPLib.ICxOtlIdentifierObject, false);
+                            mPropertyValue = SessionGlobal.GetGalvazoObject(value as Interop.EAPLib.ICxOtlIdentifierObject);
                         }
                         else
                         {
@@ -167,27 +167,27 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                     {
                         switch (RefClassAttribute.AttributeType)
                         {
-                            case EnumMetaDataTypes.Boolean:
+                            case EnumMetaDataTypes.PROPERTY_BOOL:
                                 {
                                     mPropertyValue = Convert.ToBoolean(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.SByte:
+                            case EnumMetaDataTypes.PROPERTY_BYTE:
                                 {
                                     mPropertyValue = Convert.ToSByte(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.Double:
+                            case EnumMetaDataTypes.PROPERTY_DOUBLE:
                                 {
                                     mPropertyValue = Convert.ToDouble(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.Single:
+                            case EnumMetaDataTypes.PROPERTY_FLOAT:
                                 {
                                     mPropertyValue = Convert.ToSingle(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.Integer:
+                            case EnumMetaDataTypes.PROPERTY_LONG:
                                 {
                                     // Integer attributes are stored as Int64 (long) values, while
                                     // the default filled in by the getter is an int 0. Callers
@@ -195,12 +195,12 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                     mPropertyValue = Convert.ToInt64(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.Currency:
+                            case EnumMetaDataTypes.PROPERTY_MONEY:
                                 {
                                     mPropertyValue = Convert.ToDecimal(value);
                                 }
                                 break;
-                            case EnumMetaDataTypes.Short:
+                            case EnumMetaDataTypes.PROPERTY_SHORT:
                                 {
                                     mPropertyValue = Convert.ToInt16(value);
                                 }
@@ -209,7 +209,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                             // to resolve, or a raw int ID. Any other input, and any non-lookup
                             // object property, leaves the previous value in place; the text cache
                             // is still cleared below.
-                            case EnumMetaDataTypes.ObjectPropertys:
+                            case EnumMetaDataTypes.PROPERTY_REFCLASS:
                                 {
                                     if (mClassAttribute.IsLookUp)
                                     {
@@ -267,7 +267,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                         //非对象属性
                         mPropertyValueToString = mPropertyValue.ToString();
                         //对象属性
-                        if (mClassAttribute.AttributeType == EnumMetaDataTypes.ObjectPropertys)
+                        if (mClassAttribute.AttributeType == EnumMetaDataTypes.PROPERTY_REFCLASS)
                         {
                             //LookUp属性
                             if (mClassAttribute.IsLookUp)

@@ -14,7 +14,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         Interop.EAPLib.CxCslQueryResultConfiguration mRawQueryResultConfiguration = null;
 
         #region IGalvazoQueryCondition 成员
-        uint mQueriedClassID = 0;
+        short mQueriedClassID = 0;
         IGalvazoObject mStartObject = null;
         List<IGalvazoClassAttribute> mQueriedPropertyList = new List<IGalvazoClassAttribute>();
         bool mSortPropertyByDescend = false;
@@ -95,7 +95,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                     if (rexcerpt.Field == "filetypeno")
                     {
                         queryWhere.PropertyName = rexcerpt.Field;
-                        queryWhere.OperatorType = EnumWhereOperatorTypes.EQ;
+                        queryWhere.OperatorType = EnumWhereOperatorTypes.OP_Equal;
                         queryWhere.OperatorValue = rexcerpt.ValueLeft;
 
                     }
@@ -138,7 +138,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         }
 
-        public uint QueriedClassID
+        public short QueriedClassID
         {
             get
             {
@@ -250,7 +250,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                 }
                 else
                 {
-                    Interop.EAPLib.CxDalLinkedProperty otlLinkedPro = null;
+                    Interop.EAPLib.CxDalLinkedProperty otlLinkedPro = new Interop.EAPLib.CxDalLinkedProperty();
+                    otlLinkedPro.property_name = mPropertyBySort.Name;
                     mRawQueryResultConfiguration.property_to_sort = otlLinkedPro;
                 }
             }

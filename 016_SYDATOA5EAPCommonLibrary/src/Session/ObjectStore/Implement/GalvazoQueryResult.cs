@@ -80,13 +80,13 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                         // returned.
                         if (identifierObject != null)
                         {
-                            objectbase = SessionGlobal.GetGalvazoObject(identifierObject, false);
+                            objectbase = SessionGlobal.GetGalvazoObject(identifierObject);
                             objectbases.Add(objectbase.ObjectKey, objectbase);
                         }
                     }
                     ((GalvazoReadOnlyCollection<IGalvazoObjectBase>)GottenObjectBases).MergeInto(objectbases);
-                    // Grows by the requested count, not by the number of objects actually added.
-                    mGottenCount += GetCount;
+                    // Grows by the number of objects actually fetched, which is fewer than asked at the end.
+                    mGottenCount += objectbases.Count;
                 }
 
                 return objectbases;

@@ -11,15 +11,15 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         /// <summary>
         /// The role type is stored here only and never passed to the native clause.
         /// </summary>
-        EnumQueryRoleTypes mQueryRoleType = EnumQueryRoleTypes.All;
+        EnumQueryRoleTypes mQueryRoleType = EnumQueryRoleTypes.QueryAll;
         string mPropertyName = string.Empty;
-        EnumWhereOperatorTypes mOperatorType = EnumWhereOperatorTypes.EQ;
+        EnumWhereOperatorTypes mOperatorType = EnumWhereOperatorTypes.OP_Equal;
         object mOperatorValue = null;
         object mOperatorValueExt = null;
         /// <summary>
         /// The native logic symbol stays at its own default until this property is set.
         /// </summary>
-        EnumLogicSymbol mRelationPreWhereLogic = EnumLogicSymbol.AND;
+        EnumLogicSymbol mRelationPreWhereLogic = EnumLogicSymbol.LogicAnd;
         Int16 mLeftSplitterNumber = 0;
         Int16 mRightSplitterNumber = 0;
         string mClassName = string.Empty;
@@ -75,37 +75,37 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                 // stored value still updates.
                 switch (mOperatorType)
                 {
-                    case EnumWhereOperatorTypes.BETWEEN:
+                    case EnumWhereOperatorTypes.OP_Between:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.BETWEEN_OP;
                         break;
-                    case EnumWhereOperatorTypes.CONTAIN:
+                    case EnumWhereOperatorTypes.OP_Contain:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.CONTAIN_OP;
                         break;
-                    case EnumWhereOperatorTypes.EQ:
+                    case EnumWhereOperatorTypes.OP_Equal:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.EQ_OP;
                         break;
-                    case EnumWhereOperatorTypes.GR:
+                    case EnumWhereOperatorTypes.OP_Great:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.GR_OP;
                         break;
-                    case EnumWhereOperatorTypes.GREQ:
+                    case EnumWhereOperatorTypes.OP_GreatAndEqual:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.GREQ_OP;
                         break;
-                    case EnumWhereOperatorTypes.LT:
+                    case EnumWhereOperatorTypes.OP_Lesser:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.LT_OP;
                         break;
-                    case EnumWhereOperatorTypes.LTEQ:
+                    case EnumWhereOperatorTypes.OP_LesserAndEqual:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.LTEQ_OP;
                         break;
-                    case EnumWhereOperatorTypes.NotContain:
+                    case EnumWhereOperatorTypes.OP_NotContain:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.NOTCONTAIN_OP;
                         break;
-                    case EnumWhereOperatorTypes.NOTEQ:
+                    case EnumWhereOperatorTypes.OP_NotEqual:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.NOTEQ_OP;
                         break;
-                    case EnumWhereOperatorTypes.PostContain:
+                    case EnumWhereOperatorTypes.OP_PostContain:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.POSTCONTAIN_OP;
                         break;
-                    case EnumWhereOperatorTypes.PreContain:
+                    case EnumWhereOperatorTypes.OP_PreContain:
                         mRawQueryWhere.op_symbol = Interop.EAPLib.COMPAREOPSYMBOL.PRECONTAIN_OP;
                         break;
                 }
@@ -153,7 +153,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             {
                 mRelationPreWhereLogic = value;
                 // Any value other than AND maps to OR.
-                if (mRelationPreWhereLogic == EnumLogicSymbol.AND)
+                if (mRelationPreWhereLogic == EnumLogicSymbol.LogicAnd)
                 {
                     mRawQueryWhere.logic_op_symbol = Interop.EAPLib.LOGICOPSYMBOL.AND_OP;
                 }

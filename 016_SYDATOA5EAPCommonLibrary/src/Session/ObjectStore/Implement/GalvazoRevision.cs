@@ -14,7 +14,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
 }
 
-public GalvazoRevision(uint calsssID, int objectID)
+public GalvazoRevision(short calsssID, int objectID)
     : base(calsssID, objectID)
 {
 }
@@ -42,8 +42,8 @@ public Interop.EAPLib.ICxOtlObject RawObject
         if (mRawRevision == null)
         {
             mRawRevision = new Interop.EAPLib.CxOtlRevision() as Interop.EAPLib.ICxOtlObject;
-            ((Interop.EAPLib.ICxOtlIdentifierObject)mRawRevision).class_name = this.ClassName;
-            ((Interop.EAPLib.ICxOtlIdentifierObject)mRawRevision).id = (uint)this.ObjectId;
+            ((Interop.EAPLib.ICxOtlIdentifierObject)mRawRevision).set_class_name(this.ClassName);
+            ((Interop.EAPLib.ICxOtlIdentifierObject)mRawRevision).set_id((uint)this.ObjectId);
         }
         return mRawRevision;
     }
@@ -94,6 +94,40 @@ public IGalvazoReadOnlyCollection<Session.ObjectStore.IGalvazoIterator> Iterator
 
         return mIterators;
     }
+}
+public IGalvazoIterator CurrentIterator
+{
+    get
+    {
+        // The server keeps the revision's latest iteration in cur_iteration.
+        int id = System.Convert.ToInt32(GetValue("cur_iteration") ?? 0);
+        foreach (IGalvazoIterator item in Iterators)
+        {
+            if (item.ObjectId == id) return item;
+        }
+        return null;
+    }
+    set { throw new System.NotSupportedException("The server sets the current iteration at check-in."); }
+}
+
+public bool IsLock
+{
+    get { return Master != null && Master.IsCheckOut; }
+}
+
+public IGalvazoRevision CreateNextRevision(ref object properties, IGalvazoMaster master)
+{
+    throw new System.NotSupportedException("New revisions are made by ILifecycleControl.NewRelease.");
+}
+
+public void Lock(IGalvazoUserInfo user, string reason, ref object nproperties)
+{
+    throw new System.NotSupportedException("Revisions are locked by checking their master out.");
+}
+
+public void UnLock(IGalvazoUserInfo person)
+{
+    throw new System.NotSupportedException("Revisions are unlocked by checking their master in.");
 }
 #endregion
 }

@@ -143,7 +143,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 						ele.AppendChild(child);
 				}
 
-				var nexts = node.get_next_nodes();
+				var nexts = node.next_nodes;
 				
 				if (nexts != null)
 				{

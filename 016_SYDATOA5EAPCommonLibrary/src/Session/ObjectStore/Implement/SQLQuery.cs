@@ -9,7 +9,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
     /// Wraps the database connection of a transaction from the first PLM session; results are read
     /// through a forward-only cursor.
     /// </summary>
-    internal class SQLQuery
+    internal class SQLQuery : ISQLQuery
     {
         private ICxDalDatabase mDataBase = null;
         private ICxDalDatabase DataBase

@@ -1,4 +1,3 @@
-using SYDATO.A5.CAD.Infrastructure.Interface;
 using SYDATO.A5.CAD.Integration.Common;
 
 namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Extension{
