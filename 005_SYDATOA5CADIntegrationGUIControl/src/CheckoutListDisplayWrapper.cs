@@ -184,7 +184,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 case "type":
                     value = Extension.GetFileTypeEx(GetIconKey(data));
                     break;
-                case "name":
+                case "docname":
                     value = data.GetValue("docname");
                     break;
                 case "revision":

@@ -133,13 +133,13 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
             switch (name)
             {
-                case "文件名称":
+                case "filename":
                     value = master.ShortName;
                     break;
-                case "删除":
+                case "delete":
                     value = false;
                     break;
-                case "文件类型":
+                case "filetype":
                     value = FileUtility.Instance.GetDisplayFileType(master.FileType);
                     break;
                 case "拷贝方式":

@@ -42,7 +42,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             else
             {
                 // Any other owner gets an information message and no view change.
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("wrong");
+                SYDATO.A5.Collection.ExMessage.Information("wrong");
             }
         }
     }
@@ -57,7 +57,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
             else
             {
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("wrong");
+                SYDATO.A5.Collection.ExMessage.Information("wrong");
             }
         }
     }
@@ -72,7 +72,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
             else
             {
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("wrong");
+                SYDATO.A5.Collection.ExMessage.Information("wrong");
             }
         }
     }
@@ -87,7 +87,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
             else
             {
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("wrong");
+                SYDATO.A5.Collection.ExMessage.Information("wrong");
             }
         }
     }
@@ -102,7 +102,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
             else
             {
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("wrong");
+                SYDATO.A5.Collection.ExMessage.Information("wrong");
             }
         }
     }

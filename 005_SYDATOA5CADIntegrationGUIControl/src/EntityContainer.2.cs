@@ -35,12 +35,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 // to the final return.
                 if (EAPEntry.Instance.ApplicationName == "New SYDATO EB AddOn" || EAPEntry.Instance.ApplicationName == "New SYDATO EBIC AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 1, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 1, EnumTransactionMode.RequireNew, ref lstError);
                     return true;
                 }
                 else if (EAPEntry.Instance.ApplicationName == "New SYDATO AutoCAD AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 3, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 3, EnumTransactionMode.RequireNew, ref lstError);
                     return true;
                 }
                 else if (EAPEntry.Instance.ApplicationName == "New SYDATO CAPP AddOn")
@@ -49,35 +49,35 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     // drawing instead of a CAPP document.
                     if (EAPEntry.Instance.RetrieveEngine.ActiveFile != null && EAPEntry.Instance.RetrieveEngine.ActiveFile.DefaultExtName == "exb")
                     {
-                        EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 1, EnumTransactionMode.Completed, ref lstError);
+                        EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "drawing", 1, EnumTransactionMode.RequireNew, ref lstError);
                         return true;
                     }
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "CAPPDocument", 2, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "CAPPDocument", 2, EnumTransactionMode.RequireNew, ref lstError);
                     return true;
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO CATIA AddOn")
                 {
 
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 1014, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 1014, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO Creo AddOn" || EAPEntry.Instance.ApplicationName == "SYDATO ProE AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 6, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 6, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "New SYDATO SolidWorks AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 5, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 5, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "New SYDATO IronCAD AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 4, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 4, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO UG AddOn")
                 {
                     switch (EAPEntry.Instance.RetrieveEngine.Version)
                     {
                         case "8.5":
-                            string[] tmpOpendFile = EAPEntry.Instance.RetrieveEngine.OpendFiles;
+                            ICxCADFile[] tmpOpendFile = EAPEntry.Instance.RetrieveEngine.OpendFiles;
                             // On version 8.5, any open files must be closed before the bulk
                             // import. Declining returns true with nothing imported. With no open
                             // files, control breaks out and the import runs below.
@@ -91,39 +91,39 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                                 else
                                 {
                                     EAPEntry.Instance.RetrieveEngine.CloseAll();
-                                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.Completed, ref lstError);
+                                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.RequireNew, ref lstError);
                                     return true;
                                 }
                             }
                             break;
                         case "6.0":
-                            EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.Completed, ref lstError);
+                            EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.RequireNew, ref lstError);
                             return true;
                         default:
-                            EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.Completed, ref lstError);
+                            EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.RequireNew, ref lstError);
                             return true;
                     }
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 20, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO SolidEdge AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 11, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 11, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO Inventor AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 16, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 16, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO Protel AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 18, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 18, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO Cadence AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 29, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 29, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 else if (EAPEntry.Instance.ApplicationName == "SYDATO Allegro AddOn")
                 {
-                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 30, EnumTransactionMode.Completed, ref lstError);
+                    EAPEntry.Instance.CurrentSession.DocumentManager.LotInputFile(SelectedObject, "3DDocument", 30, EnumTransactionMode.RequireNew, ref lstError);
                 }
                 // Any Product returns true whatever the host application is. The errors gathered
                 // in lstError are not read.
@@ -493,7 +493,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 			int index = cTaskDialog.CommandButtonResult;
 			// Cancel or an out-of-range index returns an empty string, which the callers treat as
 			// abort and return false.
-			if (result == DialogResult.Cancel || index < 0 || index > classList.Count)
+			if (result == DialogResult.Cancel || index < 0 || index > classList.Count || (!includeAll && index == classList.Count))
 			{
 				return string.Empty;
 			}

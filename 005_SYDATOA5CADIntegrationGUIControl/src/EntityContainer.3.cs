@@ -57,7 +57,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 var IfBefdItems = new List<string>();
                 // Fills folderResults with the special files of the folder and IfBefdItems with
                 // the items to compare after check-in.
-                EAPEntry.Instance.CurrentSession.DocumentManager.FolderHandleSpecialFiles(SelectedObject, out folderResults, out IfBefdItems);
+                EAPEntry.Instance.CurrentSession.DocumentManager.FolderHandleSpecialFiles(SelectedObject, ref folderResults, ref IfBefdItems);
                 if (folderResults != null && folderResults.Count() > 0)
                 {
                     // Only model files whose names end in "-000.prt" (case-sensitive) are taken.
@@ -85,7 +85,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 }
 
                 List<string> inFiles = new List<string>();
-				EAPEntry.Instance.CurrentSession.DocumentManager.FolderCheckIn(SelectedObject, out inFiles);
+				EAPEntry.Instance.CurrentSession.DocumentManager.FolderCheckIn(SelectedObject, ref inFiles);
                 IEnumerable<string> noCheckInFiles = IfBefdItems.Except(inFiles);
                 // The object is refreshed before StructureChanged is raised, so handlers read the
                 // checked-in state.
@@ -240,7 +240,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 			// The refresh and the event happen whatever the manager returns.
 			bool returnvalue = EAPEntry.Instance.CurrentSession.DocumentManager.FolderCancelCheckout(SelectedObject);
             SelectedObject.Refresh();
-            SelectedObject.TriggerEvent(new GalvazoObjectEventArgs(SelectedObject, EnumObjectEventTypes.CancelCheckedOut));
+            SelectedObject.TriggerEvent(new GalvazoObjectEventArgs(SelectedObject, EnumObjectEventTypes.CancelCheckOutAfter));
             return returnvalue;
         }
 
@@ -293,14 +293,14 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
 			// Step order: first the drawing is tied to the model through a DocumentExternRef link,
 			// then it is attached to the host. Only the host link raises an event.
-			uint classID = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName("DocumentExternRef").ClassId;
+			short classID = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName("DocumentExternRef").ClassId;
 
             var link = master.LinkToRoleAObject(classID, drawingMaster, null);
 
             var it = drawingMaster.LinkToRoleAObject(fileHost, null);
             if (it != null)
             {
-                fileHost.TriggerEvent(new GalvazoObjectEventArgs(it, EnumObjectEventTypes.LinkToRoleAObject));
+                fileHost.TriggerEvent(new GalvazoObjectEventArgs(it, EnumObjectEventTypes.AddLinkObject));
             }
 
             // Format files referenced by the drawing are only collected when the flag is set and
@@ -325,7 +325,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                                     it = formatMaster.LinkToRoleAObject(fileHost, null);
                                     if (it != null)
                                     {
-                                        fileHost.TriggerEvent(new GalvazoObjectEventArgs(it, EnumObjectEventTypes.LinkToRoleAObject));
+                                        fileHost.TriggerEvent(new GalvazoObjectEventArgs(it, EnumObjectEventTypes.AddLinkObject));
                                     }
                                 }
                             }

@@ -167,7 +167,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
                 {
                     message = message + "\n" + obj.Name;
                 }
-                SYDATO.A5.CAD.Integration.Common.ExMessage.Information("无法编辑!\n" + message);
+                SYDATO.A5.Collection.ExMessage.Information("无法编辑!\n" + message);
                 // The user is told which products use the part, then the object still opens, but
                 // with "ForView" instead of "ForUpdate"; the return value reports whether
                 // OpenItems returned an item.
@@ -230,7 +230,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
                             _node = (TreeNodeBase)select_node.Parent;
                         }
 
-                        mapper.LinkEntity.RaiseEvent(EnumObjectEventTypes.EnumLinkDeleted);
+                        mapper.LinkEntity.RaiseEvent(EnumObjectEventTypes.LinkDeleteAfter);
                         if (select_node != null)
                         {
                             
@@ -554,7 +554,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
             
             // The lifecycle change runs locally and before the refresh key is set, so the
             // refreshed views read the new state.
-            EAPEntry.Instance.CurrentSession.LifecycleControl.Release(this.SelectedObject, EnumTransactionMode.EnumLocal);
+            EAPEntry.Instance.CurrentSession.LifecycleControl.Release(this.SelectedObject, EnumTransactionMode.None);
             
             EAPEntry.Instance.Refreshkey = DateTime.Now.Ticks;
 
@@ -587,7 +587,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
             
             // Same order as release: change state, set the refresh key, then refresh the active
             // view and pad.
-            EAPEntry.Instance.CurrentSession.LifecycleControl.NewRelease(this.SelectedObject, EnumTransactionMode.EnumLocal);
+            EAPEntry.Instance.CurrentSession.LifecycleControl.NewRelease(this.SelectedObject, EnumTransactionMode.None);
 
             EAPEntry.Instance.Refreshkey = DateTime.Now.Ticks;
             
@@ -618,7 +618,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
 
             // Same order as release: change state, set the refresh key, then refresh the active
             // view and pad.
-            EAPEntry.Instance.CurrentSession.LifecycleControl.Obsolete(this.SelectedObject, EnumTransactionMode.EnumLocal);
+            EAPEntry.Instance.CurrentSession.LifecycleControl.Obsolete(this.SelectedObject, EnumTransactionMode.None);
             
             EAPEntry.Instance.Refreshkey = DateTime.Now.Ticks;
             

@@ -1,4 +1,5 @@
 using System;
+using IDictionary = SYDATO.A5.CAD.Integration.Common.IDictionary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -79,7 +80,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     var isAssemblyFile = file.FileType.ToUpper().Contains("ASM");
                     var isPartFile = file.FileType.ToUpper().Contains("PRT");
                     var dict = GetPropertyMapping(file.FullName);
-                    IDictionary updateDict = new SYDATO.A5.CAD.Integration.Common.Dictionary();
+                    IDictionary updateDict = new SYDATO.A5.Collection.Dictionary();
                     foreach (var item in dict)
                     {
                         if (part.RawClass.AttributeExists(item.Key))

@@ -259,6 +259,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             chkPrintCADRetrieve.UseVisualStyleBackColor = true;
             chkPrintCADRetrieve.Checked = (InitialChkConfigChecked("PrintICxCADRetrieveResult"));
             chkPrintCADRetrieve.CheckedChanged += new EventHandler(checkBox2_CheckedChanged);
+            //
+            // 是否自动生成轻量化文件（Save 读取 chkCreate3DXML）
+            //
+            chkCreate3DXML.AutoSize = true;
+            chkCreate3DXML.Location = new System.Drawing.Point(52, 98);
+            chkCreate3DXML.Name = "chkCreate3DXML";
+            chkCreate3DXML.Text = "自动生成轻量化文件";
+            chkCreate3DXML.Checked = (InitialChkConfigChecked("AutoCreateLightWeightFile"));
+            chkCreate3DXML.CheckedChanged += new EventHandler(checkBox2_CheckedChanged);
 
 
             //
@@ -279,6 +288,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             groupBox.Controls.Add(chkAutoLogin);
             groupBox.Controls.Add(chkPrintToolLotinput);
             groupBox.Controls.Add(chkPrintCADRetrieve);
+            groupBox.Controls.Add(chkCreate3DXML);
             groupBox.Controls.Add(lblDescr);
             groupBox.Location = new System.Drawing.Point(12, 36);
             groupBox.Name = "groupBox1";

@@ -34,6 +34,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 if (EAPEntry.Instance.CurrentSession.CurUser.PrivateData == null)
                 {
                     serachConfig = new MetaData("SerachConfigs");
+                    EAPEntry.Instance.CurrentSession.CurUser.PrivateData = new MetaData();
                     EAPEntry.Instance.CurrentSession.CurUser.PrivateData.AddValue("SerachConfigs",
                         serachConfig);
                     return serachConfig;

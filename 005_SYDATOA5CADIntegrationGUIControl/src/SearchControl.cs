@@ -319,7 +319,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     mAttributes.Columns.Add("col_Down");
                     if (GalvazoClass != null)
                     {
-                        ObservableCollection<IGalvazoClassAttribute> attris = GalvazoClass.Attributes;
+                        IEnumerable<IGalvazoClassAttribute> attris = GalvazoClass.Attributes;
                         int order = 0;
                         foreach (var attri in attris)
                         {
@@ -412,7 +412,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         /// Skips classes that already have a node, compared by reference, so repeated loads do not
         /// duplicate entries; every child node must be a MetaTreeNode or the Cast throws.
         /// </summary>
-        private void AddChildren(List<IGalvazoClassBase> query)
+        private void AddChildren(IReadOnlyList<IGalvazoClassBase> query)
         {
             IEnumerable<MetaTreeNode> childsQuery = Nodes.Cast<MetaTreeNode>();
             List<MetaTreeNode> nodes = new List<MetaTreeNode>();
@@ -438,7 +438,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             if (GalvazoClass != null)
             {
                 this.Text = string.Format("[{0}] {1}", GalvazoClass.ClassName, GalvazoClass.ExternalName);
-                if (GalvazoClass.ClassType == EnumClassTypes.Relationship)
+                if (GalvazoClass.ClassType == EnumClassTypes.CLASS_LINK)
                 {
                     this.ImageIndex = 5;
                 }

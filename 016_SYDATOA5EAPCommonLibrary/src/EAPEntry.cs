@@ -41,8 +41,18 @@ namespace SYDATO.A5.EAP.CommonLibrary
     }
 
     /// <summary>The add-on's folders, help and about box.</summary>
-    public class EAPApplication
+    public class EAPApplication : IEAPApplicationMonitor
     {
+        /// <summary>The session is logged on to the server.</summary>
+        public bool ConnectedWithServer { get { return EAPEntry.Instance.CurrentSession.UserLoggedOn; } }
+
+        /// <summary>Logs on again through the login dialog; true when the session is connected afterwards.</summary>
+        public bool ReConnectServer()
+        {
+            EAPEntry.Instance.CurrentSession.LoginWithUI(false);
+            return ConnectedWithServer;
+        }
+
         internal EAPApplication() { EAPPathUtility = new EAPPathUtility(); }
 
         public string ConfigDirectory { get { return EAPEntry.Instance.CurrentSession.GetEAPConfigPath(); } }

@@ -518,6 +518,19 @@ namespace Infragistics.Win.UltraWinListView
             get { return list; }
         }
 
+        /// <summary>The items selected now.</summary>
+        public UltraListViewSelectedItemsCollection SelectedItems
+        {
+            get { return new UltraListViewSelectedItemsCollection(list); }
+        }
+
+        /// <summary>The item at a point of the control's client area, or null.</summary>
+        public UltraListViewItem ItemFromPoint(Point point)
+        {
+            ListViewItem item = list.GetItemAt(point.X, point.Y);
+            return item == null ? null : item.Tag as UltraListViewItem;
+        }
+
         internal UltraListViewItem EditedItem { get; private set; }
 
         public UltraListViewItemsCollection Items

@@ -34,7 +34,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls
         /// <summary>
         /// The second side can be given as a link class id, a link class or a role B class.
         /// </summary>
-        void CreateObject(IGalvazoObject roleAObject, uint linkClassID);
+        void CreateObject(IGalvazoObject roleAObject, short linkClassID);
         void CreateObject(IGalvazoObject roleAObject, IGalvazoLinkClass linkClass);
         void CreateObject(IGalvazoObject roleAObject, IGalvazoClass roleBClass);
     }

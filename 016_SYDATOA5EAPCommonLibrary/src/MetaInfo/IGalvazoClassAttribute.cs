@@ -110,5 +110,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
         /// Display order from the client's attribute settings; 0 when none is set.
         /// </summary>
         int ExIndex { get; }
+
+        /// <summary>The attribute is shown in the lists (its extension configuration may hide it).</summary>
+        bool ExVisible { get; }
 	}
 }

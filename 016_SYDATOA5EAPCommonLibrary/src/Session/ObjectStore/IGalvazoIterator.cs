@@ -9,6 +9,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
 	{
 		string IteratorNo { get; }
 
+		/// <summary>The size in bytes of the iteration's stored file.</summary>
+		long Size { get; }
+
 		IGalvazoRevision Revision{ get; }
 
 		IGalvazoMaster Master{ get; }

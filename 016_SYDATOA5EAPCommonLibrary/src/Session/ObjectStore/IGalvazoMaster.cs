@@ -75,6 +75,21 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         string FileName { get; }
 
+        /// <summary>The extension of the current file, without its dot (e.g. "exb").</summary>
+        string FileType { get; }
+
+        /// <summary>The name of the current file without its extension.</summary>
+        string ShortName { get; }
+
+        /// <summary>When the document was stored, as the server writes it.</summary>
+        string CreationDateStr { get; }
+
+        /// <summary>The links from this document (end A) to the objects below it.</summary>
+        IGalvazoReadOnlyCollection<IGalvazoLinkObject> Children { get; }
+
+        /// <summary>The documents this one links to (end B of its links).</summary>
+        IEnumerable<IGalvazoMaster> AllLinkedMaster { get; }
+
         /// <summary>
         /// Whether the local file differs from the current iteration's file.
         /// </summary>

@@ -101,6 +101,18 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
  		IGalvazoClass RefClass{ get;}
 
         /// <summary>
+        /// The class of the object (RefClass, as IGalvazoObjectBase.RawClass names it for objects).
+        /// </summary>
+        new IGalvazoClass RawClass { get; }
+
+        /// <summary>
+        /// The structure below the object (the objects its links lead to, level by level, each once);
+        /// its leaves are the objects of the class (with subClasses: of the class or a class below it)
+        /// and, with recursive false, only the first level is followed.
+        /// </summary>
+        IGalvazoObjectNode QueryDown(string className, bool recursive, bool subClasses);
+
+        /// <summary>
         /// 检索总装（BOM）的子件（装配件及零部件）
         /// </summary>
         /// <param name="rolename">关联名称</param>

@@ -6,7 +6,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
     /// <summary>
     /// 定义所有的CAXCO对象的基础属性，功能同后台处理的CGalvazoObjectBase
     /// </summary>
-    public interface IGalvazoObjectBase
+    public interface IGalvazoObjectBase : SYDATO.A5.CAD.Integration.Common.IDisplayObject
     {
         #region PROPERTY
         /// <summary>

@@ -22,7 +22,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
         /// Class id of T, read from one lazily created instance of T; T must have a public
         /// parameterless constructor.
         /// </summary>
-        public static uint ClassID
+        public static short ClassID
         {
             get
             {
@@ -75,7 +75,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
         /// <param name="ClassID"></param>
         /// <param name="objectid"></param>
         /// <returns></returns>
-        public static IGalvazoObjectBase GetEntity(uint ClassID, int objectid)
+        public static IGalvazoObjectBase GetEntity(short ClassID, int objectid)
         {   
             string key = string.Format("{0}|{1}", ClassID.ToString(), objectid.ToString());
             if (!Cache.ContainsKey(key))

@@ -104,12 +104,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
                 if (!(node is TreeNodeBase)) break;
                 var tn = node as TreeNodeBase;
                 if (null == tn) break;
-                // Only entities of class 1019 can be dragged, and only while the retrieve engine
-                // exists, the node allows drag and drop, and at least one file is open; otherwise
-                // the drag stays cancelled and no drag image is set.
-                if (tn.Entity.ClassId != 1019) return;
-                if (SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine == null) return;
-                if (!tn.CanDragDrop || SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine.OpendFiles.Length == 0) return;
                 //模型树节点
                 if (tn.Entity == null && tn.Link == null)
                 {
@@ -120,6 +114,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
                     info.Data = tn.Tag;
                     break;
                 }
+                // Only entities of class 1019 can be dragged, and only while the retrieve engine
+                // exists, the node allows drag and drop, and at least one file is open; otherwise
+                // the drag stays cancelled and no drag image is set.
+                if (tn.Entity.ClassId != 1019) return;
+                if (SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine == null) return;
+                if (!tn.CanDragDrop || SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine.OpendFiles.Length == 0) return;
 
                 if (tn.Link == null)
                 {

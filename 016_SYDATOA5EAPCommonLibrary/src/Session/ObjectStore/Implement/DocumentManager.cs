@@ -164,7 +164,18 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             get
             {
                 var files = new MetaData("CheckedOutFiles");
-                foreach (var master in GetCheckedOutMasters()) files.AddValue(master.GetValueAsString("checkout_path"), master);
+                foreach (var master in GetCheckedOutMasters())
+                {
+                    // One record per checked-out file, as the checkout list shows it.
+                    var record = new MetaData(master.FileName);
+                    record.AddValue("docname", master.FileName);
+                    record.AddValue("type", master.FileType);
+                    record.AddValue("revision", master.CurrentIterator == null ? string.Empty : master.CurrentIterator.IteratorNo);
+                    record.AddValue("date", master.GetValueAsString("checkout_date"));
+                    record.AddValue("cappinfopath", master.GetValueAsString("checkout_path"));
+                    record.AddValue("master", master);
+                    files.AddValue(master.GetValueAsString("checkout_path"), record);
+                }
                 return files;
             }
         }

@@ -110,6 +110,25 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         public string FileName { get { return CurrentIterator == null ? string.Empty : CurrentIterator.GetValueAsString("file_name"); } }
 
+        public string FileType { get { return System.IO.Path.GetExtension(FileName).TrimStart('.'); } }
+
+        public string ShortName { get { return System.IO.Path.GetFileNameWithoutExtension(FileName); } }
+
+        public string CreationDateStr { get { return GetValueAsString("creation_date"); } }
+
+        public IGalvazoReadOnlyCollection<IGalvazoLinkObject> Children
+        {
+            get
+            {
+                var links = new GalvazoReadOnlyCollection<IGalvazoLinkObject>();
+                foreach (var link in RetrieveAllLinks().Where(l => l.RoleAObject != null && l.RoleAObject.ObjectKey == ObjectKey && !(l.RoleBObject is IGalvazoRevision)))
+                    links.Add(link.ObjectKey, link);
+                return links;
+            }
+        }
+
+        public IEnumerable<IGalvazoMaster> AllLinkedMaster { get { return Children.Select(l => l.RoleBObject).OfType<IGalvazoMaster>().ToList(); } }
+
         /// <summary>Compares the file's CRC with the one the vault keeps for the current iteration.</summary>
         public bool IsFileChanged(string filePath)
         {
@@ -138,6 +157,15 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         public GalvazoIterator(short ClassID, int ObjectID) : base(ClassID, ObjectID) { }
 
         public string IteratorNo { get { return GetValueAsString("iteration_no"); } }
+
+        public long Size
+        {
+            get
+            {
+                var file = new System.IO.FileInfo(System.IO.Path.Combine(((GalvazoSession)EAPLibEngine.Instance.CurSession).PlmSession.get_vault().vault_path, GetValueAsString("vault_file")));
+                return file.Exists ? file.Length : 0;
+            }
+        }
 
         /// <summary>The revision this iteration belongs to: the object at end A of its link.</summary>
         public IGalvazoRevision Revision { get { return RetrieveRoleBRelations(null).OfType<IGalvazoRevision>().FirstOrDefault(); } }

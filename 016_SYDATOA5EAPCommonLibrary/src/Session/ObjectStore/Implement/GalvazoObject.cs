@@ -17,6 +17,38 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         public IGalvazoClass RefClass { get { return RawClass as IGalvazoClass; } }
 
+        IGalvazoClass IGalvazoObject.RawClass { get { return RefClass; } }
+
+        public IGalvazoObjectNode QueryDown(string className, bool recursive, bool subClasses)
+        {
+            IGalvazoClassBase target = EAPLibEngine.Instance.CurSession.MetaInfo.GetClassByName(className);
+            GalvazoStructureNode root = new GalvazoStructureNode(this, null);
+            HashSet<string> visited = new HashSet<string> { ObjectKey };
+            Queue<GalvazoStructureNode> queue = new Queue<GalvazoStructureNode>();
+            queue.Enqueue(root);
+            while (queue.Count > 0)
+            {
+                GalvazoStructureNode node = queue.Dequeue();
+                IGalvazoObject entity = node.Entity as IGalvazoObject;
+                if (entity == null || (node != root && IsOfClass(entity, target, subClasses))) continue;
+                foreach (IGalvazoLinkObject link in entity.RetrieveAllLinks())
+                {
+                    if (link.RoleAObject == null || link.RoleAObject.ObjectKey != entity.ObjectKey || link.RoleBObject == null || !visited.Add(link.RoleBObject.ObjectKey)) continue;
+                    GalvazoStructureNode child = new GalvazoStructureNode(link.RoleBObject, link);
+                    node.Children.Add(child);
+                    if (recursive || node == root) queue.Enqueue(child);
+                }
+            }
+            return root;
+        }
+
+        private static bool IsOfClass(IGalvazoObject entity, IGalvazoClassBase target, bool subClasses)
+        {
+            if (target == null) return false;
+            if (entity.ClassId == target.ClassId) return true;
+            return subClasses && entity.RefClass != null && entity.RefClass.ChildOf(target.ClassId);
+        }
+
         private IGalvazoLinkObject NewLink(short LinkClassId, IGalvazoObject RoleAObject, IGalvazoObject RoleBObject, List<IGalvazoObjectProperty> LinkAttributes)
         {
             IGalvazoLinkObject link = ObjectStore.NewOneLevelLink((short)LinkClassId, RoleAObject, RoleBObject, LinkAttributes);
@@ -166,5 +198,38 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         public IGalvazoObject Entity { get; }
         public IGalvazoLinkObject Link { get; }
+
+        /// <summary>A node of a server graph carries no nodes below it.</summary>
+        public IEnumerable<IGalvazoObjectNode> GetLeafNodes(Func<IGalvazoObjectNode, bool> condition) { return new IGalvazoObjectNode[0]; }
+    }
+
+    /// <summary>A node of the structure IGalvazoObject.QueryDown walks: the object, its link and the nodes below it.</summary>
+    internal class GalvazoStructureNode : IGalvazoObjectNode
+    {
+        public GalvazoStructureNode(IGalvazoObject entity, IGalvazoLinkObject link)
+        {
+            Entity = entity;
+            Link = link;
+            Children = new List<GalvazoStructureNode>();
+        }
+
+        public IGalvazoObject Entity { get; }
+        public IGalvazoLinkObject Link { get; }
+        public List<GalvazoStructureNode> Children { get; }
+
+        public IEnumerable<IGalvazoObjectNode> GetLeafNodes(Func<IGalvazoObjectNode, bool> condition)
+        {
+            foreach (GalvazoStructureNode child in Children)
+            {
+                if (child.Children.Count == 0)
+                {
+                    if (condition(child)) yield return child;
+                }
+                else
+                {
+                    foreach (IGalvazoObjectNode leaf in child.GetLeafNodes(condition)) yield return leaf;
+                }
+            }
+        }
     }
 }

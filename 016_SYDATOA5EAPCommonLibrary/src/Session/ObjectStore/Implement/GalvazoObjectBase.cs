@@ -84,9 +84,23 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         public string Name { get { return GetValueAsString("name"); } }
 
+        /// <summary>Raised when the object is deleted (as a display object of the views).</summary>
+        public event EventHandler Deleted;
+
+        /// <summary>Raised when the object's attributes are updated.</summary>
+        public event EventHandler PropertiesChanged;
+
+        /// <summary>The object has an attribute of that name.</summary>
+        public bool ContainsKey(string name) { return mClass.AttributeExists(name); }
+
+        /// <summary>Objects show no child objects in the list views; the trees follow their links.</summary>
+        public List<SYDATO.A5.CAD.Integration.Common.IDisplayObject> GetChildObjects() { return null; }
+
         public void TriggerEvent(GalvazoObjectEventArgs e)
         {
             if (OnObjectEvent != null) OnObjectEvent(this, e);
+            if (e.EventType == EnumObjectEventTypes.DeleteAfter && Deleted != null) Deleted(this, EventArgs.Empty);
+            if (e.EventType == EnumObjectEventTypes.UpdateAfter && PropertiesChanged != null) PropertiesChanged(this, EventArgs.Empty);
         }
 
         public string PrimaryAttributesAsString(string Seperator)
