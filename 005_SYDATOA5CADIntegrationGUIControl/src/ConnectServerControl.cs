@@ -46,6 +46,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             this.btnReConnect.TabIndex = 0;
             this.btnReConnect.Text = "重新连接";
             this.btnReConnect.UseVisualStyleBackColor = true;
+            this.btnReConnect.Click += (sender, e) => new Commands.ReConnectServer().Run();
             // 
             // 自身
             // 

@@ -51,7 +51,16 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
         }
 
-        public FavoriteFolder FavoriteFolder { get; private set; }
+        public FavoriteFolder FavoriteFolder
+        {
+            get
+            {
+                if (desktop == null) { IDisplayFolder root = DesktopFolder; }
+                return favoriteFolder;
+            }
+            private set { favoriteFolder = value; }
+        }
+        private FavoriteFolder favoriteFolder;
 
         public WorkDirectory WorkDirectory
         {
@@ -81,7 +90,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         /// <summary>Writes the favourites (folders and favoured documents) to the configuration folder.</summary>
         public void SaveFavariteData()
         {
-            if (FavoriteFolder == null) return;
+            if (favoriteFolder == null) return;
             Directory.CreateDirectory(Path.GetDirectoryName(FavoriteDataFile));
             using (FileStream stream = File.Create(FavoriteDataFile))
                 new BinaryFormatter().Serialize(stream, FavoriteFolder);

@@ -85,8 +85,10 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             if (PropertiesChanged != null) PropertiesChanged(this, EventArgs.Empty);
         }
 
+        [field: NonSerialized]
         public event EventHandler Deleted;
 
+        [field: NonSerialized]
         public event EventHandler PropertiesChanged;
 
         public override bool Equals(object obj)

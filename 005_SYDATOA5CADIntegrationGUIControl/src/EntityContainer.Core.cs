@@ -47,6 +47,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 if (ReferenceEquals(mSelectedObject, value)) return;
                 if (mSelectedObject != null) mSelectedObject.OnObjectEvent -= SelectedObject_OnObjectEvent;
                 mSelectedObject = value;
+                SelectedFileHost = value != null && !(value is IGalvazoMaster) && CanBeFileHost(value) ? value : null;
                 mSelectedObjects = null;
                 mSelectedMappers = null;
                 if (mSelectedObject != null) mSelectedObject.OnObjectEvent += SelectedObject_OnObjectEvent;
@@ -348,6 +349,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 path = Path.Combine(EAPEntry.Instance.EAPApplication.EAPPathUtility.TempFilePath, master.FileName);
                 if (File.Exists(path)) File.SetAttributes(path, FileAttributes.Normal);
                 manager.DownloadIterationFile(master.CurrentIterator, path, false);
+                master.CurrentIterator.CreateRecordFile(path);
             }
             return path;
         }
@@ -359,7 +361,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             if (SelectedMasterChanged != null) SelectedMasterChanged(this, EventArgs.Empty);
         }
 
-        [EAPClassBehaviorAuthorityttribute("DocumentBehavior", "CheckOut", "")]
         public bool Checkout()
         {
             if (!CanCheckOut()) return false;
@@ -372,7 +373,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         public bool CheckOut(string localfileName)
         {
             if (SelectedMaster == null && !string.IsNullOrEmpty(localfileName))
-                SelectedObject = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(Path.GetFileName(localfileName));
+                SelectedObject = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(localfileName);
             if (!CanCheckOut()) return false;
             bool done = string.IsNullOrEmpty(localfileName)
                 ? SelectedMaster.CheckOut(false, EnumTransactionMode.RequireNew)
@@ -381,7 +382,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             return done;
         }
 
-        [EAPClassBehaviorAuthorityttribute("DocumentBehavior", "CheckIn", "")]
         public bool CheckIn()
         {
             if (!CanCheckIn()) return false;
@@ -390,7 +390,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             return done;
         }
 
-        [EAPClassBehaviorAuthorityttribute("DocumentBehavior", "CancelCheckOut", "")]
         public bool CancelCheckout()
         {
             if (SelectedMaster == null || !SelectedMaster.IsCheckOut) return false;
@@ -457,7 +456,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             return true;
         }
 
-        [EAPClassBehaviorAuthorityttribute("FolderBehavior", "CheckOut", "")]
         public bool FolderCheckout()
         {
             bool done = EAPEntry.Instance.CurrentSession.DocumentManager.FolderCheckout(SelectedObject);
@@ -482,7 +480,6 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
         }
 
-        [EAPClassBehaviorAuthorityttribute("LotHandleDocumentBehavior", "LotInputDocument", "")]
         public bool ImportLocalFolder()
         {
             string folder = AskFolder();
@@ -533,13 +530,13 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             return files.Length == 1 && ImportFileAsPart(files[0]);
         }
 
-        /// <summary>Each file becomes a document of the selected object, of the class its type maps to.</summary>
+        /// <summary>Each file becomes a document of the selected object, of the class its extension maps to.</summary>
         private bool ImportFiles(string[] files)
         {
             if (files == null || files.Length == 0) return false;
-            List<IGalvazoMaster> masters = EAPEntry.Instance.CurrentSession.DocumentManager.AutoInputFiles(SelectedObject, "Document", files);
+            List<IGalvazoMaster> masters = files.Select(f => EAPEntry.Instance.CurrentSession.DocumentManager.AutoInputFile(SelectedObject, f)).ToList();
             RefreshEntity();
-            return masters != null && masters.Count > 0;
+            return masters.All(m => m != null);
         }
 
         /// <summary>The file goes in as the document of a new child part of the selected part.</summary>
@@ -634,8 +631,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         }
 
         /// <summary>
-        /// Gives the files open in the CAD program that are not checked out and whose documents have
-        /// a newer file on the server their latest file, and answers their names.
+        /// Gives the files open in the CAD program that were written from a document (their record
+        /// file names the iteration), are not checked out and have a newer iteration on the server
+        /// that iteration's file, and answers their names.
         /// </summary>
         public string[] ReplaceLastestFiles()
         {
@@ -644,13 +642,13 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             IDocmentManager manager = EAPEntry.Instance.CurrentSession.DocumentManager;
             foreach (ICxCADFile file in EAPEntry.Instance.RetrieveEngine.OpendFiles)
             {
-                IGalvazoMaster master = manager.GetMaster(Path.GetFileName(file.FullName));
-                if (master == null || master.IsCheckOut) continue;
-                IGalvazoIterator local = manager.GetIetrator(file.FullName);
-                if (local != null && local.IteratorNo == master.CurrentIterator.IteratorNo) continue;
+                IGalvazoIterator local = MasterExtension.GetRecordedIterator(file.FullName);
+                IGalvazoMaster master = local == null ? null : local.Master;
+                if (master == null || master.IsCheckOut || local.ObjectId == master.CurrentIterator.ObjectId) continue;
                 file.Close();
                 if (File.Exists(file.FullName)) File.SetAttributes(file.FullName, FileAttributes.Normal);
                 manager.DownloadIterationFile(master.CurrentIterator, file.FullName, false);
+                master.CurrentIterator.CreateRecordFile(file.FullName);
                 EAPEntry.Instance.RetrieveEngine.OpenFile(file.FullName);
                 replaced.Add(file.FullName);
             }

@@ -672,7 +672,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
 
             // An object can host files only when the document manager allows attaching files and
             // its class does not derive directly from "Document".
-            return EAPEntry.Instance.CurrentSession.DocumentManager.CanAttachFile(obj) && !obj.RawClass.SuperClass.ClassName.Equals("Document");
+            return EAPEntry.Instance.CurrentSession.DocumentManager.CanAttachFile(obj) && (obj.RawClass.SuperClass == null || !obj.RawClass.SuperClass.ClassName.Equals("Document"));
         }
 
         #region FileLifecycleHandler

@@ -95,12 +95,14 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         }
 
         /// <summary>
-        /// 文档属性修改
+        /// 文档属性修改（订阅者不随收藏保存）
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler PropertiesChanged;
         /// <summary>
-        /// 文档删除
+        /// 文档删除（订阅者不随收藏保存）
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler Deleted;
 
         /// <summary>

@@ -5,11 +5,13 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using SYDATO.A5.CAD.Integration.Common;
 using SYDATO.A5.CAD.Integration.GUI.Controls.Config;
 using SYDATO.A5.CAD.Integration.GUI.Controls.Controls;
 using SYDATO.A5.EAP.CommonLibrary;
 using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
+using IDictionary = SYDATO.A5.CAD.Integration.Common.IDictionary;
 
 namespace SYDATO.A5.CAD.Integration.GUI.Controls
 {
@@ -114,22 +116,36 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
     }
 
     /// <summary>
-    /// The CAD files as the file commands see them: the selected (by default the active) file,
-    /// and its document as a file-master container.
+    /// The CAD file the shell works on, and its master in the platform: the master whose checked-out
+    /// file it is.
     /// </summary>
     public class CADFileContainer : ICADFileContainer
     {
-        private ICxCADFile selectedFile;
-        private EntityContainer master;
+        private ICxCADFile mSelectedFile;
+        private EntityContainer mFileMaster;
 
-        public bool EnableSave { get { return SelectedFile != null && (SelectedFile.IsNew || SelectedFile.Changed); } }
+        public event EventHandler CADFileEnvironmentChanged;
 
-        public bool IsActivePropertyContainer { get { return false; } }
+        public bool EnableSave
+        {
+            get { return SelectedFile != null && !SelectedFile.ReadOnly && (SelectedFile.IsNew || SelectedFile.Changed); }
+        }
 
+        public bool IsActivePropertyContainer
+        {
+            get { return SelectedFileMaster != null && SelectedFileMaster.SelectedMaster != null; }
+        }
+
+        /// <summary>Setting another file forgets the master found for the one before.</summary>
         public ICxCADFile SelectedFile
         {
-            get { return selectedFile ?? (EAPEntry.Instance.RetrieveEngine == null ? null : EAPEntry.Instance.RetrieveEngine.ActiveFile); }
-            set { selectedFile = value; master = null; }
+            get { return mSelectedFile; }
+            set
+            {
+                mSelectedFile = value;
+                mFileMaster = null;
+                if (CADFileEnvironmentChanged != null) CADFileEnvironmentChanged(this, EventArgs.Empty);
+            }
         }
 
         public ICxCADFile[] SelectedFiles { get; set; }
@@ -138,90 +154,160 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
         public ICxCADFile ParentFile { get; set; }
 
-        /// <summary>The document the selected file was checked out from (or stored as), in an entity container.</summary>
+        /// <summary>
+        /// Null for no file or a file never saved; else a container whose SelectedMaster is the
+        /// master checked out to this file (null when the file is no checked-out document).
+        /// </summary>
         public IFileMasterContainer SelectedFileMaster
         {
             get
             {
-                if (SelectedFile == null) return null;
-                if (master == null)
+                if (SelectedFile == null || SelectedFile.IsNew || string.IsNullOrEmpty(SelectedFile.FullName))
                 {
-                    IDocmentManager manager = EAPEntry.Instance.CurrentSession.DocumentManager;
-                    IGalvazoMaster document = manager.GetDocumentByCheckOutFile(SelectedFile.FullName) ?? manager.GetMaster(Path.GetFileName(SelectedFile.FullName));
-                    master = new EntityContainer { SelectedObject = document };
+                    return null;
                 }
-                return master;
+                if (mFileMaster == null)
+                {
+                    mFileMaster = new EntityContainer();
+                    mFileMaster.SelectedObject = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(SelectedFile.FullName);
+                }
+                return mFileMaster;
             }
         }
 
-        /// <summary>The content (view or pad) that was active last.</summary>
-        public object ActiveSelectedContent
+        public void ActiveSelectedFile()
         {
-            get { return SYDATO.A5.CAD.Integration.GUI.Core.WorkBench.WorkbenchSingleton.Workbench.ActiveContent; }
+            SelectedFile.Active();
         }
 
-        public void ActiveSelectedFile() { if (SelectedFile != null) SelectedFile.Active(); }
+        public void SaveSelectedFile()
+        {
+            SelectedFile.Save();
+        }
 
-        public void SaveSelectedFile() { FileUtility.Instance.SaveFile(SelectedFile); }
-
+        /// <summary>Asks for a path and a save type among the file's, then saves the file there.</summary>
         public void SaveAsSelectedFile()
         {
-            if (SelectedFile == null) return;
+            string[] types = (SelectedFile.SaveTypes ?? new string[0]).Where(each => each != null).ToArray();
             using (SaveFileDialog dialog = new SaveFileDialog())
             {
                 dialog.FileName = SelectedFile.Name;
-                if (dialog.ShowDialog() == DialogResult.OK) SelectedFile.SaveAs(dialog.FileName);
+                dialog.Filter = string.Join("|", types.Select(each => each + "|" + FilterPattern(each)));
+                if (dialog.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                if (dialog.FilterIndex > 0 && dialog.FilterIndex <= types.Length)
+                {
+                    SelectedFile.SaveType = types[dialog.FilterIndex - 1];
+                }
+                SelectedFile.SaveAs(dialog.FileName);
             }
+            mFileMaster = null;
         }
 
-        public void CloseSelectedFile() { if (SelectedFile != null) SelectedFile.Close(); }
+        /// <summary>"AutoCAD 2007 DXF(*.dxf)" gives "*.dxf".</summary>
+        private static string FilterPattern(string saveType)
+        {
+            int start = saveType.LastIndexOf('(');
+            return start < 0 ? "*.*" : saveType.Substring(start + 1).TrimEnd(')', ' ');
+        }
 
-        /// <summary>Replaces the selected child file of the parent file by one the user picks.</summary>
+        public void CloseSelectedFile()
+        {
+            SelectedFile.Close(false);
+            SelectedFile = null;
+        }
+
+        /// <summary>Replaces the selected child file of the parent file with one the user picks.</summary>
         public void ReplaceSelectedChildFile()
         {
-            if (ParentFile == null || SelectedFile == null) return;
             using (OpenFileDialog dialog = new OpenFileDialog())
-                if (dialog.ShowDialog() == DialogResult.OK) ParentFile.ReplaceChildFile(SelectedFile.FullName, dialog.FileName);
+            {
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    ParentFile.ReplaceChildFile(SelectedFile.FullName, dialog.FileName);
+                }
+            }
         }
 
         public void DeleteSelectedChildFile()
         {
-            if (ParentFile != null && SelectedFile != null) ParentFile.DeleteChildFile(SelectedFile.FullName);
+            ParentFile.DeleteChildFile(SelectedFile.FullName);
         }
 
         public void Clear()
         {
-            selectedFile = null;
+            SelectedFile = null;
             SelectedFiles = null;
+            SelectableObjects = null;
             ParentFile = null;
-            master = null;
         }
 
-        public void DragDrop(object Data) { if (SelectedFile != null) SelectedFile.DragDrop(Data); }
+        /// <summary>
+        /// A part dragged from a tree onto the drawing ("@:classId|objectId", with "-linkClassId|linkId"
+        /// when dragged through a link): its attributes are written into the drawing's title block,
+        /// each under the title field that the drawing map (Syscfg\CommAppcfg\propnamemap.xml in the
+        /// configuration folder) gives it.
+        /// </summary>
+        public void DragDrop(object Data)
+        {
+            string data = Data as string;
+            if (SelectedFile == null && EAPEntry.Instance.RetrieveEngine != null)
+            {
+                SelectedFile = EAPEntry.Instance.RetrieveEngine.ActiveFile;
+            }
+            if (string.IsNullOrEmpty(data) || !data.StartsWith("@:") || SelectedFile == null)
+            {
+                return;
+            }
+            string[] entity = data.Substring(2).Split('-')[0].Split('|');
+            IGalvazoObject part = EAPEntry.Instance.CurrentSession.ObjectStore.RetrieveObject(short.Parse(entity[0]), int.Parse(entity[1])) as IGalvazoObject;
+            if (part == null)
+            {
+                ExMessage.Information("未找到拖入的对象。");
+                return;
+            }
+            IDictionary title = new SYDATO.A5.Collection.Dictionary();
+            XmlDocument map = new XmlDocument();
+            map.XmlResolver = null;
+            map.Load(Path.Combine(EAPEntry.Instance.EAPApplication.EAPPathUtility.EAPConfigurationPath, @"Syscfg\CommAppcfg", "propnamemap.xml"));
+            foreach (XmlElement each in map.SelectNodes("/MAPS/MAP"))
+            {
+                string moniker = each.GetAttribute("moniker");
+                if (!title.ContainsKey(each.GetAttribute("name")) && part.RawClass.AttributeExists(moniker))
+                {
+                    title.Add(each.GetAttribute("name"), part.GetValueAsString(moniker));
+                }
+            }
+            if (!SelectedFile.UpdateBlockTitle(title))
+            {
+                ExMessage.Error("更新标题栏失败。");
+            }
+        }
 
-        /// <summary>Writes the attributes of the selected document's part into the selected file.</summary>
+        /// <summary>Writes the master's part into the file's title block, as a drag of that part does.</summary>
         public bool UpdateFileParaByPart()
         {
-            EntityContainer container = SelectedFileMaster as EntityContainer;
-            if (container == null || container.SelectedObject == null) return false;
-            foreach (IGalvazoLinkObject link in container.SelectedObject.RetrieveAllLinks())
-                if (link.RoleAObject.ClassName == "Part") return link.RoleAObject.UpdateFile(SelectedFile);
-            return false;
+            if (SelectedFileMaster == null || SelectedFileMaster.SelectedMaster == null)
+            {
+                return false;
+            }
+            return ((EntityContainer)SelectedFileMaster).UpdateFileParaByPart();
         }
 
         /// <summary>Writes the properties the selected file holds into its document's part.</summary>
         public bool UpdatePartByFilePara()
         {
             EntityContainer container = SelectedFileMaster as EntityContainer;
-            if (container == null || container.SelectedMaster == null || SelectedFile == null) return false;
+            if (container == null || container.SelectedMaster == null) return false;
             foreach (IGalvazoLinkObject link in container.SelectedObject.RetrieveAllLinks())
                 if (link.RoleAObject.ClassName == "Part")
                     return EAPEntry.Instance.CurrentSession.DocumentManager.UpdatePartByDocument(link.RoleAObject, container.SelectedMaster, SelectedFile.FullName, EnumTransactionMode.None);
             return false;
         }
-
-        public event EventHandler CADFileEnvironmentChanged;
     }
+
 
     /// <summary>The CAD file commands' view of the CAD program: the active file and its container.</summary>
     public class CurrentFileContainer

@@ -32,5 +32,14 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             File.WriteAllText(record, string.Format("{0}|{1}|{2}", iterator.ClassId, iterator.ObjectId, iterator.IteratorNo));
             File.SetAttributes(record, FileAttributes.Hidden);
         }
+
+        /// <summary>The iteration a local file was written from, as its record file (file.cxfs) names it; null without one.</summary>
+        public static IGalvazoIterator GetRecordedIterator(string path)
+        {
+            string record = path + ".cxfs";
+            if (!File.Exists(record)) return null;
+            string[] key = File.ReadAllText(record).Split('|');
+            return EAPEntry.Instance.CurrentSession.ObjectStore.RetrieveObject(short.Parse(key[0]), int.Parse(key[1])) as IGalvazoIterator;
+        }
     }
 }

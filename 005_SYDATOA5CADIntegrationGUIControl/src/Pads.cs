@@ -40,6 +40,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         public bool InitializeUI()
         {
             tree = new T();
+            // Nodes are dragged onto the CAD drawing through the tree's drag source.
+            new Infragistics.Win.UltraWinTree.DragDropManager(new SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop.WinTreeDragSource(tree));
             tree.SelectedNodeChanged += (s, e) => OnSelectedNodeChanged();
             tree.MouseUp += Tree_MouseUp;
             EntityContainer.RefreshContainer += (s, e) => { if (EntityContainer.select_node == null) tree.RefreshRootNodes(); };

@@ -1,9 +1,13 @@
 /*
- * Stand-in for the INI-file calls of Windows' kernel32.dll, which Mono lacks:
- * GetPrivateProfileString and WritePrivateProfileString on a plain "[section] key=value" file.
- * Strings arrive as UTF-8 (Mono's default marshalling). Built as libkernel32.so beside the
- * controls part (005), whose option page keeps its settings in SYDATO.A5.AddOn.ini.
+ * Stand-in for the calls of Windows' kernel32.dll that the controls part (005) makes and Mono
+ * lacks: GetPrivateProfileString and WritePrivateProfileString on a plain "[section] key=value"
+ * file, and LoadLibrary/GetProcAddress (a library "X.dll" is libX.so beside this one).
+ * Strings arrive as UTF-8 (Mono's default marshalling). Built as libkernel32.so beside 005 (a dll
+ * map there sends "Kernel32" here too); its option page keeps its settings in SYDATO.A5.AddOn.ini.
  */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <libgen.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -93,4 +97,23 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     fclose(f);
     free(text);
     return 1;
+}
+
+/* Loads "X.dll" (or "X") as libX.so from the folder this library was loaded from; answers its handle or NULL. */
+void *LoadLibrary(const char *name)
+{
+    Dl_info self;
+    char folder[1024], base[256], path[1400];
+    if (!dladdr((void *)LoadLibrary, &self) || !self.dli_fname) return NULL;
+    snprintf(folder, sizeof folder, "%s", self.dli_fname);
+    snprintf(base, sizeof base, "%s", name);
+    size_t n = strlen(base);
+    if (n > 4 && strcasecmp(base + n - 4, ".dll") == 0) base[n - 4] = 0;
+    snprintf(path, sizeof path, "%s/lib%s.so", dirname(folder), base);
+    return dlopen(path, RTLD_NOW);
+}
+
+void *GetProcAddress(void *module, const char *name)
+{
+    return module ? dlsym(module, name) : NULL;
 }

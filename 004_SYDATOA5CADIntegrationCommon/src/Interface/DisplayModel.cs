@@ -44,7 +44,7 @@ namespace SYDATO.A5.CAD.Integration.Common.Interface
     [Serializable]
     public sealed class FolderType
     {
-        public static readonly FolderType FavoriteFolder = new FolderType(0, "收藏夹", false);
+        public static readonly FolderType FavoriteFolder = new FolderType(0, "收藏夹", true);
         public static readonly FolderType FileFolder = new FolderType(1, "文件夹", false);
         public static readonly FolderType OpenedFilesFolder = new FolderType(-1, "最近打开的文件", true);
         public static readonly FolderType WorkDirectory = new FolderType(-2, "工作目录", true);

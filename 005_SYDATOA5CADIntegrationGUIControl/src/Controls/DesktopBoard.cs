@@ -118,7 +118,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             if (folders.SelectedNode != null) folders.SelectedNode.Expand();
         }
 
-        public bool EnableRenameSelectedFolder { get { return SelectedFolder != null && !SelectedFolder.ReadOnly && !SelectedFolder.Internal; } }
+        public bool EnableRenameSelectedFolder { get { return SelectedFavorite != null && SelectedFavorite.Parent is FavoriteFolder; } }
 
         public void RenameSelectedFolder()
         {
@@ -254,15 +254,17 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             EAPEntry.Instance.RetrieveEngine.ActiveFile.InsertChildFile((ListView.SelectedObject as EAPLocalFile).FullName);
         }
 
-        /// <summary>Replaces the selected local files that are not checked out with their documents' latest files.</summary>
+        /// <summary>Replaces the selected local files written from a document (see the record files) that is not checked out with its latest file.</summary>
         public void UpdateToLastest()
         {
             foreach (EAPLocalFile file in ListView.SelectedObjects.OfType<EAPLocalFile>())
             {
-                IGalvazoMaster master = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(file.Name);
+                IGalvazoIterator local = MasterExtension.GetRecordedIterator(file.FullName);
+                IGalvazoMaster master = local == null ? null : local.Master;
                 if (master == null || master.IsCheckOut) continue;
                 if (File.Exists(file.FullName)) File.SetAttributes(file.FullName, FileAttributes.Normal);
                 EAPEntry.Instance.CurrentSession.DocumentManager.DownloadIterationFile(master.CurrentIterator, file.FullName, false);
+                master.CurrentIterator.CreateRecordFile(file.FullName);
                 file.Refresh();
             }
             ShowFolder(SelectedFolder);

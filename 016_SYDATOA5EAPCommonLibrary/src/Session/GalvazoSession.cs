@@ -175,7 +175,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session
             }
         }
 
-        public string CheckOutDirectory { get { return Path.Combine(WorkDirectory, "CheckOut"); } }
+        /// <summary>Where documents are checked out to: the "checkout~~" folder that the desktop lists and the add-ons recognise.</summary>
+        public string CheckOutDirectory { get { return Path.Combine(EAPEntry.Instance.EAPApplication.EAPPathUtility.EAPTempPath, "checkout~~"); } }
 
         /// <summary>Asks the server for the application's licence; the trial message comes back by ref.</summary>
         public bool GetLicense(ref string trialMessage)

@@ -5,6 +5,7 @@ using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
 using SYDATO.A5.EAP.CommonLibrary.Exhibit.Utility;
 namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
+    [System.Serializable]
     public class GalvazoLinkObject : GalvazoObjectBase, IGalvazoLinkObject
     {
         private ICxOtlLink mRawObject = null;

@@ -9,6 +9,7 @@ using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
 namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
     /// <summary>A document master: its revisions and iterations, and check-out, check-in and cancel on the server.</summary>
+    [Serializable]
     public class GalvazoMaster : GalvazoObject, IGalvazoMaster
     {
         public GalvazoMaster(ICxOtlObject RawObject) : base(RawObject) { }
@@ -150,6 +151,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
     }
 
     /// <summary>One iteration (a stored file) of a document revision.</summary>
+    [Serializable]
     public class GalvazoIterator : GalvazoObject, IGalvazoIterator
     {
         public GalvazoIterator(ICxOtlObject RawObject) : base(RawObject) { }
@@ -182,6 +184,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
     /// <summary>The stored file of an iteration, fetched whole from the vault; the server streams no buffers.</summary>
+    [Serializable]
     public class GalvazoFile : GalvazoObject, IGalvazoFile
     {
         public GalvazoFile(ICxOtlObject RawObject) : base(RawObject) { }

@@ -7,6 +7,7 @@ using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
 namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
     /// <summary>A stored object that can be linked to others and asked for its related objects by role.</summary>
+    [Serializable]
     public class GalvazoObject : GalvazoObjectBase, IGalvazoObject
     {
         public GalvazoObject(ICxOtlObject RawObject) : base(RawObject) { }

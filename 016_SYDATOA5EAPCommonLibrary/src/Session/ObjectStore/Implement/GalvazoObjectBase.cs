@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Interop.EAPLib;
 using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
 
@@ -10,8 +11,17 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
     /// Base of every stored object: wraps the server object and keeps its attribute values on the
     /// client until Insert or Update sends them. Values are read from the server on first use.
     /// </summary>
-    public class GalvazoObjectBase : IGalvazoObjectBase
+    [Serializable]
+    public class GalvazoObjectBase : IGalvazoObjectBase, ISerializable
     {
+        /// <summary>An object is saved (e.g. in the desktop's favourites) as its class and id, and read back from the server.</summary>
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.SetType(typeof(GalvazoObjectKey));
+            info.AddValue("ClassId", ClassId);
+            info.AddValue("ObjectId", ObjectId);
+        }
+
         private readonly ICxOtlIdentifierObject mRawObject;
         private readonly IGalvazoClassBase mClass;
         private Dictionary<string, IGalvazoObjectProperty> mAttributes = null;
@@ -256,6 +266,19 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             var clone = ObjectStore.NewObject(ClassName);
             foreach (var property in Attributes.Values) clone.SetValue(property.PropertyName, property.PropertyValue);
             return clone;
+        }
+    }
+
+    /// <summary>A saved object: its class and id; reading it back retrieves the object from the server.</summary>
+    [Serializable]
+    internal class GalvazoObjectKey : IObjectReference
+    {
+        public short ClassId;
+        public int ObjectId;
+
+        public object GetRealObject(StreamingContext context)
+        {
+            return EAPLibEngine.Instance.CurSession.ObjectStore.RetrieveObject(ClassId, ObjectId);
         }
     }
 }

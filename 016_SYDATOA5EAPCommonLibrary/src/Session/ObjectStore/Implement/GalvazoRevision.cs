@@ -4,6 +4,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
     /// A revision object that reaches its master record and iterations through link classes named
     /// after its own class.
     /// </summary>
+    [System.Serializable]
     public class GalvazoRevision : GalvazoObject, IGalvazoRevision
 {
     string mRevisionNo = string.Empty;
