@@ -367,11 +367,12 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
 
         /// <summary>
         /// 环境
+        /// The engine sets it here; every operation reads it from EAPEntry, so it is kept there.
         /// </summary>
         public ICxCADRetrieveEngine RetrieveEngine
         {
-            get;
-            set;
+            get { return EAPEntry.Instance.RetrieveEngine; }
+            set { EAPEntry.Instance.RetrieveEngine = value; }
         }
 
         /// <summary>
@@ -383,38 +384,26 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
             List<string> list = new List<string>();
             foreach (IViewContent content in WorkbenchSingleton.Workbench.ViewContentCollection)
             {
-                if ((content as FileDisplayWrapper) != null && (content as FileDisplayWrapper).ParentContainer != null)
+                // Only a file view with a container holds a selection; other views are passed over.
+                if ((content as FileDisplayWrapper) == null || (content as FileDisplayWrapper).ParentContainer == null)
                 {
-                    if ((content as FileDisplayWrapper).ParentContainer.SelectedObject != null)
-                    {
-                        break;
-                    }
-                    else
-                    {
-                        return new string[0];
-                    }
+                    continue;
                 }
-                else
+                if ((content as FileDisplayWrapper).ParentContainer.SelectedObject == null)
                 {
-                    if (WorkbenchSingleton.Workbench == null)
-                    {
-                        return new string[0];
-                    }
-                    else
-                    {
-                        if (((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ClassId != 1006)
-                        {
-                            break;
-                        }
-                        string simpleClassID = ((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ClassId.ToString();
-                        string simpleFullName = ((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ObjectId.ToString();
-                        string fullName = simpleClassID + ";" + simpleFullName;
-                        list.Add(fullName);
-                        break;
-                    }
+                    return new string[0];
                 }
+                if (((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ClassId != 1006)
+                {
+                    break;
+                }
+                string simpleClassID = ((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ClassId.ToString();
+                string simpleFullName = ((content as FileDisplayWrapper).ParentContainer.SelectedObject as IGalvazoObjectBase).ObjectId.ToString();
+                string fullName = simpleClassID + ";" + simpleFullName;
+                list.Add(fullName);
+                break;
             }
-            return null;
+            return list.ToArray();
         }
 
         /// <summary>
@@ -488,7 +477,7 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
                 }
 
                 filename = EAPEntry.Instance.RetrieveEngine.ActiveFile.FullName;
-                return Directory.Exists(Path.GetFileName(filename));
+                return File.Exists(filename);
             }
             else
             {
@@ -695,7 +684,7 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
         {
             // Links obj to Master through the DocumentExternRef link class, which is looked up by
             // name on every call.
-            uint dupplicatedClassId = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName("DocumentExternRef").ClassId;
+            short dupplicatedClassId = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName("DocumentExternRef").ClassId;
             {
                 obj.LinkToRoleAObject(dupplicatedClassId, Master, null);
             }

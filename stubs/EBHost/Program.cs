@@ -29,6 +29,8 @@ namespace SYDATO.Stubs.EBHost
         static ICxCADRetrieveEngine engine;
         static Bridge bridge;
         static readonly HashSet<Form> answered = new HashSet<Form>();
+        static readonly HashSet<Form> announced = new HashSet<Form>();
+        static readonly HashSet<Form> watched = new HashSet<Form>();
 
         [STAThread]
         static int Main(string[] args)
@@ -285,13 +287,19 @@ namespace SYDATO.Stubs.EBHost
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 if (!form.Visible || !form.Modal || !answered.Add(form)) continue;
+                // A dialog shown again (the shell's workbench) is announced and answered again.
+                if (watched.Add(form))
+                    form.VisibleChanged += (s, e) => { if (!((Form)s).Visible) { answered.Remove((Form)s); announced.Remove((Form)s); } };
                 var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 string message = text != null ? (string)text.GetValue(form)
                     : string.Join(" ", Controls(form).OfType<Label>().Select(l => l.Text));
-                Console.WriteLine("dialog [{0}] {1} ({2})", form.Text, message,
-                    string.Join("/", Controls(form).OfType<Button>().Select(b => b.Text)));
+                if (announced.Add(form))
+                    Console.WriteLine("dialog [{0}] {1} ({2})", form.Text, message,
+                        string.Join("/", Controls(form).OfType<Button>().Select(b => b.Text)));
                 string line = Console.ReadLine();
                 Console.WriteLine("> " + line);
+                Form acted = form;
+                if (Ui.Act(form, line, () => answered.Remove(acted))) continue;
                 string[] w = (line ?? "").Trim().Split(new[] { ' ' }, 3);
                 DialogResult result;
                 if (w[0] != "answer" || w.Length < 2 || !Enum.TryParse(w[1], true, out result))
@@ -299,9 +307,26 @@ namespace SYDATO.Stubs.EBHost
                     Console.WriteLine("not an answer: Cancel");
                     result = DialogResult.Cancel;
                 }
-                var box = Controls(form).OfType<TextBox>().FirstOrDefault();
+                var boxes = Controls(form).OfType<TextBox>().ToList();
                 Form f = form;
-                Action close = () => { if (box != null && w.Length > 2) box.Text = w[2]; f.DialogResult = result; };
+                Action close = () =>
+                {
+                    // With several text boxes, TEXT gives them their texts in order, split at ';'.
+                    string[] texts = w.Length < 3 ? new string[0] : boxes.Count > 1 ? w[2].Split(';') : new[] { w[2] };
+                    for (int i = 0; i < texts.Length && i < boxes.Count; i++) boxes[i].Text = texts[i];
+                    // OK on a dialog whose accept button does its own work (a login) clicks that button;
+                    // if the dialog stays open, the next line answers it again.
+                    if (result == DialogResult.OK && f.AcceptButton != null && f.AcceptButton.DialogResult == DialogResult.None)
+                    {
+                        f.AcceptButton.PerformClick();
+                        if (f.Visible)
+                        {
+                            Console.WriteLine("dialog [{0}] stays: {1}", f.Text, string.Join(" ", Controls(f).OfType<Label>().Select(l => l.Text)));
+                            answered.Remove(f);
+                        }
+                    }
+                    else f.DialogResult = result;
+                };
                 if (f.InvokeRequired) f.BeginInvoke(close); else close();
             }
         }

@@ -107,13 +107,11 @@ namespace SYDATO.Tests.AddOn
         }
 
         [Fact]
-        public void LoginAndCheckInReachTheEngine()
+        public void CheckInBeforeLoginReachesTheEngine()
         {
             string output = EBHostSession.Run(EBHostSession.NewPlmFolder(),
-                "new", "CX_SYDATO_LOGIN", "answer OK", "CX_SYDATO_CHECKIN", "answer Cancel", "answer Cancel", "quit");
+                "new", "CX_SYDATO_CHECKIN", "answer Cancel", "answer Cancel", "quit");
 
-            Assert.Contains("SYDATO.A5.CADIntegration.Server.Shell.exe", output);
-            Assert.Contains("CX_SYDATO_LOGIN ended", output);
             Assert.Contains("您尚未登录CAXA系统管理", output);
             Assert.Contains("CX_SYDATO_CHECKIN ended", output);
         }

@@ -1,0 +1,2 @@
+// Namespaces the shell imports without using a type from them.
+namespace ExamClientAX { internal static class NamespaceMarker { } }
