@@ -31,6 +31,7 @@ namespace SYDATO.Stubs.EBHost
         static readonly HashSet<Form> answered = new HashSet<Form>();
         static readonly HashSet<Form> announced = new HashSet<Form>();
         static readonly HashSet<Form> watched = new HashSet<Form>();
+        static readonly System.Collections.Concurrent.BlockingCollection<string> input = new System.Collections.Concurrent.BlockingCollection<string>();
 
         [STAThread]
         static int Main(string[] args)
@@ -49,9 +50,16 @@ namespace SYDATO.Stubs.EBHost
             dialogs.Start();
             host.RunCommand = Run;
 
+            new Thread(() =>
+            {
+                string read;
+                while ((read = Console.ReadLine()) != null) input.Add(read);
+                input.CompleteAdding();
+            }) { IsBackground = true }.Start();
+
             LoadAddOn(addonFile);
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while ((line = ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -282,6 +290,21 @@ namespace SYDATO.Stubs.EBHost
         /// line: "answer RESULT [TEXT]" closes it with that DialogResult, TEXT going into its first
         /// text box. Any other line, or the end of the input, answers Cancel.
         /// </summary>
+        /// <summary>
+        /// The next command line, or null at the end of the input; the windows keep painting while
+        /// none has come.
+        /// </summary>
+        static string ReadLine()
+        {
+            string line;
+            while (!input.TryTake(out line, 50))
+            {
+                if (input.IsCompleted) return null;
+                Application.DoEvents();
+            }
+            return line;
+        }
+
         static void AnswerDialogs()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -296,7 +319,7 @@ namespace SYDATO.Stubs.EBHost
                 if (announced.Add(form))
                     Console.WriteLine("dialog [{0}] {1} ({2})", form.Text, message,
                         string.Join("/", Controls(form).OfType<Button>().Select(b => b.Text)));
-                string line = Console.ReadLine();
+                string line = ReadLine();
                 Console.WriteLine("> " + line);
                 Form acted = form;
                 if (Ui.Act(form, line, () => answered.Remove(acted))) continue;
