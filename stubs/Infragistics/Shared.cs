@@ -48,6 +48,12 @@ namespace Infragistics.Shared
             return List.ToArray().GetEnumerator();
         }
 
+        /// <summary>The first item with the key, or null; the typed key indexers return it.</summary>
+        protected KeyedSubObjectBase ItemByKey(string key)
+        {
+            return List.Find(item => item.Key == key);
+        }
+
         /// <summary>Adds at the index and tells the item.</summary>
         protected void InternalInsert(int index, KeyedSubObjectBase item)
         {

@@ -84,11 +84,7 @@ namespace Infragistics.Win.UltraWinEditors
 
         public EditorButton this[string key]
         {
-            get
-            {
-                int index = IndexOf(key);
-                return index < 0 ? null : this[index];
-            }
+            get { return (EditorButton)ItemByKey(key); }
         }
 
         public void Add(EditorButton button)

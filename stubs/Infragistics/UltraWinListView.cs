@@ -303,11 +303,7 @@ namespace Infragistics.Win.UltraWinListView
 
         public UltraListViewItem this[string key]
         {
-            get
-            {
-                int index = IndexOf(key);
-                return index < 0 ? null : this[index];
-            }
+            get { return (UltraListViewItem)ItemByKey(key); }
         }
 
         public bool Contains(UltraListViewItem item)

@@ -234,11 +234,7 @@ namespace Infragistics.Win.UltraWinTree
 
         public UltraTreeNode this[string key]
         {
-            get
-            {
-                int index = IndexOf(key);
-                return index < 0 ? null : this[index];
-            }
+            get { return (UltraTreeNode)ItemByKey(key); }
         }
 
         public UltraTreeNode GetItem(int index)
