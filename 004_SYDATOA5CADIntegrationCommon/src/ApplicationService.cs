@@ -36,6 +36,17 @@ namespace SYDATO.A5.CAD.Integration.Common
         }
 
         /// <summary>
+        /// The session ended in the CAD program's own process: the shell, loaded there, was logged
+        /// out from its workbench. The engine and the add-on forget their login.
+        /// </summary>
+        public event EventHandler LoggedOff;
+
+        public void OnLoggedOff()
+        {
+            if (LoggedOff != null) LoggedOff(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Looks the name up in the integration's string table
         /// (assembly SYDATO.A5.CADIntegration.Resource, SYDATO.A5.CADIntegration.Resource.StringResources);
         /// a name it lacks, or a missing table, gives the name itself.

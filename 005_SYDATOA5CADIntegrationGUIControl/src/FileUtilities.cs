@@ -156,7 +156,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
         /// <summary>
         /// Null for no file or a file never saved; else a container whose SelectedMaster is the
-        /// master checked out to this file (null when the file is no checked-out document).
+        /// master checked out to this file, or the master of the iteration a local copy was
+        /// written from (its record file FILE.cxfs); null when the file is neither.
         /// </summary>
         public IFileMasterContainer SelectedFileMaster
         {
@@ -169,7 +170,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 if (mFileMaster == null)
                 {
                     mFileMaster = new EntityContainer();
-                    mFileMaster.SelectedObject = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(SelectedFile.FullName);
+                    IGalvazoIterator local = MasterExtension.GetRecordedIterator(SelectedFile.FullName);
+                    mFileMaster.SelectedObject = EAPEntry.Instance.CurrentSession.DocumentManager.GetMaster(SelectedFile.FullName) ?? (local == null ? null : local.Master);
                 }
                 return mFileMaster;
             }

@@ -246,6 +246,8 @@ namespace SYDATO.A5.CAD.Integration.Server
                 if (!CurrentControllerList.ContainsKey(this.ApplicationName))
                 {
                     CurrentControllerList.Add(this.ApplicationName, ifc);
+                    // Logged out from the shell's workbench: the controller goes, as on Logout.
+                    ApplicationService.Instance.LoggedOff += delegate { CurrentControllerList.Remove(applicationName); };
                 }
                 return ifc;
             }

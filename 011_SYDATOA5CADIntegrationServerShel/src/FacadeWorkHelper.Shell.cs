@@ -20,12 +20,36 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
         /// </summary>
         public FacadeWorkHelper(string applicationName)
         {
-            if (MainService.Instance.Conmunicator == null)
+            bool inProcess = MainService.Instance.Conmunicator == null;
+            if (inProcess)
             {
                 MainService.Instance.Conmunicator = new AsynAddOnCommunicator(applicationName, false);
             }
             MainService.Instance.LoadAddIns();
             EAPUIEngine.Instance.Initilize(applicationName);
+            if (inProcess)
+            {
+                WorkbenchSingleton.MainForm.FormClosing += InProcessExit;
+            }
+        }
+
+        /// <summary>
+        /// The workbench's 注销 ends the shell run as its own process (Application.Exit, then Main
+        /// logs off). In the CAD program's process it ends only the session: the program's windows
+        /// stay, the session is logged off, the workbench is built again for the next login and
+        /// closes, and the engine and the add-on are told.
+        /// </summary>
+        private void InProcessExit(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            if (e.CloseReason != System.Windows.Forms.CloseReason.ApplicationExitCall)
+            {
+                return;
+            }
+            e.Cancel = true;
+            Logout();
+            WorkbenchSingleton.ReInitializeWorkbench();
+            WorkbenchSingleton.MainForm.Hide();
+            ApplicationService.Instance.OnLoggedOff();
         }
 
         /// <summary>

@@ -287,6 +287,8 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
                 ExMessage.Error("未能获取环境中的激活文件，无法保存。");
                 return;
             }
+            // As Save and SaveAs do, the drop goes to the active file.
+            CADFileContainer.SelectedFile = EAPEntry.Instance.RetrieveEngine.ActiveFile;
             try
             {
                 CADFileContainer.DragDrop(EAPEntry.Instance.RetrieveEngine.ActiveFile.DragData);

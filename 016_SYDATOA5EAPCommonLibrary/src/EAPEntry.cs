@@ -61,12 +61,19 @@ namespace SYDATO.A5.EAP.CommonLibrary
 
         public IGalvazoReadOnlyCollection<IGalvazoDomain> Domains { get { return EAPEntry.Instance.CurrentSession.MetaInfo.AllDomains; } }
 
-        /// <summary>Opens Help\&lt;add-on name&gt;.chm under the EAP folder.</summary>
+        /// <summary>Opens Help\&lt;add-on name&gt;.chm under the EAP folder; a failure is only logged, as 020's Help does.</summary>
         public void OpenHelp()
         {
             string help = Path.Combine(EAPEntry.Instance.CurrentSession.GetEAPPath(), "Help", EAPEntry.Instance.ApplicationName + ".chm");
-            if (!File.Exists(help)) throw new FileNotFoundException("No help file.", help);
-            Process.Start(help);
+            try
+            {
+                if (!File.Exists(help)) throw new FileNotFoundException("No help file.", help);
+                Process.Start(help);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(string.Format("{0}:  {1} {2}", "SYDATO.A5.EAP.CommonLibrary", "OpenHelp::RaiseError", help + " " + ex.Message));
+            }
         }
 
         public void ShowAbout()

@@ -78,7 +78,7 @@ namespace SYDATO.Stubs.EBHost
         /// What the PLM installer leaves in the registry: HKLM\SOFTWARE\SYDATO\SYDATO PLM\&lt;version&gt;
         /// (ServicePack, Profile_PATH) and its add-on key, so that the engine finds its configuration
         /// folders: DIR (EAP) and DIR/AddOn (the add-on: Config\AutoSave.xml, copied from the add-on
-        /// when missing).
+        /// when missing, and its Help folder).
         /// </summary>
         static void RegisterPlm(string dir)
         {
@@ -95,6 +95,10 @@ namespace SYDATO.Stubs.EBHost
                 Directory.CreateDirectory(Path.GetDirectoryName(autosave));
                 System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "AutoSave.xml"), autosave);
             }
+            // The add-on's help (a blank placeholder) where the engine's help command looks: DIR/AddOn/Help.
+            Directory.CreateDirectory(Path.Combine(dir, "AddOn", "Help"));
+            foreach (string help in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help")))
+                System.IO.File.Copy(help, Path.Combine(dir, "AddOn", "Help", Path.GetFileName(help)), true);
             Console.WriteLine("PLM registered at {0}", dir);
         }
 
@@ -321,6 +325,8 @@ namespace SYDATO.Stubs.EBHost
                         string.Join("/", Controls(form).OfType<Button>().Select(b => b.Text)));
                 string line = ReadLine();
                 Console.WriteLine("> " + line);
+                // A dialog that closed itself while the host waited (the auto-save prompt) takes no answer.
+                if (!form.Visible) { Console.WriteLine("dialog [{0}] closed before the answer", form.Text); continue; }
                 Form acted = form;
                 if (Ui.Act(form, line, () => answered.Remove(acted))) continue;
                 string[] w = (line ?? "").Trim().Split(new[] { ' ' }, 3);

@@ -72,15 +72,45 @@ namespace SYDATO.Tests.Shell
         }
 
         [Fact]
-        public void LoginShowsTheDialogOpensTheSessionAndLogoutLeavesIt()
+        public void LoginShowsTheDialogOpensTheSessionAndLogoutLetsAnotherUserLogIn()
         {
-            string output = host.Run(Login, "answer OK admin;wrong", Admin, "CX_SYDATO_TREE", "click 系统/注销", "answer OK", "quit");
+            string output = host.Run(Login, "answer OK admin;wrong", Admin, "CX_SYDATO_TREE", "click 系统/注销", "answer OK", "menu",
+                Login, "answer OK designer;design", "CX_SYDATO_TREE", "select " + Part + "/ZJ-01.exb", "menu 检出", "answer Cancel", "quit");
 
-            Assert.Contains("dialog [Login]", output);
             Assert.Contains("dialog [Login] stays", output);
-            Assert.Contains("command CX_SYDATO_TREE enabled", output);
             Assert.Contains("dialog [CAXA协同管理] 确定要注销本次登录吗？", output);
-            Assert.Contains("CX_SYDATO_TREE ended", output);
+            Assert.Contains("> menu\nCX_SYDATO_LOGIN enabled\nCX_SYDATO_LOGOUT disabled", output.Replace("\r", ""));
+            Assert.Single(CheckedOutBy("designer"));
+        }
+
+        /// <summary>The documents the user has checked out, as the PLM data holds them.</summary>
+        private static IGalvazoMaster[] CheckedOutBy(string user)
+        {
+            var session = EAPLibEngine.Instance.CurSession;
+            string name = "admin", password = "admin";
+            Assert.True(session.UserLogin(ref name, ref password, "localhost", 0));
+            try { return session.DocumentManager.GetCheckOutedFiles(user).ToArray(); }
+            finally { session.UserLogoff(); }
+        }
+
+        [Fact]
+        public void ViewedDrawingIsCheckedOutFromTheHostMenuIntoTheCheckoutList()
+        {
+            string output = host.Run(Login, Admin, "CX_SYDATO_DOCUMENTTREE", "select 文档树/图纸/DZ-02.exb", "menu 打开", "answer Cancel",
+                "CX_SYDATO_CHECKOUT", "CX_SYDATO_CHECKOUTLIST", "look", "answer Cancel", "quit");
+
+            Assert.Contains("run CX_SYDATO_CHECKOUT (CheckOutCommand, enabled)", output);
+            Assert.Contains("DZ-02.exb | EXB 文件 | 1 | ", output);
+            Assert.Single(CheckedOutBy("admin"));
+        }
+
+        [Fact]
+        public void CheckInOfAViewedDrawingAsksAboutItsState()
+        {
+            string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "select " + Part + "/ZJ-01.exb", "menu 打开", "answer Cancel",
+                "CX_SYDATO_CHECKIN", "answer Cancel", "quit");
+
+            Assert.Contains("文件ZJ-01为非出库状态，继续入库将更新库中数据并关闭该文件", output);
         }
 
         [Fact]
@@ -155,12 +185,14 @@ namespace SYDATO.Tests.Shell
         }
 
         [Fact]
-        public void PartDraggedFromTheTreeFillsTheTitleBlockOfTheDrawing()
+        public void PartDraggedFromTheTreeFillsTheTitleBlockOfEachDrawingItIsDroppedOn()
         {
             string output = host.Run(Login, Admin, "CX_SYDATO_DOCUMENTTREE", "select 文档树/图纸/DZ-02.exb", "menu 打开",
-                "click 窗口/产品树", "select " + Part, "drop", "answer Cancel", "show", "quit");
+                "click 窗口/产品树", "select " + Part, "drop", "answer Cancel", "show",
+                "new", "CX_SYDATO_TREE", "select " + Part, "drop", "answer Cancel", "show", "quit");
 
             Assert.Contains("title: 图纸名称=支架; 图纸编号=ZJ-01;", output);
+            Assert.Contains("Drawing1 (new) version 16 (changed)\ntitle: 图纸名称=支架; 图纸编号=ZJ-01;", output.Replace("\r", ""));
         }
     }
 }

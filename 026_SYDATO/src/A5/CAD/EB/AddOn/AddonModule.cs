@@ -288,6 +288,8 @@ namespace SYDATO.A5.CAD.EB.AddOn
         private AddOnHelper()
         {
             CommandEnabler = new CommandEnableHelper();
+            // Logged out from the workbench of the shell in this process.
+            SYDATO.A5.CAD.Integration.Common.ApplicationService.Instance.LoggedOff += delegate { IsLogged = false; };
         }
 
         public string ApplicationName { get; set; }
