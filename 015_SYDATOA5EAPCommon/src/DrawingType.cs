@@ -20,6 +20,11 @@ namespace SYDATO.A5.EAP.Common
         /// <summary>
         /// 非CAD文档
         /// </summary>
-        Document
+        Document,
+        // The names 019 and 020 use, by meaning.
+        CAD = Drawing2D, DWG = Drawing2D, dt_Drawing = Drawing2D,
+        CAM3D = Drawing3D, HIT3D = Drawing3D, dt_3DDrawing = Drawing3D,
+        CAPP = DrawingCAPP, dt_CappDocument = DrawingCAPP,
+        dt_OtherDocument = Document
     }
 }

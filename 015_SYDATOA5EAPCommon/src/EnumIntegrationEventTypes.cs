@@ -44,7 +44,10 @@ namespace SYDATO.A5.EAP.Common
         /// <summary>
         /// 未知的系统与应用交互事件
         /// </summary>
-        UnkownEvent = -1
+        UnkownEvent = -1,
+
+        // The names 020 raises.
+        SHOWLOGIN = DoLogIn, INIT = LogInAfter, QUIT = LogOutBefore, QUITED = LogOutAfter
     }
 
 

@@ -18,6 +18,10 @@ namespace SYDATO.A5.EAP.Common
         /// <summary>
         /// 检出
         /// </summary>
-        CheckOut
+        CheckOut,
+        // The names 019 and 020 use: checked out (locked); checked in (writable); not stored.
+        LOCK = CheckOut, LockSelf = CheckOut,
+        WRITE = CheckIn, UnLock = CheckIn, CHECK_IN = CheckIn, IN = CheckIn,
+        ERROR = NewFile
     }
 }

@@ -589,7 +589,7 @@ namespace SYDATO.A5.EAP.Service
                 IGalvazoObject NewPart = null;
                 // This imports the file into a new child part created under this part. Master and
                 // NewPart come back through the ref parameters.
-                EAPLibEngine.Instance.CurSession.DocumentManager.InputFileToNewPart(this.RawObject as IGalvazoObject, type, FilePath, KeepCheckout, CommonLibrary.Session.ObjectStore.EnumTransactionMode.TM_EXCLUSIVE, ref Master, ref NewPart);
+                EAPLibEngine.Instance.CurSession.DocumentManager.InputFileToNewPart(this.RawObject as IGalvazoObject, type, FilePath, KeepCheckout, CommonLibrary.Session.ObjectStore.EnumTransactionMode.TM_EXCLUSIVE, out Master, out NewPart);
                 // The children-changed event is raised even when the import produced nothing, so
                 // listeners refresh either way.
                 EventSender.ChildrenChanged();

@@ -53,7 +53,7 @@ namespace SYDATO.A5.EAP.Service
                 IGalvazoObject oRootProductClassification =
                     EAPLibEngine.Instance.CurSession.ObjectStore.NewObject("ProductClassification") as IGalvazoObject;
 
-                IGalvazoReadOnlyCollection<IGalvazoObject> acol = oRootProductClassification.RetrieveAssociatedObjects("ProductClassForProductBase");
+                IGalvazoReadOnlyCollection<IGalvazoObject> acol = oRootProductClassification.RetrieveAssociatedObjects("ProductClassForProductBase", null);
                 // The array is sized to the full association count before conversion.
                 EAPProductEntity[] myCol = new EAPProductEntity[acol.Count];
                 int Count = 0;
@@ -249,6 +249,41 @@ namespace SYDATO.A5.EAP.Service
             return null;
         }
 
+        /// <summary>
+        /// The link between this product and the part whose QUALIFICATION_ID matches the condition
+        /// (the first link with no condition), as UnLinkPart finds it; null when there is none.
+        /// </summary>
+        public IEAPPrd2PartEntity GetPrd2PartLink(IEAPPartEntity RootPart, IEAPPrd2PartEntity LinkCondition)
+        {
+            foreach (IGalvazoLinkObject item in EAPLibEngine.Instance.CurSession.ObjectStore.RetrieveAllLinks((IGalvazoObject)RawObject, (IGalvazoObject)((EAPPartEntity)RootPart).RawObject))
+            {
+                if (null == LinkCondition || LinkCondition.QulificationID == Convert.ToInt32(item.GetValue("QUALIFICATION_ID")))
+                {
+                    return EAPEntityFactory<EAPPrd2PartEntity>.GetEntity(item);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Deletes the link GetPrd2PartLink finds; the part itself stays.
+        /// </summary>
+        public bool UnLinkPart(IEAPPartEntity RootPart, IEAPPrd2PartEntity LinkCondition)
+        {
+            try
+            {
+                EAPEntityBase link = GetPrd2PartLink(RootPart, LinkCondition) as EAPEntityBase;
+                if (null == link) return false;
+                link.RawObject.Delete();
+                EventSender.ChildrenChanged();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         #endregion
         public override void FillDefaults()
         {
@@ -296,7 +331,7 @@ namespace SYDATO.A5.EAP.Service
             try
             {
                 colFolder = (RawObject as IGalvazoObject).RetrieveRoleBRelationAndLinks
-                    (EAPRelationNames.ProductForFolders);
+                    (EAPRelationNames.ProductForFolders, null);
             }
             catch
             {
@@ -347,7 +382,7 @@ namespace SYDATO.A5.EAP.Service
             try
             {
                 colFolder = (RawObject as IGalvazoObject).RetrieveAssociatedObjects
-                    (EAPRelationClass.ProductBaseOfProductClass);
+                    (EAPRelationClass.ProductBaseOfProductClass, null);
             }
             catch
             {
@@ -391,7 +426,7 @@ namespace SYDATO.A5.EAP.Service
             try
             {
                 colDrawing = (RawObject as IGalvazoObject).RetrieveRoleBRelationAndLinks
-                    (EAPRelationNames.ProductWithDocument);
+                    (EAPRelationNames.ProductWithDocument, null);
             }
             catch (Exception ex)
             {
@@ -437,7 +472,7 @@ namespace SYDATO.A5.EAP.Service
             try
             {
                 colDrawing = (RawObject as IGalvazoObject).RetrieveRoleBRelationAndLinks
-                    (EAPRelationNames.ProductWithDocument);
+                    (EAPRelationNames.ProductWithDocument, null);
             }
             catch (Exception ex)
             {
@@ -692,7 +727,7 @@ namespace SYDATO.A5.EAP.Service
                 IGalvazoObject oNewPart = null;
 
                 // The file is loaded into a new part under this product. The document and the new
-                // part come back through the two ref arguments. UpdatePartStructure is not passed
+                // part come back through the two out arguments. UpdatePartStructure is not passed
                 // on.
                 EAPLibEngine.Instance.CurSession.DocumentManager.InputFileToNewPart(
                     RawObject as IGalvazoObject,                               //父产品
@@ -700,8 +735,8 @@ namespace SYDATO.A5.EAP.Service
                     FilePath,                                             //文件路径
                     KeepCheckout,                                         //检出
                     EnumTransactionMode.INTERNAL_TRANSACTION,             //事务
-                    ref oMater,
-                    ref oNewPart);
+                    out oMater,
+                    out oNewPart);
 
                 // The children event fires even when no document was created, so views refresh in
                 // both cases.

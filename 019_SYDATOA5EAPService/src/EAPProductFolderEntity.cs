@@ -125,6 +125,32 @@ namespace SYDATO.A5.EAP.Service
             return true;
         }
 
+        public bool UnLinkProduct(IEAPProductEntity RelationProduct)
+        {
+            return UnLink(((EAPProductEntity)RelationProduct).RawObject as IGalvazoObject);
+        }
+
+        public bool UnLinkSubProductFolder(IEAPProductFolderEntity SubProductFolder)
+        {
+            return UnLink(((EAPProductFolderEntity)SubProductFolder).RawObject as IGalvazoObject);
+        }
+
+        /// <summary>
+        /// Deletes the link LinkProduct or LinkSubProductFolder made; the linked object stays.
+        /// </summary>
+        private bool UnLink(IGalvazoObject child)
+        {
+            try
+            {
+                EAPLibEngine.Instance.CurSession.ObjectStore.RetrieveLink(RawObject as IGalvazoObject, child).Delete();
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
         public override void FillDefaults()
         {
             base.FillDefaults();

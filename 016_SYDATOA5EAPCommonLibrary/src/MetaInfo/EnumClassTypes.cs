@@ -18,7 +18,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo
 		CLASS_LOOKUP = 1,	// LookUp属性的常量（和结构中的listkey一致）
 		CLASS_KNOWLEDGE = 2,// 知识(和结构中的class/knowledge一致)
 		CLASS_SUPER = 3,		// 超类（有继承功能）
-		CLASS_LINK = 4		// relation
+		CLASS_LINK = 4,		// relation
+		NVO_PROJECT = 5		// 项目类 (019 deletes it without the lifecycle); the schema has none
 	}
 	#endregion
 }

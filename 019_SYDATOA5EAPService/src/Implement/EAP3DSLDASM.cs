@@ -157,7 +157,7 @@ namespace SYDATO.A5.EAP.Service.Implement
                     {
                         // One query fills both the sub-assembly and the part caches, so
                         // PRTChildren depends on this getter having run.
-                        relations = (RawObject as IGalvazoObject).RetrieveRoleBRelationAndLinks("SourceDocument");
+                        relations = (RawObject as IGalvazoObject).RetrieveRoleBRelationAndLinks("SourceDocument", null);
                         List<IEAP3DSLDAssemblyEntity> children = new List<IEAP3DSLDAssemblyEntity>();
                         List<IEAP3DSLDPartEntity> parts = new List<IEAP3DSLDPartEntity>();
                         //子装配图和零件图
@@ -242,7 +242,7 @@ namespace SYDATO.A5.EAP.Service.Implement
                     {
                         // This one query fills the 2D drawing cache, the parent list and the
                         // parent link, so ASMParent and ToParentLinkObject depend on this getter.
-                        relations = (RawObject as IGalvazoObject).RetrieveAssociatedObjectsAndLinks("ReferenceDocument");
+                        relations = (RawObject as IGalvazoObject).RetrieveAssociatedObjectsAndLinks("ReferenceDocument", null);
                         List<IEAP3DSLDDrawingEntity> children = new List<IEAP3DSLDDrawingEntity>();
                         //装配图
                         List<IEAP3DSLDAssemblyEntity> asmToParents = new List<IEAP3DSLDAssemblyEntity>();

@@ -27,6 +27,10 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
 		/// </summary>
 		LinkDeleteAfter=50,
 		StructureChanged=55,
-		LastestFile=60
+		LastestFile=60,
+		// The names 019 uses; a link changed or several rows changed count as a structure change.
+		UPDATE_BEFORE=UpdateBefore, UPDATE_AFTER=UpdateAfter, DELETE_BEFORE=DeleteBefore, DELETE_AFTER=DeleteAfter,
+		INSERT_AFTER=InsertAfter, LINKINSERT_AFTER=AddLinkObject, LINKDELETE_AFTER=LinkDeleteAfter,
+		LINKUPDATE_AFTER=StructureChanged, MULTIROWDELETE_AFTER=StructureChanged, MULTIROWUPDATE_AFTER=StructureChanged
 	};
 }

@@ -11,6 +11,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// </summary>
         None = 0,
         RequireNew = 1,
-        UserCurrent = 2
+        UserCurrent = 2,
+        // The names 019 uses, by meaning: no transaction; one of the call's own; the caller's.
+        NONE = None, NO_TRANSACTION = None,
+        INTERNAL_TRANSACTION = RequireNew, ATOMIC = RequireNew, TM_EXCLUSIVE = RequireNew, SINGLE = RequireNew,
+        DOUBLE = RequireNew, GALVAZO_TRANSACTION_NORMAL = RequireNew, Versioning = RequireNew, WITHEVENTS = RequireNew,
+        StayConnect = UserCurrent, USER_TRANSACTION = UserCurrent, TM_EXPLICIT = UserCurrent
     }
 }

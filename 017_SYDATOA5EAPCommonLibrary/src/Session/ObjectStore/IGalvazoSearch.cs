@@ -32,7 +32,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// <summary>
         /// 任意角色
         /// </summary>
-        QueryAll
+        QueryAll,
+        // The names 019 uses for a condition on the link's attribute.
+        CQR_LINK = QueryLink, RELATION_COMPLEX = QueryLink
     }
 
     /// <summary>
@@ -84,6 +86,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore
         /// <summary>
         /// 后向模糊对比
         /// </summary>
-        OP_PostContain
+        OP_PostContain,
+        // The names 019 uses.
+        WO_EQUAL = OP_Equal, OPERATOR_EQUAL = OP_Equal
     };
 }
