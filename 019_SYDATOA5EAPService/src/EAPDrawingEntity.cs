@@ -229,6 +229,7 @@ RawObject.SetValue( "Description" , value );
                 // lock user and iteration number.
                 if (_Master.CheckIn(EnumTransactionMode.SINGLE))
                 {
+                    EAP3DSLDCommonController.RemoveCheckOutItem(this);
                     this.Refresh();
                     EventSender.OnAfterCheckIn();
                     return true;
@@ -288,11 +289,12 @@ RawObject.SetValue( "Description" , value );
 			// A vetoed or failed check-out returns an empty string, not null.
 			if (bCancel) return string.Empty;
 			IGalvazoMaster _Master = this.RawObject as IGalvazoMaster;
-			if (_Master.CheckOut(false, EnumTransactionMode.DOUBLE))
+			if (_Master.CheckOut(EAP3DSLDCommonController.CheckOutFolder(this), false, EnumTransactionMode.DOUBLE))
 			{
 				// The path is read before Refresh and passed to OnAfterCheckOut so handlers can
 				// open the local copy.
 				string path = this.CheckOutPath;
+				EAP3DSLDCommonController.AddCheckOutItem(this, _Master.CurrentIterator.ObjectId);
 				this.Refresh();
 				EventSender.OnAfterCheckOut(path);
 				return path;
@@ -325,6 +327,7 @@ RawObject.SetValue( "Description" , value );
             IGalvazoMaster _Master = this.RawObject as IGalvazoMaster;
             if (_Master.CancelCheckOut(EnumTransactionMode.DOUBLE))
             {
+                EAP3DSLDCommonController.RemoveCheckOutItem(this);
                 this.Refresh();
                 EventSender.OnAfterUndoCheckOut();
                 return true;

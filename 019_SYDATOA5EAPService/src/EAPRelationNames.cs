@@ -17,7 +17,7 @@ namespace SYDATO.A5.EAP.Service
 
     /// <summary>
     /// 关系的角色名 of the new or moved object's end, as AttachFileToProduct, Move, Copy, Reference and
-    /// CheckAllowedNewObject take them; ProductBaseOfProductClass is the product's end of link 3277.
+    /// CheckAllowedNewObject take them; ProductBaseOfProductClass is the product's end of link 1061.
     /// </summary>
     internal static class EAPRelationClass
     {

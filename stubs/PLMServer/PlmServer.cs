@@ -47,9 +47,10 @@ namespace Interop.EAPLib
 
         private static void CreateTable(MetaClass cls)
         {
-            var columns = new List<string> { "Obj_id INTEGER PRIMARY KEY", "Class_id INTEGER", "creator TEXT", "creation_date TEXT", "last_modifier TEXT", "last_modify_date TEXT", "lifecycle_state INTEGER DEFAULT 0" };
+            var columns = new List<string> { "Obj_id INTEGER PRIMARY KEY", "Class_id INTEGER", "creator TEXT", "creation_date TEXT", "last_modifier TEXT", "last_modify_date TEXT", "state INTEGER DEFAULT 0" };
             columns.AddRange(SystemColumns(cls).Select(c => c + (c.EndsWith("_id") || c.StartsWith("cur_") || c == "CRC" ? " INTEGER" : " TEXT")));
-            columns.AddRange(cls.AllProperties.Select(p => "[" + p.field_name + "] " + p.SqlType));
+            // An attribute named like a fixed column (the lifecycle "state") is that column.
+            columns.AddRange(cls.AllProperties.Where(p => !p.field_name.Equals("state", StringComparison.OrdinalIgnoreCase)).Select(p => "[" + p.field_name + "] " + p.SqlType));
             Exec(string.Format("CREATE TABLE IF NOT EXISTS [{0}] ({1})", cls.table_name, string.Join(", ", columns)));
             if (cls.IsLookup && Rows(string.Format("SELECT Obj_id FROM [{0}]", cls.table_name)).Count == 0)
                 foreach (var item in cls.LookupItems)
@@ -72,7 +73,7 @@ namespace Interop.EAPLib
         /// <summary>Every column of the class's table: the fixed ones, the document/link ones and the attributes.</summary>
         internal static HashSet<string> Columns(MetaClass cls)
         {
-            var set = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "Obj_id", "Class_id", "creator", "creation_date", "last_modifier", "last_modify_date", "lifecycle_state" };
+            var set = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "Obj_id", "Class_id", "creator", "creation_date", "last_modifier", "last_modify_date", "state" };
             set.UnionWith(SystemColumns(cls));
             set.UnionWith(cls.AllProperties.Select(p => p.field_name));
             return set;
@@ -135,7 +136,7 @@ namespace Interop.EAPLib
         internal static IEnumerable<CxOtlObjectClass> LinksOf(CxOtlObjectClass obj, MetaClass link, bool asA)
         {
             string end = asA ? "A" : "B";
-            return Rows(string.Format("SELECT * FROM [{0}] WHERE Class_id = @cls AND {1}_id = @id", link.table_name, end), "@cls", link.class_id, "@id", obj.get_id())
+            return Rows(string.Format("SELECT * FROM [{0}] WHERE Class_id = @cls AND {1}_id = @id AND (@id <> 0 OR {1}_class = @name)", link.table_name, end), "@cls", link.class_id, "@id", obj.get_id(), "@name", obj.get_class_name())
                 .Select(r => new CxOtlObjectClass(link.internal_name, (uint)(long)r["Obj_id"], r));
         }
 
@@ -233,7 +234,7 @@ namespace Interop.EAPLib
                 this["A_id"] = ((ICxOtlIdentifierObject)a).get_id();
                 this["B_class"] = ((ICxOtlIdentifierObject)b).get_class_name();
                 this["B_id"] = ((ICxOtlIdentifierObject)b).get_id();
-                if (IdOf("A_id") == 0 || IdOf("B_id") == 0) throw new COMException("Both ends of a link must be stored first.");
+                if (IsUnstored("A") || IsUnstored("B")) throw new COMException("Both ends of a link must be stored first.");
             }
             CheckMandatory(cls);
             var columns = PlmServer.Columns(cls);
@@ -244,6 +245,16 @@ namespace Interop.EAPLib
             PlmServer.Exec(string.Format("INSERT INTO [{0}] (Obj_id, {1}) VALUES (@Obj_id, {2})", cls.table_name,
                 string.Join(", ", names.Select(n => "[" + n + "]")), string.Join(", ", names.Select(n => "@" + n))), args.ToArray());
         }
+
+        /// <summary>The link's end is not stored and is not a root (see MetaClass.IsRoot).</summary>
+        private bool IsUnstored(string end)
+        {
+            var cls = PlmServer.Schema.ClassByName((string)this[end + "_class"]);
+            return IdOf(end + "_id") == 0 && (cls == null || !cls.IsRoot);
+        }
+
+        /// <summary>A root object (id 0 of a root class) at this link's end A.</summary>
+        internal bool FromRoot { get { return IdOf("A_id") == 0; } }
 
         private void CheckMandatory(MetaClass cls)
         {
@@ -270,7 +281,7 @@ namespace Interop.EAPLib
             CheckMandatory(cls);
             this["last_modifier"] = PlmServer.CurrentUser.Name;
             this["last_modify_date"] = PlmServer.Now;
-            var columns = attributesOnly ? new HashSet<string>(cls.AllProperties.Select(p => p.field_name), StringComparer.OrdinalIgnoreCase) : PlmServer.Columns(cls);
+            var columns = attributesOnly ? new HashSet<string>(cls.AllProperties.Where(p => (p.mandatory_type & METAPROPERTYMASK.PROPERTY_READONLY) == 0).Select(p => p.field_name), StringComparer.OrdinalIgnoreCase) : PlmServer.Columns(cls);
             columns.Add("last_modifier");
             columns.Add("last_modify_date");
             var names = Values.Keys.Where(n => columns.Contains(n) && !n.Equals("Obj_id", StringComparison.OrdinalIgnoreCase)).ToList();
@@ -353,7 +364,7 @@ namespace Interop.EAPLib
                 if (link.roleA == _role_name && cls.IsA((MetaClass)link.classA))
                     foreach (var l in PlmServer.LinksOf(this, link, true)) { role.rels.Add(l); role.objs.Add(PlmServer.Load((ICxOtlIdentifierObject)l.nodeB)); }
                 if (link.roleB == _role_name && cls.IsA((MetaClass)link.classB))
-                    foreach (var l in PlmServer.LinksOf(this, link, false)) { role.rels.Add(l); role.objs.Add(PlmServer.Load((ICxOtlIdentifierObject)l.nodeA)); }
+                    foreach (var l in PlmServer.LinksOf(this, link, false).Where(l => !l.FromRoot)) { role.rels.Add(l); role.objs.Add(PlmServer.Load((ICxOtlIdentifierObject)l.nodeA)); }
             }
             return role;
         }

@@ -167,7 +167,7 @@ namespace Interop.EAPLib
             PlmServer.RequireLogin();
             var m = Master(_master_obj);
             if (!string.IsNullOrEmpty(CheckedOutBy(m))) throw new COMException(m.name + " is already checked out by " + CheckedOutBy(m) + ".");
-            if (Convert.ToInt32(m["lifecycle_state"] ?? 0) >= 2) throw new COMException(m.name + " is released and cannot be checked out.");
+            if (Convert.ToInt32(m["state"] ?? 0) >= 2) throw new COMException(m.name + " is released and cannot be checked out.");
             var iteration = (CxOtlObjectClass)m.get_current_iteration();
             Directory.CreateDirectory(_path);
             string local = Path.GetFullPath(Path.Combine(_path, (string)iteration["file_name"]));
@@ -357,15 +357,16 @@ namespace Interop.EAPLib
             File.Copy(Path.Combine(PlmServer.VaultFolder, (string)iteration["vault_file"]), _local_file_path, true);
         }
 
-        private static string TemplateFolder(string fileType, bool isSystem)
+        /// <summary>Templates are kept per file type (a template without one goes under its extension).</summary>
+        private static string TemplateFolder(string fileType, bool isSystem, string file = null)
         {
-            return Path.Combine(PlmServer.DataFolder, "templates", fileType, isSystem ? "system" : PlmServer.CurrentUser.Name);
+            return Path.Combine(PlmServer.DataFolder, "templates", fileType ?? Path.GetExtension(file).TrimStart('.'), isSystem ? "system" : PlmServer.CurrentUser.Name);
         }
 
         public void add_template_file(string _file_type, bool _is_system, string _template_file)
         {
             PlmServer.RequireLogin();
-            string dir = TemplateFolder(_file_type, _is_system);
+            string dir = TemplateFolder(_file_type, _is_system, _template_file);
             Directory.CreateDirectory(dir);
             File.Copy(_template_file, Path.Combine(dir, Path.GetFileName(_template_file)), true);
         }
@@ -373,7 +374,7 @@ namespace Interop.EAPLib
         public void remove_template_file(string _file_type, bool _is_system, string _template_file)
         {
             PlmServer.RequireLogin();
-            string dir = TemplateFolder(_file_type, _is_system);
+            string dir = TemplateFolder(_file_type, _is_system, _template_file);
             if (!Directory.Exists(dir)) return;
             foreach (var f in Directory.GetFiles(dir).Where(f => _template_file == null || Path.GetFileName(f) == Path.GetFileName(_template_file))) File.Delete(f);
         }
@@ -381,8 +382,11 @@ namespace Interop.EAPLib
         public object get_template_file(string _file_type, bool _is_system)
         {
             PlmServer.RequireLogin();
-            string dir = TemplateFolder(_file_type, _is_system);
-            return Directory.Exists(dir) ? Directory.GetFiles(dir).Cast<object>().ToArray() : new object[0];
+            string root = Path.Combine(PlmServer.DataFolder, "templates");
+            // No file type asks for the templates of every type.
+            var dirs = _file_type != null ? new[] { TemplateFolder(_file_type, _is_system) }
+                : Directory.Exists(root) ? Directory.GetDirectories(root).Select(d => TemplateFolder(Path.GetFileName(d), _is_system)).ToArray() : new string[0];
+            return dirs.Where(Directory.Exists).SelectMany(Directory.GetFiles).Cast<object>().ToArray();
         }
 
         public void update_folder_by_document(CxBclFolder _folder, CxOtlDocumentMaster _document, string _file, ref object _pParamObjs, TRANSACTION_MODE _trans_mode) { throw new NotSupportedException(); }
@@ -401,10 +405,10 @@ namespace Interop.EAPLib
         {
             PlmServer.RequireLogin();
             var o = PlmServer.Load(obj);
-            int current = Convert.ToInt32(o["lifecycle_state"] ?? 0);
+            int current = Convert.ToInt32(o["state"] ?? 0);
             if (required >= 0 && current != required) throw new COMException(string.Format("{0} is in state {1}, not {2}.", o.name, current, required));
             if (!string.IsNullOrEmpty(o["checkout_user"] as string)) throw new COMException(o.name + " is checked out.");
-            o["lifecycle_state"] = state;
+            o["state"] = state;
             o.Save(false);
         }
 

@@ -123,6 +123,7 @@ namespace Interop.EAPLib
             document_type = Array.IndexOf(new[] { "", "Master", "Revision", "Iteration" }, e.GetAttribute("document"));
             if (document_type < 0) document_type = 0;
             ParentName = e.GetAttribute("parent");
+            IsRoot = e.GetAttribute("root") == "true";
             RevisionClass = e.GetAttribute("revision");
             IterationClass = e.GetAttribute("iteration");
             ClassAName = e.GetAttribute("classA");
@@ -142,6 +143,8 @@ namespace Interop.EAPLib
         internal readonly List<MetaLookupItem> LookupItems = new List<MetaLookupItem>();
         internal readonly List<MetaBehavior> Behaviors = new List<MetaBehavior>();
         internal bool IsLink { get { return class_type == 4; } }
+        /// <summary>An unsaved object (id 0) of the class is a root: links to it are stored, and it reaches the objects linked to it.</summary>
+        internal readonly bool IsRoot;
         internal bool IsLookup { get { return class_type == 1; } }
         internal MetaClass Parent { get { return string.IsNullOrEmpty(ParentName) ? null : schema.ClassByName(ParentName); } }
 

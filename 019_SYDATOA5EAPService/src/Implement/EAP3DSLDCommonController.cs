@@ -66,6 +66,52 @@ public class EAP3DSLDCommonController
         }
     }
 
+    /// <summary>
+    /// 图纸的检出目录: EAPConfigPath\checkout~~\文档ID, where 020's clean-up keeps the folders that checkout.xml lists.
+    /// </summary>
+    public static string CheckOutFolder(IEAPDrawingEntity drawing)
+    {
+        return Path.Combine(EAPLibEngine.Instance.CurSession.GetEAPConfigPath(), "checkout~~", drawing.ObjectID.ToString());
+    }
+
+    /// <summary>
+    /// Records a check-out in checkout.xml (created when missing), as EAPLocalCheckOutItem reads it.
+    /// </summary>
+    public static void AddCheckOutItem(IEAPDrawingEntity drawing, int fileID)
+    {
+        RemoveCheckOutItem(drawing);
+        if (mEAPCheckOutXMLDoc == null)
+        {
+            mEAPCheckOutXMLDoc = new XmlDocument();
+            mEAPCheckOutXMLDoc.AppendChild(mEAPCheckOutXMLDoc.CreateElement("Checkout"));
+            Directory.CreateDirectory(Path.Combine(EAPLibEngine.Instance.CurSession.GetEAPConfigPath(), "checkout~~"));
+        }
+        XmlElement item = mEAPCheckOutXMLDoc.CreateElement("Item");
+        item.SetAttribute("file_id", fileID.ToString());
+        item.SetAttribute("doc_id", drawing.ObjectID.ToString());
+        item.SetAttribute("docname", drawing.Name);
+        item.SetAttribute("classname", ((EAPEntityBase)drawing).RawObject.ClassName);
+        item.SetAttribute("filepath", drawing.CheckOutPath);
+        item.SetAttribute("date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+        item.SetAttribute("username", EAPLibEngine.Instance.CurSession.CurUser.UserName);
+        mEAPCheckOutXMLDoc.SelectSingleNode("Checkout").AppendChild(item);
+        SaveCurCheckOutXMLDoc();
+    }
+
+    /// <summary>
+    /// Drops the drawing's record from checkout.xml after its check-in or cancelled check-out.
+    /// </summary>
+    public static void RemoveCheckOutItem(IEAPDrawingEntity drawing)
+    {
+        mEAPCheckOutXMLDoc = null;
+        if (EAPCheckOutXMLDoc == null) return;
+        foreach (XmlElement item in EAPCheckOutXMLDoc.SelectNodes("Checkout/*[@doc_id='" + drawing.ObjectID + "']"))
+        {
+            item.ParentNode.RemoveChild(item);
+        }
+        SaveCurCheckOutXMLDoc();
+    }
+
     public static void SaveCurCheckOutXMLDoc()
     {
         // Nothing is written when no checkout.xml was ever loaded.

@@ -136,10 +136,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         public IGalvazoReadOnlyCollection<IGalvazoCompositeObject> RetrieveRelationAndLinksByRoleName(string RoleName, IGalvazoQueryCondition QueryCondition) { return Composites(Related(null, RoleName, QueryCondition)); }
         public IGalvazoReadOnlyCollection<IGalvazoObject> RetrieveDirectChildren(string rolename) { return Objects(Related(null, rolename, null)); }
 
-        /// <summary>The condition, when given, names the class the related objects must belong to.</summary>
+        /// <summary>The condition, when given, names the class the related objects must belong to (as "@ROLEB_CLASS_NAME = Class" too).</summary>
         private IGalvazoQueryCondition ClassCondition(string condition)
         {
             if (string.IsNullOrEmpty(condition)) return null;
+            condition = condition.Substring(condition.LastIndexOf('=') + 1).Trim();
             var cls = EAPLibEngine.Instance.CurSession.MetaInfo.GetClassByName(condition);
             if (cls == null) throw new GalvazoException("Unknown class " + condition);
             var queryCondition = ObjectStore.NewQueryCondition();

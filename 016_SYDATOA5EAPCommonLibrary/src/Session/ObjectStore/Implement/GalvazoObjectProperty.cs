@@ -189,10 +189,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                 break;
                             case EnumMetaDataTypes.PROPERTY_LONG:
                                 {
-                                    // Integer attributes are stored as Int64 (long) values, while
-                                    // the default filled in by the getter is an int 0. Callers
-                                    // should not rely on one boxed type.
-                                    mPropertyValue = Convert.ToInt64(value);
+                                    // The server's Long is 32 bits: an int, like the default the
+                                    // getter fills in and the (int) casts of the callers.
+                                    mPropertyValue = Convert.ToInt32(value);
                                 }
                                 break;
                             case EnumMetaDataTypes.PROPERTY_MONEY:
