@@ -214,6 +214,9 @@ namespace Interop.EAPLib
             var m = Master(_master_obj);
             var set = new PropertySet();
             foreach (var key in new[] { "checkout_user", "checkout_path", "checkout_date" }) set.Values[key] = m[key];
+            // The check-out joins the master to its user (role B): that user's id.
+            var user = PlmServer.Schema.Users.FirstOrDefault(u => u.Name == CheckedOutBy(m));
+            if (user != null) set.Values["roleb_id"] = user.Id;
             return set;
         }
 

@@ -131,6 +131,7 @@ namespace SYDATO.Tests.EAP
             EAPLocalCheckOutItem record = EAP3DSLDCommonController.AllLocalCheckOutItems[path];
             Assert.Equal(drawing.ObjectID, record.DocID);
             Assert.Equal("admin", record.UserName);
+            Assert.Same(drawing, record.CheckOutEntity);
             Assert.Equal(drawing.ObjectID, service.GetDrawingByCheckOutPath(path).ObjectID);
 
             File.WriteAllText(path, "v2");
