@@ -42,6 +42,21 @@ namespace SYDATO.A5.EAP.Common
         ReConnectService = 16, //尝试重新连接服务器时，系统向应用发出事件类型
 
         /// <summary>
+        /// Names the 2D facade (020) raises and the desktop panel (012, 013) listens for; each is
+        /// the member above of the same meaning, so sender and listener meet on one value.
+        /// </summary>
+        SHOWLOGIN = DoLogIn,
+        INIT = LogInAfter,
+        EventLogin = LogInAfter,
+        Logined = LogInAfter,
+        QUIT = LogOutBefore,
+        QUITED = LogOutAfter,
+        EventLogout = LogOutAfter,
+        EventServerDown = ServerShutdown,
+        EventDbServerDown = DatebaseShutdown,
+        EventFaultExit = NetworkFailure,
+
+        /// <summary>
         /// 未知的系统与应用交互事件
         /// </summary>
         UnkownEvent = -1

@@ -18,6 +18,11 @@ namespace SYDATO.A5.EAP.Common
         /// <summary>
         /// 检出
         /// </summary>
-        CheckOut
+        CheckOut,
+
+        /// <summary>
+        /// 已入库（020的名称）
+        /// </summary>
+        IN = CheckIn
     }
 }

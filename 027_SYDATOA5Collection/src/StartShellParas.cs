@@ -14,6 +14,7 @@ namespace SYDATO.A5.Collection
         CADCAPPIntegration = 3,     //CAD CAPP组件的Shell启动
         OtherIntegration = 4,       //其他组件，仅仅是占位，没有用这个
         NotIntegration = 5,         //不是插件模式调用。即单机用
+        Interface = CAD2DIntegration,   //2D应用集成门户（020）报告的集成类型
     }
 
     /// <summary>
