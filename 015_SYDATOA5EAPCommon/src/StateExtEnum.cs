@@ -19,10 +19,9 @@ namespace SYDATO.A5.EAP.Common
         /// 检出
         /// </summary>
         CheckOut,
-
-        /// <summary>
-        /// 已入库（020的名称）
-        /// </summary>
-        IN = CheckIn
+        // The names 019 and 020 use: checked out (locked); checked in (writable); not stored.
+        LOCK = CheckOut, LockSelf = CheckOut,
+        WRITE = CheckIn, UnLock = CheckIn, CHECK_IN = CheckIn, IN = CheckIn,
+        ERROR = NewFile
     }
 }
