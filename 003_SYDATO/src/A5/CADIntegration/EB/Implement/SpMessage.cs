@@ -48,15 +48,6 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
           set { m_varParam = value; }
         }
 
-        /// <summary>
-        /// Explicit interface accessor that returns the same object as varParam, so both views
-        /// always agree.
-        /// </summary>
-        object SYDATO.EB.Interop.ICxMessage.get_varParam()
-        {
-            return varParam;
-        }
-
         private uint m_wParam;
         public uint wParam
         {
