@@ -44,6 +44,8 @@ namespace SYDATO.A5.EAP.Service
 
         public void FireIntegrationEvent(EnumIntegrationEventTypes _EventTypes)
         {
+            // 触发系统登录 (the facade's LoginWithUI): the session's login dialog.
+            if (_EventTypes == EnumIntegrationEventTypes.DoLogIn) Session.UserLoginWithUI(null);
             EventSender.OnIntegrationEvent(_EventTypes);
         }
 

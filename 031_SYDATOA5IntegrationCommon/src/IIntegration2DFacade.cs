@@ -17,6 +17,8 @@ namespace SYDATO.A5.Integration.Common
 
         bool LoginWithUI();
 
+        bool Login(ref string Username, ref string PassWord, string ServerIP, int ServerPort);
+
         bool Logout();
 
         void Option();

@@ -4,7 +4,10 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SYDATO.A5.CAD.EB.AddOn;
+using SYDATO.A5.EAP.Service;
 using SYDATO.A5.EventSupport;
+using SYDATO.A5.Integration.CAD2D;
+using SYDATO.A5.Integration.Common;
 using SYDATO.EB.Interop;
 
 namespace SYDATO.A5.CAD.Common
@@ -57,6 +60,32 @@ namespace SYDATO.A5.CAD.Common
                     formWaiting = new FormWaiting();
                 return formWaiting;
             }
+        }
+
+        private IIntegration2DFacade integrationFacade;
+
+        /// <summary>
+        /// 2D应用集成门户, made by StartIntegration.
+        /// </summary>
+        public IIntegration2DFacade IntegrationFacade
+        {
+            get { return integrationFacade; }
+        }
+
+        /// <summary>
+        /// The start of the integration (the module's Load, after CADInterface is active): the 2D
+        /// facade gets an EAPService and the CAD interface (which registers it for the interface and
+        /// command events), and posts its commands to the load-manager window, FormWaiting.
+        /// </summary>
+        public void StartIntegration()
+        {
+            integrationFacade = new Integration2DFacade();
+            integrationFacade.SetEAPService(new EAPService());
+            integrationFacade.SetCADInterface(CADInterface);
+            integrationFacade.WindowHandler = FormWaiting.Handle;
+            // 桌面控件 (012 DesktopControl) is made here: SetDesktopContainer(integrationFacade), and
+            // docked through integrationFacade.SetParent(its handle).
+            integrationFacade.PassStartShellResult(true);
         }
 
         /// <summary>
@@ -209,10 +238,49 @@ namespace SYDATO.A5.CAD.Common
     /// </summary>
     public class FormWaiting : Form, ICADCommandEvent
     {
+        /// <summary>
+        /// 自定义文本消息 (Integration2DFacade.W_TEXT): wParam 10, lParam the message number.
+        /// </summary>
+        const int W_TEXT = 1127;
+
         public FormWaiting()
         {
             Text = "请稍候";
             CreateHandle();
+        }
+
+        /// <summary>
+        /// The CAD load manager: its handle is the facade's WindowHandler, and each command message
+        /// the facade posts here runs the facade's work for it.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == W_TEXT && m.WParam.ToInt32() == 10)
+            {
+                IIntegration2DFacade facade = AddOnHelper.Instance.IntegrationFacade;
+                switch (m.LParam.ToInt32())
+                {
+                    case 1: facade.Logout(); break;
+                    case 2: facade.Option(); break;
+                    case 3: facade.CheckinCurFile(); break;
+                    case 4: facade.CheckoutCurFile(); break;
+                    case 5: facade.CancelCheckoutCurFile(); break;
+                    case 6: facade.SaveCurrentFile(); break;
+                    case 7:
+                        // The EAP service shows its login dialog; once logged in, the facade's login
+                        // joins the CAD side (INIT, current user, command states).
+                        if (facade.LoginWithUI() && facade.IsLogin)
+                        {
+                            string user = facade.EAPService.CurSysUser.UserName, password = null;
+                            facade.Login(ref user, ref password, null, 0);
+                        }
+                        break;
+                    case 10: facade.DragObjectToCurrentFile(); break;
+                    case 11: facade.Help(); break;
+                }
+                return;
+            }
+            base.WndProc(ref m);
         }
 
         private void Raise(Action<ICADCommandEvent> e)

@@ -9,8 +9,9 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
     /// <summary>
     /// The older add-on's module, which the host creates and calls: Initialize hands the host's
     /// server to AddOnHelper; Load inserts the add-on's menu file for the module's template and
-    /// activates AddOnHelper's CADInterface (host reactors and command states); UnLoad
-    /// deactivates it. The CLSID was made here (the tree names none for this class).
+    /// activates AddOnHelper's CADInterface (host reactors and command states), then starts the
+    /// integration (AddOnHelper.StartIntegration); UnLoad deactivates it. The CLSID was made here
+    /// (the tree names none for this class).
     /// </summary>
     [Guid("4D1C7E2A-6B35-4F0E-9A82-3E5F1B7C9D40")]
     [ClassInterface(ClassInterfaceType.AutoDual), ComVisible(true)]
@@ -38,6 +39,7 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
             if (File.Exists(menu))
                 api.ApiUIInsertByXML(menu);
             AddOnHelper.Instance.CADInterface.Active(true);
+            AddOnHelper.Instance.StartIntegration();
         }
 
         public void UnLoad()
