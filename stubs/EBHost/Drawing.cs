@@ -23,6 +23,7 @@ namespace SYDATO.Stubs.EBHost
         public string Path;                               // null until saved
         public string Name;
         public int Version = 16;
+        public string TemplateID = TemplateId;
         private readonly Host host;
 
         public Drawing(Host host, string name)
@@ -106,7 +107,7 @@ namespace SYDATO.Stubs.EBHost
         }
 
         // ICxDocument
-        public ICxTemplate GetTemplate() { return new Template(); }
+        public ICxTemplate GetTemplate() { return new Template(TemplateID); }
         public ICxDataBase GetDataBase() { return this; }
         public ICxSession GetSession() { return host.Session; }
         public string GetPathName() { return Path; }
@@ -126,7 +127,8 @@ namespace SYDATO.Stubs.EBHost
 
     class Template : ICxTemplate
     {
-        public string TemplateID { get { return Drawing.TemplateId; } }
+        public Template(string id) { TemplateID = id; }
+        public string TemplateID { get; private set; }
     }
 
     /// <summary>The paper's title block and frame; values set here reach the drawing on WriteAttListToEntity.</summary>

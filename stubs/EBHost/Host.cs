@@ -10,7 +10,7 @@ using SYDATO.EB.Interop;
 
 namespace SYDATO.Stubs.EBHost
 {
-    class Host : ICxServer, ICxApp, ICxDocumentColl, ICxPathMng, ICxDraftModuleAPI, ICxSession, ICxTarget, ICxVisualManager, ICxDbImage
+    partial class Host : ICxServer, ICxApp, ICxDocumentColl, ICxPathMng, ICxDraftModuleAPI, ICxSession, ICxTarget, ICxVisualManager, ICxDbImage
     {
         public readonly List<Drawing> Documents = new List<Drawing>();
         public Drawing Active;
@@ -24,7 +24,8 @@ namespace SYDATO.Stubs.EBHost
 
         // ICxServer
         public object GetExternalApp() { return this; }
-        public ICxDocument GetActiveDocument() { return Active; }
+        /// <summary>With no drawing open the host's active document is its empty one, on the default template.</summary>
+        public ICxDocument GetActiveDocument() { return Active ?? NoDrawing; }
         public ICxDocumentColl GetDocumentColl() { return this; }
         public ICxPathMng GetPathMng() { return this; }
 
@@ -43,6 +44,8 @@ namespace SYDATO.Stubs.EBHost
             Documents.Add(d);
             Active = d;
             Console.WriteLine("new drawing {0}{1}", name, blank ? "" : " from " + template);
+            Fire(DocumentManager, "documentCreated", d);
+            Fire(DocumentManager, "documentActivated", d);
         }
 
         public void OpenFile(string file = "0", bool sync = false)
@@ -54,27 +57,36 @@ namespace SYDATO.Stubs.EBHost
                 d.Path = file;
                 Documents.Add(d);
                 Console.WriteLine("opened {0} (version {1})", file, d.Version);
+                Active = d;
+                Fire(DocumentManager, "documentCreated", d);
             }
             Active = d;
+            Fire(DocumentManager, "documentActivated", d);
         }
 
         public void CloseFile(ICxDocument document = null, bool sync = false)
         {
             var d = (Drawing)(document ?? Active);
+            Fire(DocumentManager, "documentToBeDestroyed", d);
             Documents.Remove(d);
-            if (Active == d) Active = Documents.LastOrDefault();
+            bool wasActive = Active == d;
+            if (wasActive) Active = Documents.LastOrDefault();
             Console.WriteLine("closed {0}", d.Path ?? d.Name);
+            Fire(DocumentManager, "documentDestroyed", d.TitleName);
+            if (wasActive && Active != null) Fire(DocumentManager, "documentActivated", Active);
         }
 
         public void SaveFileAs(int type, string file = "0", bool sync = false)
         {
             Active.Save(file, type);
             Console.WriteLine("saved {0} as type {1}", file, type);
+            Fire(Editor, "saveComplete", Active, file);
         }
 
         public void ActiveDocument(ICxDocument document)
         {
             Active = (Drawing)document;
+            Fire(DocumentManager, "documentActivated", Active);
         }
 
         // ICxDocumentColl: positions are 1-based, 0 ends a walk.
@@ -91,7 +103,8 @@ namespace SYDATO.Stubs.EBHost
         public void ApiUIInsertByXML(string file)
         {
             var x = new XmlDocument();
-            x.Load(file);
+            string shipped;
+            x.Load(Installed.TryGetValue(file, out shipped) ? shipped : file);
             var commands = x.SelectNodes("//Command").Cast<XmlElement>().ToList();
             foreach (var c in commands)
                 Commands[c.GetAttribute("Key")] = new Guid(c.GetAttribute("Class"));

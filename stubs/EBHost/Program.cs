@@ -21,7 +21,7 @@ using SYDATO.EB.Interop;
 
 namespace SYDATO.Stubs.EBHost
 {
-    static class Program
+    static partial class Program
     {
         static Host host = new Host();
         static Assembly addon;
@@ -67,6 +67,7 @@ namespace SYDATO.Stubs.EBHost
                 if (line == "quit") break;
                 try { Execute(line); }
                 catch (Exception ex) { Console.WriteLine("error: {0}: {1}", ex.GetType().Name, ex.Message); }
+                if (host.Terminated) break;
             }
             module.UnLoad();
             module.UnInitialize();
@@ -114,9 +115,11 @@ namespace SYDATO.Stubs.EBHost
                         + "\\SYDATO Shared\\SYDATO CAD\\Modules\\EAP\\" + lang + "\\" + Path.GetFileName(menu);
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
                     System.IO.File.Copy(menu, target, true);
+                    host.Installed[target] = menu;
                 }
             addon = Assembly.LoadFrom(file);
             bridge = new Bridge(addon);
+            host.Bridge = bridge;
             DataItemClass.Register(bridge);
             Type type = addon.GetExportedTypes().First(t => t.GetInterface(typeof(ICxAddonModule).FullName) != null && !t.IsAbstract
                 && t.GetCustomAttributes(typeof(GuidAttribute), false).Length > 0);
@@ -132,7 +135,7 @@ namespace SYDATO.Stubs.EBHost
         {
             Guid clsid;
             if (!host.Commands.TryGetValue(key, out clsid)) { Console.WriteLine("unknown command {0}", key); return; }
-            Type type = addon.GetTypes().First(t => t.GUID == clsid && t.GetInterface(typeof(ICxCommand).FullName) != null);
+            Type type = CommandClass(clsid);
             Console.WriteLine("run {0} ({1}, {2})", key, type.Name, host.IsCommandEnable(key) ? "enabled" : "disabled");
             var command = bridge.ToHost<ICxCommand>(Activator.CreateInstance(type));
             command.Initialize(new CmdAccount());
@@ -176,7 +179,8 @@ namespace SYDATO.Stubs.EBHost
                     while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(50); }
                     break;
                 case "engine": Engine(rest); break;
-                case "file": FileCall(rest); break;
+                case "file": if (Older != null) FileCall2D(rest); else FileCall(rest); break;
+                case "cad": CadCall(rest); break;
                 default: Run(line); break;
             }
         }

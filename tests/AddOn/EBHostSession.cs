@@ -25,8 +25,21 @@ namespace SYDATO.Tests.AddOn
 
         public static string Run(string plm, params string[] commands)
         {
+            return RunAddOn(null, plm, commands);
+        }
+
+        /// <summary>The older add-on's CAD side, in 002's output folder beside its commands.</summary>
+        public static string OlderAddOn
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_SYDATOA5/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
+        }
+
+        /// <summary>A run with the given add-on (--addon), null for the host's own.</summary>
+        public static string RunAddOn(string addon, string plm, params string[] commands)
+        {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{plm}\"")
+            string args = $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{plm}\"" + (addon == null ? "" : $" --addon \"{addon}\"");
+            var start = new ProcessStartInfo("mono", args)
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,

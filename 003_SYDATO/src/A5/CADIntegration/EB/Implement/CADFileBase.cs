@@ -232,9 +232,13 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
             return false;
         }
 
+        /// <summary>
+        /// The host saves its active drawing, so this one is activated first.
+        /// </summary>
         private bool SaveFile(int type, string path)
         {
             IsBusy = true;
+            Application.ActiveDocument(Document);
             Application.SaveFile(type, path, true);
             return !IsDirty;
         }
