@@ -296,11 +296,13 @@ namespace SYDATO.Stubs.EBHost
         /// </summary>
         /// <summary>
         /// The next command line, or null at the end of the input; the windows keep painting while
-        /// none has come.
+        /// none has come. As a CAD program's message loop does between the user's actions, the
+        /// messages already queued (the older add-on's posted commands) are handled first.
         /// </summary>
         static string ReadLine()
         {
             string line;
+            Application.DoEvents();
             while (!input.TryTake(out line, 50))
             {
                 if (input.IsCompleted) return null;

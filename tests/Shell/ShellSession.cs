@@ -21,10 +21,14 @@ namespace SYDATO.Tests.Shell
         /// <summary>Where a stored drawing is fetched to for viewing.</summary>
         public string TempFile(string file) { return Path.Combine(Folder, "tmp", "EAP", "Files", file); }
 
+        /// <summary>Another add-on for the host (--addon), or null for its own.</summary>
+        public string AddOn;
+
         public string Run(params string[] commands)
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(Folder, "plm")}\"")
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(Folder, "plm")}\""
+                + (AddOn == null ? "" : $" --addon \"{AddOn}\""))
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
