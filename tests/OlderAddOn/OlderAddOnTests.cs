@@ -30,14 +30,17 @@ namespace SYDATO.Tests.OlderAddOn
             string plm = EBHostSession.NewPlmFolder();
             string a = Path.Combine(plm, "a.exb");
             string output = Run(plm, "cad events", "new", "file saveas " + a, "close", "new", "open " + a,
-                "cad current", "activate Drawing2", "cad current", "cad file " + a, "close", "cad files", "quit");
+                "cad current", "activate Drawing2", "cad current", "cad file " + a, "close", "cad files",
+                "close", "new", "new", "cad file " + a, "quit");
 
             Assert.Contains("event OnCreateNewFile Drawing1 (new) new", output);
             Assert.Contains("event OnOpenExistFile a " + a, output);
             Assert.Contains("current file: a " + a + "\n", output);
             Assert.Contains("current file: Drawing2 (new) new\n", output);
             Assert.Contains("file by name: a " + a + "\n", output);
-            Assert.EndsWith("> cad files\nfile a " + a + "\n> quit\nadd-on unloaded\n", output);
+            Assert.Contains("> cad files\nfile a " + a + "\n>", output);
+            // A closed drawing is found by its path while new ones (no path yet) are open.
+            Assert.Contains("file by name: a " + a + " not open\n", output);
         }
 
         [Fact]

@@ -347,7 +347,7 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
                 for (; position < docs.GetCount(); position++)
                 {
                     ICxDocument doc = docs.GetAt(position);
-                    if (doc.GetDataBase() is ICxDbDraft && doc.GetPathName().Equals(filepath, StringComparison.OrdinalIgnoreCase))
+                    if (doc.GetDataBase() is ICxDbDraft && filepath.Equals(doc.GetPathName(), StringComparison.OrdinalIgnoreCase))
                     {
                         result = new CADFile(doc, Application);
                         break;
