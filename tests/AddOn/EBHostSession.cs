@@ -49,6 +49,8 @@ namespace SYDATO.Tests.AddOn
                 WorkingDirectory = plm,
             };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            // Mono's HKLM of this run only: runs at the same time would each point the add-on at their own folder.
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(plm, "registry");
             using (var host = Process.Start(start))
             {
                 var input = new StreamWriter(host.StandardInput.BaseStream, new UTF8Encoding(false));
