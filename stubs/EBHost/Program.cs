@@ -181,6 +181,7 @@ namespace SYDATO.Stubs.EBHost
                 case "engine": Engine(rest); break;
                 case "file": if (Older != null) FileCall2D(rest); else FileCall(rest); break;
                 case "cad": CadCall(rest); break;
+                case "drop": DropText(rest); break;
                 default: Run(line); break;
             }
         }

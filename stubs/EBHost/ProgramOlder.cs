@@ -49,6 +49,21 @@ namespace SYDATO.Stubs.EBHost
             }
         }
 
+        /// <summary>
+        /// A text dropped onto the drawing window (a tree node's drag data, "@:CLASS|ID"): the older
+        /// add-on gets it as its drag data and its drag command event (AddOnHelper.FormWaiting).
+        /// </summary>
+        static void DropText(string data)
+        {
+            ICAD2DInterface cad = Older;
+            if (cad == null) { Console.WriteLine("the add-on takes no dropped text"); return; }
+            cad.DragData = data;
+            Type helper = addon.GetType("SYDATO.A5.CAD.Common.AddOnHelper");
+            object instance = helper.GetProperty("Instance").GetValue(null);
+            Console.WriteLine("dropped {0}", data);
+            ((ICADCommandEvent)helper.GetProperty("FormWaiting").GetValue(instance)).OnDragDrop();
+        }
+
         static string Describe(ICADFile f)
         {
             return f.Name + " " + (f.FilePath ?? "(new)") + (f.IsOpen ? "" : " not open") + (f.IsOpen && f.IsNew ? " new" : "") + (f.IsOpen && f.Changed ? " changed" : "");

@@ -21,11 +21,12 @@ namespace SYDATO.Tests.OlderAddOn
         private readonly ShellSession host = new ShellSession { AddOn = EBHostSession.OlderAddOn };
         private const string Login = "CX_SYDATO_LOGIN";
         private const string Admin = "answer OK admin;admin";
+        private int part;
         private readonly System.Collections.Generic.Dictionary<string, IGalvazoMaster> seeded = new System.Collections.Generic.Dictionary<string, IGalvazoMaster>();
 
         private string CheckedOut(string code) { return Path.Combine(host.Folder, "co", code + ".exb"); }
 
-        /// <summary>Drawings DZ-02 and DZ-03 in folder 图纸, each checked out by admin to the folder "co".</summary>
+        /// <summary>Part 支架 (ZJ-01); drawings DZ-02 and DZ-03 in folder 图纸, each checked out by admin to the folder "co".</summary>
         public StartTests()
         {
             Environment.SetEnvironmentVariable("PLMDataFolder", Path.Combine(host.Folder, "data"));
@@ -35,6 +36,11 @@ namespace SYDATO.Tests.OlderAddOn
                 var folder = session.ObjectStore.NewObject("Folder");
                 folder.SetValue("name", "图纸");
                 Assert.True(folder.Insert());
+                var support = session.ObjectStore.NewObject("Part");
+                support.SetValue("name", "支架");
+                support.SetValue("code", "ZJ-01");
+                Assert.True(support.Insert());
+                part = ((IGalvazoObject)support).ObjectId;
                 foreach (string code in new[] { "DZ-02", "DZ-03" })
                 {
                     string file = Path.Combine(host.Folder, code + ".exb");
@@ -103,6 +109,16 @@ namespace SYDATO.Tests.OlderAddOn
             Assert.Contains("> CX_SYDATO_OPTION\n", output);
             Assert.Contains("CADInterface:  EnableApplication False\nCADInterface:  EnableApplication True\n", output.Substring(output.IndexOf("> CX_SYDATO_OPTION")));
             Assert.Contains("Help::RaiseError", output.Substring(output.IndexOf("> CX_SYDATO_HELP")));
+        }
+
+        [Fact]
+        public void PartDroppedOnTheDrawingFillsTheTitleBlockOfItsDrawingOrAddsABomRow()
+        {
+            string output = host.Run(Login, Admin, "new", "file title 图纸名称=支架", "drop @:1019|" + part, "answer OK", "show",
+                "new", "drop @:1019|" + part, "show", "quit");
+
+            Assert.Contains("title: 图纸名称=支架; 图纸编号=ZJ-01;", output);
+            Assert.Contains("BOM row inserted", output);
         }
     }
 }
