@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using SYDATO.A5.EAP.CommonLibrary;
 using SYDATO.A5.EAP.CommonLibrary.Session;
@@ -12,8 +13,7 @@ namespace SYDATO.Tests.OlderAddOn
     /// <summary>
     /// The older add-on's jobs as its start joins them: the host loads the module, whose start makes
     /// the 2D facade over the EAP service; each command posts its message to the load-manager
-    /// window, which runs the facade's work. The PLM data holds folder 图纸 with drawing DZ-02.exb,
-    /// fetched for viewing to the place the facade opens stored drawings from.
+    /// window, which runs the facade's work.
     /// </summary>
     [Collection("Shell")]
     public class StartTests : IDisposable
@@ -22,7 +22,7 @@ namespace SYDATO.Tests.OlderAddOn
         private const string Login = "CX_SYDATO_LOGIN";
         private const string Admin = "answer OK admin;admin";
         private int part;
-        private readonly System.Collections.Generic.Dictionary<string, IGalvazoMaster> seeded = new System.Collections.Generic.Dictionary<string, IGalvazoMaster>();
+        private readonly Dictionary<string, IGalvazoMaster> seeded = new Dictionary<string, IGalvazoMaster>();
 
         private string CheckedOut(string code) { return Path.Combine(host.Folder, "co", code + ".exb"); }
 
