@@ -408,19 +408,19 @@ namespace Interop.EAPLib
         {
             PlmServer.RequireLogin();
             var o = PlmServer.Load(obj);
-            int current = Convert.ToInt32(o["state"] ?? 0);
+            int current = Convert.ToInt32(o["state"] ?? 1);
             if (required >= 0 && current != required) throw new COMException(string.Format("{0} is in state {1}, not {2}.", o.name, current, required));
             if (!string.IsNullOrEmpty(o["checkout_user"] as string)) throw new COMException(o.name + " is checked out.");
             o["state"] = state;
             o.Save(false);
         }
 
-        public void release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode) { SetState(_enter_obj, 2, 0); }
+        public void release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode) { SetState(_enter_obj, 2, 1); }
 
         /// <summary>A released master gets a new working revision whose first iteration holds the latest file.</summary>
         public void new_release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode)
         {
-            SetState(_enter_obj, 0, 2);
+            SetState(_enter_obj, 1, 2);
             var m = PlmServer.Load(_enter_obj);
             if (m.Class.document_type != 1) return;
             var last = (CxOtlObjectClass)m.get_current_iteration();
