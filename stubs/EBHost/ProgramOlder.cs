@@ -83,6 +83,11 @@ namespace SYDATO.Stubs.EBHost
                     cad.CurrentUser = rest;
                     Console.WriteLine("user: " + rest);
                     break;
+                case "progress":
+                    int at = rest.LastIndexOf(' ');
+                    cad.SetProgressMeter(rest.Substring(0, at), uint.Parse(rest.Substring(at + 1)));
+                    break;
+                case "refresh": cad.Refresh(); break;
                 case "events":
                     var events = new Events();
                     cad.AddEventHandler(events);
