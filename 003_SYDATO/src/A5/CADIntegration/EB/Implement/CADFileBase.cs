@@ -243,9 +243,12 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
             return !IsDirty;
         }
 
+        /// <summary>
+        /// A watermark needs the host's watermark manager with the digimark plug-in, which EB's
+        /// interface here does not reach: the drawing stays as it is.
+        /// </summary>
         public void SetWatermark(string text)
         {
-            throw new NotSupportedException("EB has no watermark manager");
         }
 
         public void ExecuteCommandByName(string CommandName)
