@@ -165,7 +165,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         {
             get
             {
-                return "/CM/Workbench/Contents/CheckoutList/ContextMenu";
+                return "/CM/Workbench/Contents/DesignCopy/ContextMenu";
             }
         }
 
@@ -353,6 +353,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 // Selecting the first row before copying makes the grid leave edit mode.
                 grid.Rows[0].Selected = true;
             }
+            // The new names are computed and checked before anything is copied.
+            if (!ValidataCopySetting()) return;
             DesignCopyUtility.Instance.DesignCopy(grid.DisplayDatas);
         }
     }

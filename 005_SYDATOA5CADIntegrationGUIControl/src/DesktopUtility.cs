@@ -43,7 +43,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     desktop = new DesktopFolderRoot();
                     FavoriteFolder = LoadFavorites() ?? new FavoriteFolder(desktop);
                     desktop.AddChildFolder(FavoriteFolder);
-                    desktop.AddChildFolder(new OpenHistoryFolder(desktop));
+                    desktop.AddChildFolder(OpenHistoryFolder = new OpenHistoryFolder(desktop));
                     WorkDirectory = new WorkDirectory(desktop);
                     desktop.AddChildFolder(WorkDirectory);
                 }
@@ -61,6 +61,18 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             private set { favoriteFolder = value; }
         }
         private FavoriteFolder favoriteFolder;
+
+        /// <summary>The recently opened files (最近打开的文件).</summary>
+        public OpenHistoryFolder OpenHistoryFolder
+        {
+            get
+            {
+                if (desktop == null) { IDisplayFolder root = DesktopFolder; }
+                return openHistoryFolder;
+            }
+            private set { openHistoryFolder = value; }
+        }
+        private OpenHistoryFolder openHistoryFolder;
 
         public WorkDirectory WorkDirectory
         {

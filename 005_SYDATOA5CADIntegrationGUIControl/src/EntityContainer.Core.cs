@@ -339,14 +339,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         #endregion
 
         #region lifecycle of the selected file
-        /// <summary>The local file of a master: its check-out path, or a fresh download of its latest file.</summary>
+        /// <summary>The local file of a master: its check-out path, or a fresh download of its latest file into the temp folder.</summary>
         private static string LocalFileOf(IGalvazoMaster master)
         {
             IDocmentManager manager = EAPEntry.Instance.CurrentSession.DocumentManager;
             string path = master.IsCheckOut ? manager.GetLocalPathOfCheckOutDocument(master) : null;
             if (string.IsNullOrEmpty(path) || !File.Exists(path))
             {
-                path = Path.Combine(EAPEntry.Instance.EAPApplication.EAPPathUtility.TempFilePath, master.FileName);
+                Directory.CreateDirectory(TempDirctory.CheckoutFileName);
+                path = Path.Combine(TempDirctory.CheckoutFileName, master.FileName);
                 if (File.Exists(path)) File.SetAttributes(path, FileAttributes.Normal);
                 manager.DownloadIterationFile(master.CurrentIterator, path, false);
                 master.CurrentIterator.CreateRecordFile(path);
@@ -398,11 +399,14 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             return done;
         }
 
-        /// <summary>Opens the selected document's file in the CAD program.</summary>
+        /// <summary>Opens the selected document's file in the CAD program and records it among the recently opened files.</summary>
         public bool Open()
         {
             if (SelectedMaster == null || EAPEntry.Instance.RetrieveEngine == null) return false;
-            return EAPEntry.Instance.RetrieveEngine.OpenFile(LocalFileOf(SelectedMaster));
+            string path = LocalFileOf(SelectedMaster);
+            if (!EAPEntry.Instance.RetrieveEngine.OpenFile(path)) return false;
+            DesktopUtility.Instance.OpenHistoryFolder.AddChildObject(DesktopUtility.Instance.GetLocalFileEntity(path, true));
+            return true;
         }
 
         /// <summary>Inserts the selected document's file into the active CAD file.</summary>

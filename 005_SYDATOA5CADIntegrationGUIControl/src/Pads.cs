@@ -166,7 +166,11 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             if (source == null)
             {
                 IHasEntityContainer active = (WorkbenchSingleton.Workbench.ActivePad as IHasEntityContainer) ?? (WorkbenchSingleton.Workbench.ActiveViewContent as IHasEntityContainer);
-                if (active != null && active != this) source = active.EntityContainer;
+                if (active != null && active != this)
+                {
+                    source = active.EntityContainer;
+                    source.SelectedObjectChanged += Source_SelectedObjectChanged;
+                }
             }
             List<RevisionMetaData> rows = new List<RevisionMetaData>();
             if (Master != null)

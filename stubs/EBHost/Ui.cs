@@ -3,9 +3,10 @@
 // answering it. "select A/B/C" clicks the tree node at that path (expanding A and B), or the list
 // item or grid row showing that text; "menu X[/Y]" right-clicks the selected item and clicks X of
 // its context menu (Y of X's submenu); "click X[/Y]" clicks a main menu or toolbar item; "press X"
-// clicks the button X; "tab X" brings a tab forward; "drop" drops the selected tree node onto the active drawing (the host is
+// clicks the button X; "tab X" brings a tab forward; "type L=TEXT" types TEXT into the cell of column L of the selected grid
+// row, else into the field beside the label L; "drop" drops the selected tree node onto the active drawing (the host is
 // the drop target: the tree's drag source is asked for its data and told it was dropped); "look"
-// prints the tabs, tree nodes, list items and grid rows that are shown.
+// prints the tabs, tree nodes, list items, grid rows and text boxes that are shown.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,7 @@ namespace SYDATO.Stubs.EBHost
                 case "click": action = () => ClickMenu(form, rest); break;
                 case "tab": action = () => Tab(form, rest); break;
                 case "press": action = () => Press(form, rest); break;
+                case "type": action = () => Type(form, rest); break;
                 case "drop": action = Drop; break;
                 case "look": action = () => Look(form); break;
                 default: return false;
@@ -226,6 +228,40 @@ namespace SYDATO.Stubs.EBHost
             Console.WriteLine("no tab {0}", text);
         }
 
+        /// <summary>Types into a cell of the selected grid row (column by header), else into the field beside a label.</summary>
+        static void Type(Form form, string line)
+        {
+            int eq = line.IndexOf('=');
+            string label = eq < 0 ? line : line.Substring(0, eq), text = eq < 0 ? "" : line.Substring(eq + 1);
+            var grid = selected as DataGridView;
+            var column = grid == null ? null : grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.HeaderText == label);
+            if (column != null && grid.CurrentRow != null)
+            {
+                grid.CurrentCell = grid.CurrentRow.Cells[column.Index];
+                if (!grid.IsCurrentCellInEditMode && !grid.BeginEdit(true)) { Console.WriteLine("cell {0} is read-only", label); return; }
+                grid.EditingControl.Text = text;
+                grid.EndEdit();
+                Console.WriteLine("typed {0}={1}", label, text);
+                return;
+            }
+            var caption = Shown(form).OfType<Label>().FirstOrDefault(l => l.Text == label);
+            Control field = null;
+            if (caption != null && caption.Parent is TableLayoutPanel)
+            {
+                var table = (TableLayoutPanel)caption.Parent;
+                var at = table.GetPositionFromControl(caption);
+                field = table.GetControlFromPosition(at.Column + 1, at.Row);
+            }
+            else if (caption != null)
+                field = caption.Parent.Controls.Cast<Control>().SkipWhile(c => c != caption).Skip(1).FirstOrDefault();
+            if (field == null) { Console.WriteLine("no field {0}", label); return; }
+            field.Focus();
+            field.Text = text;
+            selected = field;
+            selectedAt = Point.Empty;
+            Console.WriteLine("typed {0}={1}", label, text);
+        }
+
         /// <summary>
         /// The drawing window takes the drop: the drag manager on the selected tree's control gives
         /// its drag source, which is asked to start (its data) and told the data was dropped.
@@ -269,6 +305,8 @@ namespace SYDATO.Stubs.EBHost
                 else if (c is ListView)
                     foreach (ListViewItem i in ((ListView)c).Items)
                         Console.WriteLine("item " + string.Join(" | ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)));
+                else if (c is TextBox)
+                    Console.WriteLine("text " + c.Text);
                 else if (c is DataGridView)
                     foreach (DataGridViewRow r in ((DataGridView)c).Rows)
                         Console.WriteLine("row " + string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(x => Convert.ToString(x.FormattedValue))));

@@ -18,8 +18,8 @@ namespace SYDATO.Tests.Shell
         /// <summary>Where a drawing is checked out to (the host's temporary folder).</summary>
         public string CheckedOut(string file) { return Path.Combine(Folder, "tmp", "EAP", "checkout~~", file); }
 
-        /// <summary>Where a stored drawing is fetched to for viewing.</summary>
-        public string TempFile(string file) { return Path.Combine(Folder, "tmp", "EAP", "Files", file); }
+        /// <summary>Where a stored drawing is fetched to for viewing (the desktop's temp folder).</summary>
+        public string TempFile(string file) { return Path.Combine(Folder, "tmp", "EAP", "temp~~", file); }
 
         public string Run(params string[] commands)
         {

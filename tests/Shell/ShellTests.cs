@@ -18,7 +18,7 @@ namespace SYDATO.Tests.Shell
     /// folder with drawing DZ-02.exb.
     /// </summary>
     [Collection("Shell")]
-    public class ShellTests : IDisposable
+    public partial class ShellTests : IDisposable
     {
         private readonly ShellSession host = new ShellSession();
         private const string Part = "产品树/产品库/支架产品/支架";

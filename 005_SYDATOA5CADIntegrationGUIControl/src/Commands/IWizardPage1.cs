@@ -424,8 +424,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
                         {
                             File = Argument as ICxCADFile;
                             // The file is saved before import so the stored copy matches what is
-                            // open in the CAD tool.
-                            File.Save();
+                            // open in the CAD tool; a cancelled save ends the import.
+                            if (!File.Save()) return;
                         }
                         else if (Argument is ICxCADFile[])
                         {
@@ -437,7 +437,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
                                 return;
                             }
 
-                            File.Save();
+                            if (!File.Save()) return;
                         }
                         else
                         {

@@ -102,6 +102,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls
             EntityContainer.SelectedObject = entity;
             EntityContainer.SelectedLink = link;
             EntityContainer.isref_node = isRef;
+            // A right click on the form gives the view's menu (edit, save, cancel).
+            if (table.ContextMenuStrip == null && GetMainContextMenu != null) table.ContextMenuStrip = GetMainContextMenu();
             BuildControls();
             CurrentMode = newMode;
         }

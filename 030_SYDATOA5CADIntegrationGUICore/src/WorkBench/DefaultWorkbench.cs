@@ -7,6 +7,7 @@ using ICSharpCode.Core;
 using SYDATO.A5.CAD.Integration.GUI.Pad;
 using SYDATO.A5.CAD.Integration.GUI.ViewContent;
 using SYDATO.A5.CAD.Integration.GUI.Workbench;
+using SYDATO.A5.EAP.CommonLibrary;
 
 namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
 {
@@ -279,6 +280,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
         {
             MenuService.UpdateStatus(menu.Items);
             ToolbarService.UpdateToolbar(toolBar);
+        }
+
+        /// <summary>A workbench shown while the session has lost its server opens the lost-connection view.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            IEAPApplicationMonitor monitor = EAPEntry.Instance.EAPApplication as IEAPApplicationMonitor;
+            if (Visible && monitor != null && !monitor.ConnectedWithServer)
+                ShowView("ConectServer");
         }
 
         /// <summary>Closing by the user hides the window, so the shell can show it again.</summary>

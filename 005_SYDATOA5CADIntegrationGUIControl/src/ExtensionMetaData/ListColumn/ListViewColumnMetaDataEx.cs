@@ -174,6 +174,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.ExtensionMetaData.ListColumn
             md = new MetaData();
             md.SetColumnName("Value");
             md.SetColumnText("属性值");
+            md.SetReadOnly(false);
             md.SetColumnDataType(typeof(String));
             list.Add(md);
 

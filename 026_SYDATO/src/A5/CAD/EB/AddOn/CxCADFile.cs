@@ -310,6 +310,7 @@ namespace SYDATO.A5.CAD.EB.AddOn
                             else if (SaveDialog.DialogResult == DialogResult.Cancel)
                             {
                                 SaveDialog = null;
+                                return false;
                             }
 
                         }
