@@ -148,13 +148,15 @@ namespace SYDATO.Tests.Shell
         }
 
         [Fact]
-        public void OpenedDrawingIsListedInTheRecentAndTempFoldersAndACancelledImportEndsQuietly()
+        public void CancelledImportEndsQuietlyTheSessionClosesTheDrawingAndAnOpenedOneIsListedInTheRecentAndTempFolders()
         {
             string output = host.Run("new", Login, Admin, "CX_SYDATO_TREE", "select " + Part, "menu CurrentFile:Drawing1", "answer Cancel",
+                "click 窗口/会话", "select Drawing1", "menu 关闭",
                 "select " + Part + "/ZJ-01.exb", "menu 打开", "click 窗口/桌面", "select 桌面/最近打开的文件", "look",
                 "select 桌面/工作目录/临时目录", "look", "answer Cancel", "quit");
 
             Assert.DoesNotContain("操作异常", output);
+            Assert.Contains("closed Drawing1", output);
             Assert.Equal(2, output.Split('\n').Count(l => l.StartsWith("item ZJ-01.exb")));
         }
 
