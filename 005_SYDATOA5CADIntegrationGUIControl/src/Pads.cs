@@ -188,6 +188,62 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
     }
 
     /// <summary>
+    /// The file links of the document selected in the content that was active before it (what
+    /// EntityContainer.ViewFileLinks shows): the documents it references through the link class
+    /// DocumentExternRef, in that link's columns.
+    /// </summary>
+    public class FileLinksPad : MetaDataGrid, IPadContent, IHasEntityContainer
+    {
+        private const string LinkClassName = "DocumentExternRef";
+        private EntityContainer source;
+
+        public FileLinksPad()
+        {
+            EntityContainer = new EntityContainer();
+        }
+
+        public EntityContainer EntityContainer { get; private set; }
+
+        public Control Control { get { return this; } }
+
+        public bool InitializeUI()
+        {
+            SelectedObjectChanged += (s, e) => EntityContainer.SelectedObject = SelectedObject as IGalvazoObject;
+            GetItemContextMenu = () => MenuService.CreateContextMenu(this, "/CM/Workbench/Pads/FileLinks/ContextMenu");
+            WorkbenchSingleton.Workbench.ActiveContentChanged += (s, e) => Follow(WorkbenchSingleton.Workbench.ActiveContent as IHasEntityContainer);
+            return true;
+        }
+
+        private void Follow(IHasEntityContainer active)
+        {
+            if (active == null || active == this || active.EntityContainer == null || active.EntityContainer == source) return;
+            if (source != null) source.SelectedObjectChanged -= Source_SelectedObjectChanged;
+            source = active.EntityContainer;
+            source.SelectedObjectChanged += Source_SelectedObjectChanged;
+            PopulateData();
+        }
+
+        private void Source_SelectedObjectChanged(object sender, EventArgs e) { PopulateData(); }
+
+        public bool PopulateData()
+        {
+            if (source == null)
+                Follow((WorkbenchSingleton.Workbench.ActivePad as IHasEntityContainer) ?? (WorkbenchSingleton.Workbench.ActiveViewContent as IHasEntityContainer));
+            IGalvazoLinkClass link = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName(LinkClassName) as IGalvazoLinkClass;
+            IGalvazoMaster master = source == null ? null : source.SelectedMaster;
+            InitializeColumns(ListViewColumnMetaDataEx.CreateLinkColmns(link), false);
+            SetObjects(master == null ? new List<IGalvazoObject>() : master.RetrieveAssociatedObjects(link.RoleAName, "").ToList());
+            return true;
+        }
+
+        public void RedrawContent() { PopulateData(); }
+
+        public bool GetTreeState() { return false; }
+
+        public event EventHandler DataSourceChanged;
+    }
+
+    /// <summary>
     /// The search pad: a class, a condition per attribute (operator, value, logic) and the
     /// personal searches saved under a name. Run lists the matching objects in the
     /// "SearchResults" view.
