@@ -227,6 +227,7 @@ namespace Interop.EAPLib
             this["Class_id"] = cls.class_id;
             this["creator"] = this["last_modifier"] = PlmServer.CurrentUser.Name;
             this["creation_date"] = this["last_modify_date"] = PlmServer.Now;
+            this["state"] = 1; // the server's lifecycle state: a new object is under work
             if (cls.IsLink)
             {
                 if (a == null || b == null) throw new COMException("A link needs both ends.");
