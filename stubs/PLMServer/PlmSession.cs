@@ -1,11 +1,13 @@
 // Stand-in for the PLM server's session side: session manager, connection and login, licence calls
 // (always refused: there is no licence server), raw SQL through a transaction's database connection,
-// the object factory, and the revision, document and lifecycle services over the data in PlmServer.
+// the object factory, and the revision, document and lifecycle services over the data in PlmServer; the export
+// (output_file) asks for its folder with a folder dialog, as the server's COM client library does.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Interop.PLMComApiLib;
 
 namespace Interop.EAPLib
@@ -330,7 +332,32 @@ namespace Interop.EAPLib
         public void input_folder(CxBclFolder _folder, string _local_path, TRANSACTION_MODE _trans_mode) { throw new NotSupportedException(); }
         public void print_document(CxOtlDocumentMaster _document) { throw new NotSupportedException("No printer is served here."); }
         public void lot_print_document(CxBclFolder _folder, string _document_class_name, short _print_mode) { throw new NotSupportedException("No printer is served here."); }
-        public void output_file(CxBclFolder _folder, string _document_class_name) { throw new NotSupportedException(); }
+
+        /// <summary>
+        /// As the server's client library does: asks for the folder to write to, then writes there the latest file of each
+        /// document of the class linked under the object (for a product or part, under the parts of its structure too).
+        /// </summary>
+        public void output_file(CxBclFolder _folder, string _document_class_name)
+        {
+            PlmServer.RequireLogin();
+            var documents = DocumentsBelow(PlmServer.Load(_folder), PlmServer.Schema.ClassByName(_document_class_name)).ToList();
+            using (var dialog = new FolderBrowserDialog { SelectedPath = Environment.CurrentDirectory })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                foreach (var iteration in documents.Select(d => (CxOtlObjectClass)d.get_current_iteration()))
+                    File.Copy(Path.Combine(PlmServer.VaultFolder, (string)iteration["vault_file"]), Path.Combine(dialog.SelectedPath, (string)iteration["file_name"]), true);
+            }
+        }
+
+        private static IEnumerable<CxOtlObjectClass> DocumentsBelow(CxOtlObjectClass obj, MetaClass documentClass)
+        {
+            foreach (var link in PlmServer.Schema.Classes.Where(l => l.IsLink && obj.Class.IsA((MetaClass)l.classA)))
+                foreach (var child in PlmServer.LinksOf(obj, link, true).Select(l => PlmServer.Load((ICxOtlIdentifierObject)l.nodeB)))
+                {
+                    if (child.Class.document_type == 1 && child.Class.IsA(documentClass)) yield return child;
+                    else if (child.Class.IsA(PlmServer.Schema.ClassByName("Part"))) foreach (var d in DocumentsBelow(child, documentClass)) yield return d;
+                }
+        }
 
         public string get_checkout_to_local_path(CxOtlDocumentMaster _document) { return Master(_document)["checkout_path"] as string; }
 

@@ -63,9 +63,11 @@ namespace SYDATO.Tests.Shell
             });
             string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "select " + Part, "menu 复制", "select 产品树/产品库/底座产品", "menu 粘贴",
                 "select " + Part, "menu 剪切", "select 产品树/产品库/底座产品", "menu 粘贴",
-                "select 产品树/产品库/支架产品", "menu 删除", "answer OK", "answer Cancel", "quit");
+                "select 产品树/产品库/支架产品", "menu 删除", "answer OK", "look", "answer Cancel", "quit");
 
             Assert.Contains("dialog [CAXA协同管理] 确定要删除所选对象吗？", output);
+            // The deleted node leaves the tree at once.
+            Assert.DoesNotContain("node 产品树/产品库/支架产品", output.Substring(output.LastIndexOf("> look")));
             // The copy and the moved link both stand under the product left.
             Assert.Equal("底座产品:支架,支架", Stored(s => string.Join(";", All(s, "Product").Select(p => p.GetValueAsString("name") + ":"
                 + string.Join(",", p.RetrieveAllLinks().Where(l => l.RoleBObject.ClassName == "Part").Select(l => l.RoleBObject.GetValueAsString("name")))))));
@@ -80,6 +82,19 @@ namespace SYDATO.Tests.Shell
             Assert.True(File.Exists(host.CheckedOut(Path.Combine("图纸", "DZ-02.exb"))));
             var iterations = Stored(s => All(s, "2DDrawing").OfType<IGalvazoMaster>().Select(m => m.FileName + ":" + m.CurrentIterator.IteratorNo + (m.IsCheckOut ? "+" : "")).OrderBy(n => n).ToArray());
             Assert.Equal(new[] { "DZ-02.exb:2", "ZJ-01.exb:1", "ZJ-01.exb:2" }, iterations);
+        }
+
+        [Fact]
+        public void DocumentsOfAProductStructureAndOfAFolderAreExportedToTheFolderChosen()
+        {
+            // The export's folder dialog starts at the host's current folder, where the seeded drawings were written.
+            File.Delete(Path.Combine(host.Folder, "ZJ-01.exb"));
+            File.Delete(Path.Combine(host.Folder, "DZ-02.exb"));
+            host.Run(Login, Admin, "CX_SYDATO_TREE", "select 产品树/产品库/支架产品", "menu 导出文档", "press 2DDrawing", "answer OK",
+                "click 窗口/文档树", "select 文档树/图纸", "menu 导出文档", "press Drawing", "answer OK", "answer Cancel", "quit");
+
+            Assert.True(File.Exists(Path.Combine(host.Folder, "ZJ-01.exb")));
+            Assert.True(File.Exists(Path.Combine(host.Folder, "DZ-02.exb")));
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls
             Entity = entity;
             Link = link;
             CanDragDrop = true;
+            // The entity container's Delete raises LinkDeleteAfter on the deleted node's link and then refreshes the parent it left.
+            if (link != null) link.OnObjectEvent += (s, e) => { if (e.EventType == EnumObjectEventTypes.LinkDeleteAfter) Remove(); };
         }
 
         public IGalvazoObject Entity { get; protected set; }

@@ -437,7 +437,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         }
         public void LotInputFile(IGalvazoObject product, string documentClassName, int fileType, EnumTransactionMode mode, ref List<string> localfilePaths) { throw NoService("product structures"); }
         public void LotPrintDocumentInBOM(IGalvazoObject entryObject, string documentClassName, short printMode) { throw NoService("printing"); }
-        public void OutputFileInPS(IGalvazoObject _EntryObject, string _DocmentClassName) { throw NoService("product structures"); }
+        /// <summary>The server's export, entered at the product or part: it follows the structure down through the parts.</summary>
+        public void OutputFileInPS(IGalvazoObject _EntryObject, string _DocmentClassName) { OutputFile(_EntryObject, _DocmentClassName); }
         public bool UpdatePartByDocument(IGalvazoObject part, IGalvazoMaster document, string filePath, EnumTransactionMode mode) { throw NoService("product structures"); }
         public bool UpdatePartByFile(IGalvazoObject part, string documentClassName, string filePath, EnumTransactionMode mode) { throw NoService("product structures"); }
         public void ChangedCheckOutPath(IGalvazoMaster master, string newname) { throw NoService("moving a check-out"); }
