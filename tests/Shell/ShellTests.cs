@@ -105,12 +105,20 @@ namespace SYDATO.Tests.Shell
         }
 
         [Fact]
-        public void CheckInOfAViewedDrawingAsksAboutItsState()
+        public void CheckInOfAViewedDrawingAsksAboutItsStateAndUpdatesTheStoredDocument()
         {
             string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "select " + Part + "/ZJ-01.exb", "menu 打开", "answer Cancel",
-                "CX_SYDATO_CHECKIN", "answer Cancel", "quit");
+                "file title 材料名称=Q235", "CX_SYDATO_CHECKIN", "answer OK", "quit");
 
             Assert.Contains("文件ZJ-01为非出库状态，继续入库将更新库中数据并关闭该文件", output);
+            string stored = Path.Combine(host.Folder, "stored.exb");
+            Assert.Equal("ZJ-01.exb:2", Stored(s =>
+            {
+                var masters = All(s, "Part").Single().RetrieveAllLinks().Select(l => l.RoleBObject).OfType<IGalvazoMaster>().ToArray();
+                s.DocumentManager.DownloadIterationFile(masters[0].CurrentIterator, stored, false);
+                return string.Join(";", masters.Select(m => m.FileName + ":" + m.CurrentIterator.IteratorNo));
+            }));
+            Assert.Contains("Q235", File.ReadAllText(stored));
         }
 
         [Fact]

@@ -89,9 +89,16 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 
         public IGalvazoMaster CreateMaster(string claaName, string filename) { return AttachFile(null, claaName, null, filename, EnumTransactionMode.None); }
 
+        /// <summary>Attaches each file under the parent; a file whose document the parent holds already updates it (its next iteration).</summary>
         public List<IGalvazoMaster> AutoInputFiles(IGalvazoObject parent, string documentClassName, string[] files)
         {
-            return files.Select(f => AttachFile(parent, documentClassName, null, f, EnumTransactionMode.None)).ToList();
+            return files.Select(f =>
+            {
+                var stored = parent.RetrieveAllLinks().Select(l => l.RoleBObject).OfType<IGalvazoMaster>().FirstOrDefault(m => string.Equals(m.FileName, Path.GetFileName(f), StringComparison.OrdinalIgnoreCase));
+                if (stored == null) return AttachFile(parent, documentClassName, null, f, EnumTransactionMode.None);
+                CreateNextIteration((uint)stored.ObjectId, f, stored.ClassName);
+                return stored;
+            }).ToList();
         }
 
         public IGalvazoMaster AutoInputFile(IGalvazoObject parent, string filepath) { return AutoAttachFile(parent, filepath); }
