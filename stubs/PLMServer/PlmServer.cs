@@ -239,8 +239,7 @@ namespace Interop.EAPLib
             }
             CheckMandatory(cls);
             var columns = PlmServer.Columns(cls);
-            // As in update, the client's read-only attributes (the lifecycle state) are the server's own: a new object is under work.
-            var names = Values.Keys.Where(n => columns.Contains(n) && !cls.AllProperties.Any(p => p.field_name.Equals(n, StringComparison.OrdinalIgnoreCase) && (p.mandatory_type & METAPROPERTYMASK.PROPERTY_READONLY) != 0)).ToList();
+            var names = Values.Keys.Where(columns.Contains).ToList();
             names.Remove("Obj_id");
             var args = new List<object> { "@Obj_id", id };
             foreach (var n in names) { args.Add("@" + n); args.Add(Values[n]); }
