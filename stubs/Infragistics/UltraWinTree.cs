@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
@@ -242,6 +243,12 @@ namespace Infragistics.Win.UltraWinTree
             return this[index];
         }
 
+        /// <summary>The nodes in order, typed (a copy, so the loop may remove them).</summary>
+        public new IEnumerator<UltraTreeNode> GetEnumerator()
+        {
+            return List.Cast<UltraTreeNode>().ToList().GetEnumerator();
+        }
+
         public bool Contains(UltraTreeNode node)
         {
             return List.Contains(node);
@@ -352,6 +359,29 @@ namespace Infragistics.Win.UltraWinTree
         internal TreeNode Inner { get; private set; }
 
         internal TreeNodesCollection ParentCollection { get; set; }
+
+        /// <summary>The collection the node is in; null while it is in none.</summary>
+        public TreeNodesCollection ParentNodesCollection
+        {
+            get { return ParentCollection; }
+        }
+
+        public bool HasNodes
+        {
+            get { return nodes.Count > 0; }
+        }
+
+        /// <summary>Whether the node shows an expansion indicator: it has children, or its setting asks for one.</summary>
+        public bool HasExpansionIndicator
+        {
+            get { return nodes.Count > 0 || placeholder != null; }
+        }
+
+        /// <summary>Whether the node sits in the tree's own Nodes.</summary>
+        public bool IsRootLevelNode
+        {
+            get { return ParentCollection != null && ParentCollection.ParentNode == null; }
+        }
 
         public string Text
         {
