@@ -8,6 +8,11 @@ namespace SYDATO.A5.DesktopManager.Common
         UnkownApplication = -1,     //不知名的应用
         CADIntegration = 1,         //CAD集成
         BOMManagement = 2,          //BOM管理
+        Cad = CADIntegration,       //CAD集成（桌面的宿主）
+        Default = CADIntegration,   //首页
+        GlobalEAP = CADIntegration, //搜索结果
+        DrawManage = CADIntegration,//图号检索
+        ExportWizard = 3,           //导出向导
     }
 
     /// <summary>
@@ -25,6 +30,16 @@ namespace SYDATO.A5.DesktopManager.Common
         SearchResultControl = 3,    //搜索结果的处理表格
         ProductStructureControl=4,  //产品结构树的控制
         DocumentStructureControl=5, //底稿树的控制
+        DrawQuickSearch = QuickSearchControl,       //图号检索
+        Tree = QuickSearchControl,
+        FirstPage = InitialPageControl,             //首页
+        OutlookControl = InitialPageControl,
+        DocumentSearchResult = SearchResultControl, //搜索结果
+        FileListTabPageControl = SearchResultControl,
+        ProductStructure = ProductStructureControl, //产品结构树
+        DocumentsTree = DocumentStructureControl,   //文档树
+        SearchUI = 6,                               //快速检索
+        DocumentsSearchResult = 7,                  //文档搜索结果
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace SYDATO.A5.DesktopManager.Common.Interface
     { 
         /// <summary>
         /// Each value names which part of the configuration changed, so listeners can refresh only
-        /// that part. Add new kinds with the next unused number, 10, and leave -1 for
+        /// that part. Add new kinds with the next unused number, 11, and leave -1 for
         /// SystemDefaultEvent.
         /// </summary>
         DocumentIconUpdateAfter=0,      //图纸图标状态发生变化的时候触发。
@@ -22,7 +22,31 @@ namespace SYDATO.A5.DesktopManager.Common.Interface
         ProductFolderIconUpdateAfter=7, //产品的'底稿'，‘3d图’，‘工艺’目录图标发生变化的时候触发
         LocalDrawingIconUpdateAfter=8,  //制定了图纸操作状态表示的时候触发
         ShowBorrowChildrenUpdateAfter=9, //桌面是否显示外借和借用的子项
-        SystemDefaultEvent = -1         //其他引起配置文件刷新的操作
+        TreeNodeIsAllowToExpandUpdateAfter=10, //目录树节点是否允许展开发生变化的时候触发
+        SystemDefaultEvent = -1,        //其他引起配置文件刷新的操作
+        TreeViewIconSizeChanged = DocumentIconUpdateAfter,
+        PartIcon = PartIconUpdateAfter,
+        OnTreeNodeOrderChanged = FolderIconUpdateAfter,
+        ShowPalettePanel = FolderIconUpdateAfter,
+        MenuAndIconSetting = FolderIconUpdateAfter,
+        ConfigurationIconChanged = DesktopSpecialIconUpdateAfter,
+        ProductNodeUpdate = ProductIconUpdateAfter,
+        NodeReBuildAllow = ProductIconUpdateAfter,
+        ChangeCategorysTreeNodeType = ProductIconUpdateAfter,
+        FileType_ChangeIncIgnoreFileType = FileTypeUpdateAfter,
+        HistoryType_IsShowDrawingHistory = ShowDrawHistoryUpdateAfter,
+        EnumConfigurationEventTypes_EditIsShowDrawingHistory = ShowDrawHistoryUpdateAfter,
+        CET_ClassificationWorkpieceDisplayEvent = ProductFolderIconUpdateAfter,
+        ShowBorrowChildren = ShowBorrowChildrenUpdateAfter,
+        ShowShareCADFileTag = ShowBorrowChildrenUpdateAfter,
+        OnTreeNodeIsAllowToExpandChanged = TreeNodeIsAllowToExpandUpdateAfter,
+        TreeExpand_IsAllowToExpand = TreeNodeIsAllowToExpandUpdateAfter,
+        TreeNodeAllowToExpand = TreeNodeIsAllowToExpandUpdateAfter,
+        NodeIsAllowToExpand = TreeNodeIsAllowToExpandUpdateAfter,
+        UserLogined = TreeNodeIsAllowToExpandUpdateAfter,
+        ExpandLevel = TreeNodeIsAllowToExpandUpdateAfter,
+        TreeNodeExpandChanged = TreeNodeIsAllowToExpandUpdateAfter,
+        ConfigurationTreeIsAllowToExpand = TreeNodeIsAllowToExpandUpdateAfter,
     }
 
     /// <summary>

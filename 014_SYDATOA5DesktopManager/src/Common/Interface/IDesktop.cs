@@ -49,7 +49,7 @@ namespace SYDATO.A5.DesktopManager.Common.Interface
     {
         /// <summary>
         /// Numbers do not follow declaration order, since LocateToPartTree is 4. The next unused
-        /// number is 8, and -1 stays for UnkownEvent.
+        /// number is 13, and -1 stays for UnkownEvent.
         /// </summary>
         LocateToDocumenTree = 0,             //定位到底稿目录树
         LocateToPartTree=4,                 //定位到零件目录树
@@ -59,7 +59,24 @@ namespace SYDATO.A5.DesktopManager.Common.Interface
         UnkownEvent=-1,
         AddFavoriteDraw = 5,                //添加常用图纸
         LocateTo = 6,                        //定位到搜索到的数据
-        SetCADFileActive = 7                //设置桌面正在编辑的CAD图纸
+        SetCADFileActive = 7,               //设置桌面正在编辑的CAD图纸
+        LocateToDocument = LocateToDocumenTree,
+        LocateToProduct = LocateToPartTree,
+        PreviewSearch = SearchTextChanged,
+        OnChangedSearchText = SearchTextChanged,
+        ApplySearch = SearchStart,
+        StartSearch = SearchStart,
+        FinishSearch = SearchFinish,
+        Command_AddCurDrawingToFavorite = AddFavoriteDraw,
+        OnFavoriteChanged = AddFavoriteDraw,
+        LocateFolder = LocateTo,
+        OpenOtherDirectory = LocateTo,
+        EditMenu_思索目标对象 = LocateTo,
+        ConfirmSearch = 8,                  //确认搜索文字
+        StartChangeFolder = 9,              //开始切换目录
+        FinishChangeFolder = 10,            //切换目录完成
+        OnFirstPageNodesOperated = 11,      //首页节点被操作
+        EventProductDesignNumChanged = 12,  //产品图号改变
     }
 
     /// <summary>
@@ -106,6 +123,11 @@ namespace SYDATO.A5.DesktopManager.Common.Interface
         SearchAll = 0,          //全局搜索
         SearchInProduct = 1,    //当前产品搜索
         SearchInFolder=2,       //当前目录搜索
+        All = SearchAll,
+        DataBase = SearchAll,
+        CurrentProject = SearchInProduct,
+        Product = SearchInProduct,
+        CurrentFolder = SearchInFolder,
     }
 
     public interface IDesktopController
