@@ -17,6 +17,7 @@ using SYDATO.A5.LanguageHelper;
 using SYDATO.A5.Integration.Common;
 using System.Timers;
 using SYDATO.A5.DesktopManager.CADUI.Global;
+using IconSize = SYDATO.A5.CAD.Integration.GUI.Controls.Controls.IconSize;
 
 namespace SYDATO.A5.DesktopManager.CADUI
 {

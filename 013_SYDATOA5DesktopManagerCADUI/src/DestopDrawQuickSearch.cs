@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SYDATO.A5.CADUI.Global;
+using SYDATO.A5.DesktopManager.CADUI.Global;
 using SYDATO.A5.DesktopManager.Common;
 using SYDATO.A5.DesktopManager.Common.Interface;
 using Infragistics.Win;

@@ -47,7 +47,12 @@ namespace SYDATO.A5.EAP.Common
         UnkownEvent = -1,
 
         // The names 020 raises.
-        SHOWLOGIN = DoLogIn, INIT = LogInAfter, QUIT = LogOutBefore, QUITED = LogOutAfter
+        SHOWLOGIN = DoLogIn, INIT = LogInAfter, QUIT = LogOutBefore, QUITED = LogOutAfter,
+
+        // The names the desktop (012, 013) listens for.
+        EventLogin = LogInAfter, Logined = LogInAfter, EventLogout = LogOutAfter,
+        EventFaultExit = NetworkFailure, EventServerDown = ServerShutdown, EventDbServerDown = DatebaseShutdown,
+        EventLoginFail = 4
     }
 
 

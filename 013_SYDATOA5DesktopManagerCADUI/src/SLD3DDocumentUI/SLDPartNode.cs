@@ -272,7 +272,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
                         return;
                     }
 
-                    (tEntity as IEAPDrawingEntity).DownLoadFile("");
+                    (tEntity as IEAPDrawingEntity).DownLoadFile("", false);
                     filename = (tEntity as IEAPDrawingEntity).TempFilePath;
                     // Only paths containing ".sldprt", in any case, are added to the part; other
                     // 3D files are downloaded but not added, while the clipboard entry is still

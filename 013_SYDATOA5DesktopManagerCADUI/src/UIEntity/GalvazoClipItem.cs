@@ -20,7 +20,13 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         /// <summary>
         /// 粘贴
         /// </summary>
-        Paste = 3
+        Paste = 3,
+
+        /// <summary>
+        /// 引用（借用）
+        /// </summary>
+        Reference = 4,
+        Borrow = Reference
     }
     
     /// <summary>

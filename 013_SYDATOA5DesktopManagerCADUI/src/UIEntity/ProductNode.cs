@@ -714,7 +714,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                             }
                             else if (null != cbnode && cbnode is MasterDrawNode)
                             {
-                                _parentEntity = cbnode.Parent.Entity;
+                                _parentEntity = ((TreeNodeBase)cbnode.Parent).Entity;
                             }
                             else
                             {

@@ -983,9 +983,9 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                 {
                     if (node.Visible == true)
                     {
-                        if (node is DesktopInitialPage.VersionDrawNode)
+                        if (node is UIEntity.VersionDrawNode)
                         {
-                            result.ExpandedChildrenNode.Add(((DesktopInitialPage.VersionDrawNode)node).GetExpandedNode());
+                            result.ExpandedChildrenNode.Add(((UIEntity.VersionDrawNode)node).GetExpandedNode());
                         }
                     }
                 }
@@ -1028,9 +1028,9 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                     if (mDictionary.ContainsKey(((SYDATO.A5.EAP.ObjectTree.TreeNodeBase)node).Entity.ObjectKey))
                     {
                         MyExpandedNode nd = mDictionary[((SYDATO.A5.EAP.ObjectTree.TreeNodeBase)node).Entity.ObjectKey];
-                        if (node is DesktopInitialPage.VersionDrawNode)
+                        if (node is UIEntity.VersionDrawNode)
                         {
-                            ((DesktopInitialPage.VersionDrawNode)node).SetExpandedNode(nd);
+                            ((UIEntity.VersionDrawNode)node).SetExpandedNode(nd);
                         }
                     }
                 }

@@ -1,7 +1,6 @@
 using System.IO;
 using SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage;
 using System;
-using SYDATO.A5.DesktopManager.CADUI.Common;
 using SYDATO.A5.EAP.ObjectTree;
 using SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopTutorialPage;
 using SYDATO.A5.DesktopManager.CADUI.DialogForm.MainDesignForm;
