@@ -15,6 +15,7 @@ namespace SYDATO.A5.Collection
         OtherIntegration = 4,       //其他组件，仅仅是占位，没有用这个
         NotIntegration = 5,         //不是插件模式调用。即单机用
         Interface = CAD2DIntegration, //020（CAD2D接口）的集成类型
+        Export = 6,                 //导出向导（桌面的导出模式）
     }
 
     /// <summary>
