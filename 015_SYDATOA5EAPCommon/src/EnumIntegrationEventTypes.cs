@@ -42,16 +42,26 @@ namespace SYDATO.A5.EAP.Common
         ReConnectService = 16, //尝试重新连接服务器时，系统向应用发出事件类型
 
         /// <summary>
+        /// Names the 2D facade (020) raises and the desktop panel (012, 013) listens for; each is
+        /// the member above of the same meaning, so sender and listener meet on one value.
+        /// </summary>
+        SHOWLOGIN = DoLogIn,
+        INIT = LogInAfter,
+        EventLogin = LogInAfter,
+        Logined = LogInAfter,
+        QUIT = LogOutBefore,
+        QUITED = LogOutAfter,
+        EventLogout = LogOutAfter,
+        EventServerDown = ServerShutdown,
+        EventDbServerDown = DatebaseShutdown,
+        EventFaultExit = NetworkFailure,
+
+        /// <summary>
         /// 未知的系统与应用交互事件
         /// </summary>
         UnkownEvent = -1,
 
-        // The names 020 raises.
-        SHOWLOGIN = DoLogIn, INIT = LogInAfter, QUIT = LogOutBefore, QUITED = LogOutAfter,
-
-        // The names the desktop (012, 013) listens for.
-        EventLogin = LogInAfter, Logined = LogInAfter, EventLogout = LogOutAfter,
-        EventFaultExit = NetworkFailure, EventServerDown = ServerShutdown, EventDbServerDown = DatebaseShutdown,
+        // Login failure, which the desktop (012) also listens for.
         EventLoginFail = 4
     }
 
