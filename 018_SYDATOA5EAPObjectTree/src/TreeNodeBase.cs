@@ -52,7 +52,9 @@ namespace SYDATO.A5.EAP.ObjectTree
             ChildrenState = new Dictionary<string, NodeState>();
             // IsAllowToExpandTag is abstract and is read here from the base constructor, so an
             // override runs before the derived class's own constructor and field initialisers. It
-            // must not depend on them.
+            // must not depend on them. Entity is set first, as in the two-entity constructor, since
+            // the overrides ask about it.
+            Entity = entity;
             if (IsAllowToExpandTag)
             {
                 Override.ShowExpansionIndicator = ShowExpansionIndicator.CheckOnExpand;
