@@ -45,7 +45,8 @@ namespace SYDATO.A5.EAP.Service
         public void FireIntegrationEvent(EnumIntegrationEventTypes _EventTypes)
         {
             // 触发系统登录 (the facade's LoginWithUI): the session's login dialog.
-            if (_EventTypes == EnumIntegrationEventTypes.DoLogIn) Session.UserLoginWithUI(null);
+            // The user logged in there is the last login user, as after Login.
+            if (_EventTypes == EnumIntegrationEventTypes.DoLogIn && Session.UserLoginWithUI(null)) mLastLoginUser = Session.CurUser.UserName;
             EventSender.OnIntegrationEvent(_EventTypes);
         }
 

@@ -58,6 +58,7 @@ namespace SYDATO.Stubs.EBHost
             }) { IsBackground = true }.Start();
 
             LoadAddOn(addonFile);
+            SyncPanel();
             string line;
             while ((line = ReadLine()) != null)
             {
@@ -65,8 +66,9 @@ namespace SYDATO.Stubs.EBHost
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 Console.WriteLine("> " + line);
                 if (line == "quit") break;
-                try { Execute(line); }
+                try { if (!PanelLine(line)) Execute(line); }
                 catch (Exception ex) { Console.WriteLine("error: {0}: {1}", ex.GetType().Name, ex.Message); }
+                SyncPanel();
                 if (host.Terminated) break;
             }
             module.UnLoad();

@@ -83,10 +83,18 @@ namespace SYDATO.A5.CAD.Common
             integrationFacade.SetEAPService(new EAPService());
             integrationFacade.SetCADInterface(CADInterface);
             integrationFacade.WindowHandler = FormWaiting.Handle;
-            // 桌面控件 (012 DesktopControl) is made here: SetDesktopContainer(integrationFacade), and
-            // docked through integrationFacade.SetParent(its handle).
+            // 桌面控件: the desktop panel gets the facade's save, option and open events and is
+            // docked in the host's panel through SetParent (SwitchChildWnd).
+            DesktopControl = new SYDATO.A5.DesktopManager.DesktopControl();
+            DesktopControl.SetDesktopContainer(integrationFacade);
+            integrationFacade.SetParent(DesktopControl.Handle);
             integrationFacade.PassStartShellResult(true);
         }
+
+        /// <summary>
+        /// 桌面控件, made by StartIntegration.
+        /// </summary>
+        public SYDATO.A5.DesktopManager.DesktopControl DesktopControl { get; private set; }
 
         /// <summary>
         /// The handler of the command events (the integration facade), set through
