@@ -40,6 +40,12 @@ namespace SYDATO.A5.DesktopManager
             tvTarget.Dock = DockStyle.Fill;
             tvTarget.HideSelection = false;
             tvTarget.BeforeExpand += OnBeforeExpand;
+            // A click on a node chooses it as the target.
+            tvTarget.MouseDown += delegate (object sender, MouseEventArgs e)
+            {
+                TreeNode node = tvTarget.GetNodeAt(e.Location);
+                if (null != node) tvTarget.SelectedNode = node;
+            };
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
             Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
             Button ok = new Button { Text = "确定" };
@@ -79,10 +85,7 @@ namespace SYDATO.A5.DesktopManager
         /// <summary>
         /// 选中的目标对象
         /// </summary>
-        public IEAPEntityBase TargetEntity
-        {
-            get { return null == tvTarget.SelectedNode ? null : tvTarget.SelectedNode.Tag as IEAPEntityBase; }
-        }
+        public IEAPEntityBase TargetEntity { get; private set; }
 
         public AddDocmentTypeEnum AddDocmentType
         {
@@ -154,6 +157,7 @@ namespace SYDATO.A5.DesktopManager
 
         private void OnOk(object sender, EventArgs e)
         {
+            TargetEntity = null == tvTarget.SelectedNode ? null : tvTarget.SelectedNode.Tag as IEAPEntityBase;
             if (FileName.Length == 0 || null == TargetEntity)
             {
                 MessageBox.Show(this, "请输入文件名并选择保存的位置", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -264,14 +264,9 @@ namespace SYDATO.A5.DesktopManager.CADUI
                             int objectid = mCurDrawing.ObjectID;
                             string objfullpath = GlobalController.CurDesktopController.CurDrawingFavoritePath;
                             string objName = GlobalController.CurDesktopController.CurDrawingFavoritePathExt;
-                            // The drawing is first stored in the favourite folder data; the tree
-                            // node is only added when that call returns a drawing.
+                            // The drawing is stored in the favourite folder data; the folder's
+                            // OnAddedFavoriteDrawing gives the root node its tree node.
                             MyDrawMaster favNode = RootFavoriteFolderNode.RefFavoriteFolder.AddFavoriteDrawing(classid, objectid, objfullpath, objName);
-                            if (favNode != null)
-                            {
-                                //成功加入
-                                RootFavoriteFolderNode.AddFavoriteDraw(favNode);
-                            }
                             // The key is recorded even when AddFavoriteDrawing returned null, so
                             // later favourite events for the same drawing are skipped and no retry
                             // happens.

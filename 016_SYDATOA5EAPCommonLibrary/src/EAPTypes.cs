@@ -11,7 +11,7 @@ namespace SYDATO.A5.EAP.CommonLibrary
     /// <summary>The lifecycle states GetLifecycleState answers.</summary>
     public static class GalvazoLifecycleState
     {
-        public const short UnderWorking = 0;
+        public const short UnderWorking = 1;
         public const short OnRelease = 2;
         public const short Obsolete = 3;
     }

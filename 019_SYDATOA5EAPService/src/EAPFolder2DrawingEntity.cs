@@ -30,7 +30,8 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                if (null == mDrawing) mDrawing = EAPDrawingEntity.GetEntity((RawObject as IGalvazoLinkObject).RoleBClassID, (RawObject as IGalvazoLinkObject).RoleBObjectID);
+                // By the object at role B: the link's class names only Document there, not the drawing's class.
+                if (null == mDrawing) mDrawing = EAPDrawingEntity.GetEntity((RawObject as IGalvazoLinkObject).RoleBObject);
                 return mDrawing;
             }
             set { mDrawing = value; }

@@ -201,8 +201,19 @@ namespace SYDATO.Stubs.EBHost
                     continue;
                 }
                 Console.WriteLine("clicked {0}", path);
-                item.PerformClick();
+                Click(item);
             }
+        }
+
+        /// <summary>
+        /// Clicks the item as the mouse does: its strip hears of it (ItemClicked), then the item
+        /// (Click); Mono's PerformClick tells only the item.
+        /// </summary>
+        static void Click(ToolStripItem item)
+        {
+            if (item.Owner != null)
+                typeof(ToolStrip).GetMethod("OnItemClicked", Any).Invoke(item.Owner, new object[] { new ToolStripItemClickedEventArgs(item) });
+            item.PerformClick();
         }
 
         static void Press(Form form, string text)

@@ -445,7 +445,12 @@ namespace Infragistics.Win.UltraWinTree
             get { return Inner.IsExpanded; }
             set
             {
-                if (value)
+                UltraTree tree = Control;
+                // A node with nothing under it yet is expanded too: the tree hears of it, as it
+                // would of any expansion, and may load the node's children then.
+                if (value && tree != null && Inner.Nodes.Count == 0 && !Inner.IsExpanded)
+                    tree.ExpandEmpty(this);
+                else if (value)
                     Inner.Expand();
                 else
                     Inner.Collapse();
@@ -663,7 +668,7 @@ namespace Infragistics.Win.UltraWinTree
             nodes = new TreeNodesCollection(this, null);
             Override = new Override();
             tree.BeforeExpand += OnInnerBeforeExpand;
-            tree.AfterExpand += (s, e) => { if (e.Node.Tag is UltraTreeNode) OnAfterExpand(new NodeEventArgs((UltraTreeNode)e.Node.Tag)); };
+            tree.AfterExpand += (s, e) => { if (e.Node.Tag is UltraTreeNode && !expandingEmpty) OnAfterExpand(new NodeEventArgs((UltraTreeNode)e.Node.Tag)); };
             tree.AfterCollapse += (s, e) =>
             {
                 UltraTreeNode node = e.Node.Tag as UltraTreeNode;
@@ -819,10 +824,27 @@ namespace Infragistics.Win.UltraWinTree
             return true;
         }
 
+        private bool expandingEmpty;
+
+        /// <summary>Expands a node that has no child nodes: BeforeExpand, then AfterExpand, around the inner expansion.</summary>
+        internal void ExpandEmpty(UltraTreeNode node)
+        {
+            CancelableNodeEventArgs args = new CancelableNodeEventArgs(node);
+            OnBeforeExpand(args);
+            if (args.Cancel)
+                return;
+            node.OnExpanding();
+            node.RemovePlaceholder();
+            expandingEmpty = true;
+            try { node.Inner.Expand(); }
+            finally { expandingEmpty = false; }
+            OnAfterExpand(new NodeEventArgs(node));
+        }
+
         private void OnInnerBeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
             UltraTreeNode node = e.Node.Tag as UltraTreeNode;
-            if (node == null)
+            if (node == null || expandingEmpty)
                 return;
             CancelableNodeEventArgs args = new CancelableNodeEventArgs(node);
             OnBeforeExpand(args);

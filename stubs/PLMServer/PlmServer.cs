@@ -47,7 +47,7 @@ namespace Interop.EAPLib
 
         private static void CreateTable(MetaClass cls)
         {
-            var columns = new List<string> { "Obj_id INTEGER PRIMARY KEY", "Class_id INTEGER", "creator TEXT", "creation_date TEXT", "last_modifier TEXT", "last_modify_date TEXT", "state INTEGER DEFAULT 0" };
+            var columns = new List<string> { "Obj_id INTEGER PRIMARY KEY", "Class_id INTEGER", "creator TEXT", "creation_date TEXT", "last_modifier TEXT", "last_modify_date TEXT", "state INTEGER DEFAULT 1" };
             columns.AddRange(SystemColumns(cls).Select(c => c + (c.EndsWith("_id") || c.StartsWith("cur_") || c == "CRC" ? " INTEGER" : " TEXT")));
             // An attribute named like a fixed column (the lifecycle "state") is that column.
             columns.AddRange(cls.AllProperties.Where(p => !p.field_name.Equals("state", StringComparison.OrdinalIgnoreCase)).Select(p => "[" + p.field_name + "] " + p.SqlType));

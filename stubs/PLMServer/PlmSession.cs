@@ -259,6 +259,7 @@ namespace Interop.EAPLib
                 i["master_id"] = master.get_id();
                 i["file_name"] = Path.GetFileName(file);
                 if (cls.AllProperties.Any(p => p.field_name == "name")) i["name"] = Path.GetFileName(file);
+                if (cls.AllProperties.Any(p => p.field_name == "filetype")) i["filetype"] = FileTypeOf(file);
             });
             string vaultFile = iteration.get_id() + "_" + Path.GetFileName(file);
             Directory.CreateDirectory(PlmServer.VaultFolder);
@@ -270,6 +271,12 @@ namespace Interop.EAPLib
             revision["cur_iteration"] = iteration.get_id();
             revision.Save(false);
             return iteration;
+        }
+
+        /// <summary>A document's file type: its file's extension, lower case, without the dot ("exb").</summary>
+        private static string FileTypeOf(string file)
+        {
+            return Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
         }
 
         private static CxOtlObjectClass NewRevision(CxOtlObjectClass master, string number)
@@ -291,7 +298,11 @@ namespace Interop.EAPLib
             CxOtlObjectClass parentObj = parent == null ? null : PlmServer.Load(parent);
             if (parentObj != null && (link = LinkBetween(parentObj.Class, cls, role)) == null)
                 throw new COMException(string.Format("{0} cannot hold {1} as {2}.", parentObj.get_class_name(), documentClass, role));
-            var master = Stored(cls.internal_name, m => { if (cls.AllProperties.Any(p => p.field_name == "name")) m["name"] = Path.GetFileName(filePath); });
+            var master = Stored(cls.internal_name, m =>
+            {
+                if (cls.AllProperties.Any(p => p.field_name == "name")) m["name"] = Path.GetFileName(filePath);
+                if (cls.AllProperties.Any(p => p.field_name == "filetype")) m["filetype"] = FileTypeOf(filePath);
+            });
             var revision = NewRevision(master, "A");
             var iteration = NewIteration(master, revision, filePath, "1");
             master["cur_revision"] = revision.get_id();
@@ -408,19 +419,19 @@ namespace Interop.EAPLib
         {
             PlmServer.RequireLogin();
             var o = PlmServer.Load(obj);
-            int current = Convert.ToInt32(o["state"] ?? 0);
+            int current = Convert.ToInt32(o["state"] ?? 1);
             if (required >= 0 && current != required) throw new COMException(string.Format("{0} is in state {1}, not {2}.", o.name, current, required));
             if (!string.IsNullOrEmpty(o["checkout_user"] as string)) throw new COMException(o.name + " is checked out.");
             o["state"] = state;
             o.Save(false);
         }
 
-        public void release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode) { SetState(_enter_obj, 2, 0); }
+        public void release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode) { SetState(_enter_obj, 2, 1); }
 
         /// <summary>A released master gets a new working revision whose first iteration holds the latest file.</summary>
         public void new_release(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode)
         {
-            SetState(_enter_obj, 0, 2);
+            SetState(_enter_obj, 1, 2);
             var m = PlmServer.Load(_enter_obj);
             if (m.Class.document_type != 1) return;
             var last = (CxOtlObjectClass)m.get_current_iteration();

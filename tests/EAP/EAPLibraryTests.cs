@@ -283,7 +283,7 @@ namespace SYDATO.Tests.EAP
             Assert.Equal(2, master.GetLifecycleState());
             Assert.Throws<GalvazoException>(() => master.CheckOut(Path.Combine(folder, "out"), false, None));
             session.LifecycleControl.NewRelease(master, None);
-            Assert.Equal(0, master.LifecycleState);
+            Assert.Equal(1, master.LifecycleState);
             Assert.Equal("B", master.CurrentRevision.RevisionNo);
             Assert.True(master.CheckOut(Path.Combine(folder, "out"), false, None));
         }

@@ -486,7 +486,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         public short GetLifecycleState(IGalvazoObject obj)
         {
             obj.Retrieve();
-            return Convert.ToInt16(obj.GetValue("state") ?? 0);
+            return Convert.ToInt16(obj.GetValue("state") ?? 1);
         }
 
         public void Release(IGalvazoObjectBase enterObj, EnumTransactionMode mode) { Call(enterObj, () => Server.release(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode))); }

@@ -59,7 +59,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             set { RawMaster.set_current_revision(((GalvazoRevision)value).RawObject as ICxOtlRevision); }
         }
 
-        public int LifecycleState { get { Retrieve(); return Convert.ToInt32(GetValue("state") ?? 0); } }
+        public int LifecycleState { get { Retrieve(); return Convert.ToInt32(GetValue("state") ?? 1); } }
 
         public bool IsCheckOut { get { Retrieve(); return !string.IsNullOrEmpty(GetValueAsString("checkout_user")); } }
 

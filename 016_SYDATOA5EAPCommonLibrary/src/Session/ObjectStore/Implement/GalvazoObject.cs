@@ -165,7 +165,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             return links;
         }
 
-        public void DrawingSignature(string filename) { throw new NotSupportedException("The server offers no drawing signature."); }
+        /// <summary>The server keeps no sign-offs (it has no workflow), so there is no signature to put on the file.</summary>
+        public void DrawingSignature(string filename) { }
     }
 
     /// <summary>A link together with the object at its other end.</summary>
