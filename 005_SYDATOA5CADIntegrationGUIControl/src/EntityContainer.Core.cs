@@ -137,7 +137,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 if (SelectedObject == null) return false;
                 try
                 {
-                    return EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject) != 0;
+                    return EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject) != GalvazoLifecycleState.UnderWorking;
                 }
                 catch
                 {

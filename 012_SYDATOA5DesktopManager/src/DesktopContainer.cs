@@ -99,21 +99,17 @@ namespace SYDATO.A5.DesktopManager
                     break;
                 case EnumDesktopControlType.ProductStructure://产品结构树
                     // Index-based selection depends on the order of Tabs.AddRange in
-                    // InitializeComponent; reordering tabs there changes which page each enum
-                    // value opens.
-                    this.ContainerTab.Tabs[0].Selected = true;
+                    // InitializeComponent: HOME, PRODUCTTREE, DOCUMENTTREE, SEARCHRESULT.
+                    this.ContainerTab.Tabs[1].Selected = true;
                     break;
                 case EnumDesktopControlType.DocumentSearchResult://文档树
-                    // Tabs are added in the order HOME, PRODUCTTREE, DOCUMENTTREE, SEARCHRESULT,
-                    // so index 3 is the search result tab and index 0 is the home tab, not the
-                    // product tree.
                     this.ContainerTab.Tabs[3].Selected = true;
                     break;
                 case EnumDesktopControlType.DocumentsTree://文档树
-                    this.ContainerTab.Tabs[1].Selected = true;
+                    this.ContainerTab.Tabs[2].Selected = true;
                     break;
                 case EnumDesktopControlType.DocumentsSearchResult://搜索结果
-                    this.ContainerTab.Tabs[2].Selected = true;
+                    this.ContainerTab.Tabs[3].Selected = true;
                     break;
             }
         }
