@@ -86,7 +86,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         }
 
         /// <summary>
-        /// 编辑新建的对象，确定后保存到节点下
+        /// 编辑新建的对象，确定后存入服务器并关联到节点下
         /// </summary>
         public void EditObj(TreeNodeBase node, IEAPEntityBase entity, IEAPEntityBase link)
         {
@@ -100,7 +100,10 @@ namespace SYDATO.A5.DesktopManager.CADUI
                 if (form.ShowDialog() == DialogResult.OK)
                 {
                     form.ApplyValues();
-                    node.OnSave(entity, ref link);
+                    if (entity.Insert())
+                    {
+                        node.OnSave(entity, ref link);
+                    }
                 }
             }
         }

@@ -135,13 +135,16 @@ namespace SYDATO.Tests.Desktop
         [Fact]
         public void TreeMenusCheckOutCheckInAndCancelTheirDrawings()
         {
-            string output = Run("click 产品结构", "select " + Drawing, "menu 文件出库", "menu 文件入库", "look",
+            string output = Run("click 产品结构", "select " + Drawing, "menu 文件出库", "menu 文件入库",
+                "select [ZJ] 支架产品/[ZJ-01]支架", "menu 添加子零件", "answer OK 底座", "look",
                 "click 文档树", "select " + FolderDrawing, "menu 文件出库", "menu 取消出库", "answer OK", "look", "quit");
 
             Assert.Contains("panel docked DesktopControl", output);
             Assert.Contains("opened " + Path.Combine(folder, "eap", "Config", "checkout~~"), output);
-            // Checked in as the next iteration; the cancelled check-out leaves iteration 1.
+            // Checked in as the next iteration; the new part is stored under the part; the cancelled
+            // check-out leaves iteration 1.
             Assert.Contains("node [ZJ] 支架产品/[ZJ-01]支架/ZJ-01.exb    2", output);
+            Assert.Contains("node [ZJ] 支架产品/[ZJ-01]支架/[]底座", output);
             Assert.EndsWith("node 公共文档/图纸/DZ-02.exb    1\n> quit\nadd-on unloaded\n", output);
         }
 
