@@ -39,10 +39,13 @@ namespace SYDATO.Stubs.EBHost
             Console.WriteLine("panel docked {0}", child.GetType().Name);
         }
 
-        /// <summary>Runs a UI line on the shown panel; false when there is none or the line is no UI action.</summary>
+        /// <summary>
+        /// Runs a UI line on the shown panel; false when there is none or the line is no UI action
+        /// ("menu" alone lists the command states, "drop TEXT" drops a text).
+        /// </summary>
         static bool PanelLine(string line)
         {
-            if (panel == null || !panel.Visible || line.Trim() == "menu") return false;
+            if (panel == null || !panel.Visible || line.Trim() == "menu" || line.Trim().StartsWith("drop ")) return false;
             bool done = false;
             if (!Ui.Act(panel, line, () => done = true)) return false;
             while (!done)

@@ -80,7 +80,7 @@ namespace SYDATO.Tests.Desktop
     {
         private const string Drawing = "[ZJ] 支架产品/[ZJ-01]支架/ZJ-01.exb    1";
         private const string FolderDrawing = "公共文档/图纸/DZ-02.exb    1";
-        private static readonly string[] Login = { "CX_SYDATO_LOGIN", "wait 1", "answer OK admin;admin", "wait 1" };
+        private static readonly string[] Login = { "CX_SYDATO_LOGIN", "answer OK admin;admin" };
         private readonly string folder = Path.Combine(Path.GetTempPath(), "desktoprun-" + Path.GetRandomFileName());
 
         public DesktopTests(DesktopData data)
@@ -165,7 +165,7 @@ namespace SYDATO.Tests.Desktop
         [Fact]
         public void NewDrawingIsSavedThroughTheSaveDialogIntoTheChosenFolder()
         {
-            string output = Run("new", "CX_SYDATO_SAVE", "wait 1", "select 文档/公共文档/图纸", "answer OK 新图", "wait 1",
+            string output = Run("new", "CX_SYDATO_SAVE", "select 文档/公共文档/图纸", "answer OK 新图",
                 "click 文档树", "select 公共文档/图纸/x", "look", "quit");
 
             Assert.Contains("dialog [保存到服务器]", output);
@@ -175,7 +175,7 @@ namespace SYDATO.Tests.Desktop
         [Fact]
         public void OptionsAreStoredAndReadBack()
         {
-            Run("CX_SYDATO_OPTION", "wait 1", "answer OK localhost;7001;dwg", "wait 1", "quit");
+            Run("CX_SYDATO_OPTION", "answer OK localhost;7001;dwg", "quit");
 
             string file = Path.Combine(folder, "allusers", "SYDATO", "New SYDATO EB AddOn", "ConfigFile", "A5DesktopManagerConfiguration.data");
             DesktopConfiguration stored = new DesktopConfigurationSerialize(file).DeSerialize();
