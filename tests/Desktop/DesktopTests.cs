@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using SYDATO.A5.DesktopManager.Helper;
 using SYDATO.A5.EAP.Common;
 using SYDATO.A5.EAP.CommonLibrary;
 using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
@@ -95,10 +94,16 @@ namespace SYDATO.Tests.Desktop
             foreach (var dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
+        /// <summary>The older add-on's CAD side, in 002's output folder beside its commands and the desktop panel.</summary>
+        private static string AddOn
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_SYDATOA5/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
+        }
+
         private string Run(params string[] commands)
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            string addon = Path.GetFullPath(Path.Combine(bin, "../../../002_SYDATOA5/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll"));
+            string addon = AddOn;
             var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(folder, "plm")}\" --addon \"{addon}\"")
             {
                 UseShellExecute = false,
@@ -177,10 +182,13 @@ namespace SYDATO.Tests.Desktop
         {
             Run("CX_SYDATO_OPTION", "answer OK localhost;7001;dwg", "quit");
 
+            // Read back as the panel reads it (012's DesktopConfigurationSerialize), from the add-on's folder.
             string file = Path.Combine(folder, "allusers", "SYDATO", "New SYDATO EB AddOn", "ConfigFile", "A5DesktopManagerConfiguration.data");
-            DesktopConfiguration stored = new DesktopConfigurationSerialize(file).DeSerialize();
-            Assert.Equal("localhost", stored.ServerIP);
-            Assert.Equal(7001, stored.ServerPort);
+            var desktop = System.Reflection.Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(AddOn), "SYDATO.A5.DesktopManager.dll"));
+            object serializer = Activator.CreateInstance(desktop.GetType("SYDATO.A5.DesktopManager.Helper.DesktopConfigurationSerialize"), file);
+            object stored = serializer.GetType().GetMethod("DeSerialize").Invoke(serializer, null);
+            Assert.Equal("localhost", stored.GetType().GetProperty("ServerIP").GetValue(stored));
+            Assert.Equal(7001, stored.GetType().GetProperty("ServerPort").GetValue(stored));
         }
     }
 }

@@ -103,11 +103,15 @@ namespace SYDATO.Tests.OlderAddOn
             // The facade's trace (Debug) shows what it did; Mono writes it out when asked to.
             Environment.SetEnvironmentVariable("MONO_TRACE_LISTENER", "Console.Out");
             string output;
-            try { output = host.Run(Login, Admin, "CX_SYDATO_OPTION", "CX_SYDATO_HELP", "quit"); }
+            try { output = host.Run(Login, Admin, "CX_SYDATO_OPTION", "answer Cancel", "CX_SYDATO_HELP", "quit"); }
             finally { Environment.SetEnvironmentVariable("MONO_TRACE_LISTENER", null); }
 
+            // The option event shows the desktop panel's options while the CAD program is disabled.
             Assert.Contains("> CX_SYDATO_OPTION\n", output);
-            Assert.Contains("CADInterface:  EnableApplication False\nCADInterface:  EnableApplication True\n", output.Substring(output.IndexOf("> CX_SYDATO_OPTION")));
+            string option = output.Substring(output.IndexOf("> CX_SYDATO_OPTION"));
+            Assert.Contains("CADInterface:  EnableApplication False\n", option);
+            Assert.Contains("dialog [选项]", option);
+            Assert.Contains("CADInterface:  EnableApplication True\n", option.Substring(option.IndexOf("dialog [选项]")));
             Assert.Contains("Help::RaiseError", output.Substring(output.IndexOf("> CX_SYDATO_HELP")));
         }
 
