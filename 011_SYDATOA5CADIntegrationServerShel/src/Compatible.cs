@@ -7,7 +7,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Compatible
     internal enum LifecycleState
     {
         /// <summary>设计（创建）状态</summary>
-        Create = 0
+        Create = SYDATO.A5.EAP.CommonLibrary.GalvazoLifecycleState.UnderWorking
     }
 
     /// <summary>File names that carry a version number after the extension, as "part.prt.3".</summary>

@@ -206,14 +206,15 @@ namespace SYDATO.Stubs.EBHost
         }
 
         /// <summary>
-        /// Clicks the item as the mouse does: its strip hears of it (ItemClicked), then the item
-        /// (Click); Mono's PerformClick tells only the item.
+        /// Clicks the item as the mouse does: the item hears of it (Click), and so does its strip
+        /// (ItemClicked), which Mono's PerformClick leaves out.
         /// </summary>
         static void Click(ToolStripItem item)
         {
-            if (item.Owner != null)
-                typeof(ToolStrip).GetMethod("OnItemClicked", Any).Invoke(item.Owner, new object[] { new ToolStripItemClickedEventArgs(item) });
+            ToolStrip owner = item.Owner;
             item.PerformClick();
+            if (owner != null)
+                typeof(ToolStrip).GetMethod("OnItemClicked", Any).Invoke(owner, new object[] { new ToolStripItemClickedEventArgs(item) });
         }
 
         static void Press(Form form, string text)
