@@ -59,7 +59,10 @@ namespace SYDATO.A5.EAP.Common
         /// <summary>
         /// 未知的系统与应用交互事件
         /// </summary>
-        UnkownEvent = -1
+        UnkownEvent = -1,
+
+        // Login failure, which the desktop (012) also listens for.
+        EventLoginFail = 4
     }
 
 

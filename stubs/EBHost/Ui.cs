@@ -203,8 +203,20 @@ namespace SYDATO.Stubs.EBHost
                     continue;
                 }
                 Console.WriteLine("clicked {0}", path);
-                item.PerformClick();
+                Click(item);
             }
+        }
+
+        /// <summary>
+        /// Clicks the item as the mouse does: the item hears of it (Click), and so does its strip
+        /// (ItemClicked), which Mono's PerformClick leaves out.
+        /// </summary>
+        static void Click(ToolStripItem item)
+        {
+            ToolStrip owner = item.Owner;
+            item.PerformClick();
+            if (owner != null)
+                typeof(ToolStrip).GetMethod("OnItemClicked", Any).Invoke(owner, new object[] { new ToolStripItemClickedEventArgs(item) });
         }
 
         static void Press(Form form, string text)

@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
@@ -242,6 +243,12 @@ namespace Infragistics.Win.UltraWinTree
             return this[index];
         }
 
+        /// <summary>The nodes in order, typed (a copy, so the loop may remove them).</summary>
+        public new IEnumerator<UltraTreeNode> GetEnumerator()
+        {
+            return List.Cast<UltraTreeNode>().ToList().GetEnumerator();
+        }
+
         public bool Contains(UltraTreeNode node)
         {
             return List.Contains(node);
@@ -353,6 +360,29 @@ namespace Infragistics.Win.UltraWinTree
 
         internal TreeNodesCollection ParentCollection { get; set; }
 
+        /// <summary>The collection the node is in; null while it is in none.</summary>
+        public TreeNodesCollection ParentNodesCollection
+        {
+            get { return ParentCollection; }
+        }
+
+        public bool HasNodes
+        {
+            get { return nodes.Count > 0; }
+        }
+
+        /// <summary>Whether the node shows an expansion indicator: it has children, or its setting asks for one.</summary>
+        public bool HasExpansionIndicator
+        {
+            get { return nodes.Count > 0 || placeholder != null; }
+        }
+
+        /// <summary>Whether the node sits in the tree's own Nodes.</summary>
+        public bool IsRootLevelNode
+        {
+            get { return ParentCollection != null && ParentCollection.ParentNode == null; }
+        }
+
         public string Text
         {
             get { return Inner.Text; }
@@ -415,7 +445,12 @@ namespace Infragistics.Win.UltraWinTree
             get { return Inner.IsExpanded; }
             set
             {
-                if (value)
+                UltraTree tree = Control;
+                // A node with nothing under it yet is expanded too: the tree hears of it, as it
+                // would of any expansion, and may load the node's children then.
+                if (value && tree != null && Inner.Nodes.Count == 0 && !Inner.IsExpanded)
+                    tree.ExpandEmpty(this);
+                else if (value)
                     Inner.Expand();
                 else
                     Inner.Collapse();
@@ -633,7 +668,7 @@ namespace Infragistics.Win.UltraWinTree
             nodes = new TreeNodesCollection(this, null);
             Override = new Override();
             tree.BeforeExpand += OnInnerBeforeExpand;
-            tree.AfterExpand += (s, e) => { if (e.Node.Tag is UltraTreeNode) OnAfterExpand(new NodeEventArgs((UltraTreeNode)e.Node.Tag)); };
+            tree.AfterExpand += (s, e) => { if (e.Node.Tag is UltraTreeNode && !expandingEmpty) OnAfterExpand(new NodeEventArgs((UltraTreeNode)e.Node.Tag)); };
             tree.AfterCollapse += (s, e) =>
             {
                 UltraTreeNode node = e.Node.Tag as UltraTreeNode;
@@ -789,10 +824,27 @@ namespace Infragistics.Win.UltraWinTree
             return true;
         }
 
+        private bool expandingEmpty;
+
+        /// <summary>Expands a node that has no child nodes: BeforeExpand, then AfterExpand, around the inner expansion.</summary>
+        internal void ExpandEmpty(UltraTreeNode node)
+        {
+            CancelableNodeEventArgs args = new CancelableNodeEventArgs(node);
+            OnBeforeExpand(args);
+            if (args.Cancel)
+                return;
+            node.OnExpanding();
+            node.RemovePlaceholder();
+            expandingEmpty = true;
+            try { node.Inner.Expand(); }
+            finally { expandingEmpty = false; }
+            OnAfterExpand(new NodeEventArgs(node));
+        }
+
         private void OnInnerBeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
             UltraTreeNode node = e.Node.Tag as UltraTreeNode;
-            if (node == null)
+            if (node == null || expandingEmpty)
                 return;
             CancelableNodeEventArgs args = new CancelableNodeEventArgs(node);
             OnBeforeExpand(args);

@@ -261,6 +261,7 @@ namespace Interop.EAPLib
                 i["master_id"] = master.get_id();
                 i["file_name"] = Path.GetFileName(file);
                 if (cls.AllProperties.Any(p => p.field_name == "name")) i["name"] = Path.GetFileName(file);
+                if (cls.AllProperties.Any(p => p.field_name == "filetype")) i["filetype"] = FileTypeOf(file);
             });
             string vaultFile = iteration.get_id() + "_" + Path.GetFileName(file);
             Directory.CreateDirectory(PlmServer.VaultFolder);
@@ -272,6 +273,12 @@ namespace Interop.EAPLib
             revision["cur_iteration"] = iteration.get_id();
             revision.Save(false);
             return iteration;
+        }
+
+        /// <summary>A document's file type: its file's extension, lower case, without the dot ("exb").</summary>
+        private static string FileTypeOf(string file)
+        {
+            return Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
         }
 
         private static CxOtlObjectClass NewRevision(CxOtlObjectClass master, string number)
@@ -293,7 +300,11 @@ namespace Interop.EAPLib
             CxOtlObjectClass parentObj = parent == null ? null : PlmServer.Load(parent);
             if (parentObj != null && (link = LinkBetween(parentObj.Class, cls, role)) == null)
                 throw new COMException(string.Format("{0} cannot hold {1} as {2}.", parentObj.get_class_name(), documentClass, role));
-            var master = Stored(cls.internal_name, m => { if (cls.AllProperties.Any(p => p.field_name == "name")) m["name"] = Path.GetFileName(filePath); });
+            var master = Stored(cls.internal_name, m =>
+            {
+                if (cls.AllProperties.Any(p => p.field_name == "name")) m["name"] = Path.GetFileName(filePath);
+                if (cls.AllProperties.Any(p => p.field_name == "filetype")) m["filetype"] = FileTypeOf(filePath);
+            });
             var revision = NewRevision(master, "A");
             var iteration = NewIteration(master, revision, filePath, "1");
             master["cur_revision"] = revision.get_id();
