@@ -154,6 +154,17 @@ namespace SYDATO.Tests.Desktop
         }
 
         [Fact]
+        public void CurrentDrawingOpenedFromTheTreeIsCheckedOutByTheHostCommand()
+        {
+            string output = Run("click 产品结构", "select " + Drawing, "menu 打开图档", "CX_SYDATO_CHECKOUT", "click ", "look", "quit");
+
+            // The viewed copy closes and the checked-out copy opens in its place.
+            Assert.Contains("closed " + Path.Combine(folder, "eap", "Config") + "\\temp~~", output);
+            Assert.Contains("opened " + Path.Combine(folder, "eap", "Config", "checkout~~"), output);
+            Assert.Contains("node 检出/ZJ-01.exb    1", output);
+        }
+
+        [Fact]
         public void HomeTabListsOpenedDrawingsCheckOutsAndFavouritesKeptForTheNextRun()
         {
             string output = Run("click 文档树", "select " + FolderDrawing, "menu 收藏", "menu 文件出库",
