@@ -3,8 +3,9 @@
 // answering it. "select A/B/C" clicks the tree node at that path (expanding A and B), or the list
 // item or grid row showing that text; "menu X[/Y]" right-clicks the selected item and clicks X of
 // its context menu (Y of X's submenu); "click X[/Y]" clicks a main menu or toolbar item; "press X"
-// clicks the button X; "tab X" brings a tab forward; "type L=TEXT" types TEXT into the cell of column L of the selected grid
-// row, else into the field beside the label L; "drop" drops the selected tree node onto the active drawing (the host is
+// clicks the button X ("press Enter", with no such button, presses Enter in the field typed into last); "tab X" brings a
+// tab forward; "type L=TEXT" types TEXT into the cell of column L of the selected grid row, else into the field beside
+// the label L (or the field named L); "drop" drops the selected tree node onto the active drawing (the host is
 // the drop target: the tree's drag source is asked for its data and told it was dropped); "look"
 // prints the tabs, tree nodes, list items, grid rows and text boxes that are shown.
 using System;
@@ -222,6 +223,12 @@ namespace SYDATO.Stubs.EBHost
         static void Press(Form form, string text)
         {
             var button = Shown(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == text);
+            if (button == null && text == "Enter" && selected != null)
+            {
+                Console.WriteLine("pressed Enter");
+                typeof(Control).GetMethod("OnKeyPress", Any).Invoke(selected, new object[] { new KeyPressEventArgs('\r') });
+                return;
+            }
             if (button == null) { Console.WriteLine("no button {0}", text); return; }
             Console.WriteLine("pressed {0}", text);
             button.PerformClick();
@@ -266,6 +273,7 @@ namespace SYDATO.Stubs.EBHost
             }
             else if (caption != null)
                 field = caption.Parent.Controls.Cast<Control>().SkipWhile(c => c != caption).Skip(1).FirstOrDefault();
+            if (field == null) field = Shown(form).FirstOrDefault(c => c.Name == label);
             if (field == null) { Console.WriteLine("no field {0}", label); return; }
             field.Focus();
             field.Text = text;

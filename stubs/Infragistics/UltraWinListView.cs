@@ -243,7 +243,7 @@ namespace Infragistics.Win.UltraWinListView
             get { return new UltraListViewSubItemsCollection(this, subItems); }
         }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
 
         /// <summary>The list the item is in; null while it is in none.</summary>
         public UltraListView Control { get; internal set; }

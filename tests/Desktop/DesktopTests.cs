@@ -178,6 +178,17 @@ namespace SYDATO.Tests.Desktop
         }
 
         [Fact]
+        public void SearchListsTheDrawingsWhoseTextHoldsTheKeyAndOpensAResult()
+        {
+            string output = Run("type cmbSearch=ZJ", "press Enter", "click 搜索结果", "look",
+                "select ZJ-01.exb", "menu 打开文件", "quit");
+
+            Assert.Contains("item ZJ-01.exb | 支架 | admin", output);
+            Assert.DoesNotContain("item DZ-02.exb", output);
+            Assert.Matches(@"opened .*ZJ-01\.exb", output);
+        }
+
+        [Fact]
         public void OptionsAreStoredAndReadBack()
         {
             Run("CX_SYDATO_OPTION", "answer OK localhost;7001;dwg", "quit");

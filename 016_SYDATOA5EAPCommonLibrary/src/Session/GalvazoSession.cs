@@ -206,9 +206,76 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session
             return Convert.ToString(optionXml);
         }
 
-        public DataSet FullTextSearchInDB(string key) { throw new NotSupportedException("The server has no full-text index."); }
-        public DataSet FullTextSearchInFolder(short sFolderClsID, int iFolderObjID, string key) { throw new NotSupportedException("The server has no full-text index."); }
-        public DataSet FullTextSerachInProduct(short sProdClassID, int iProdObjID, string key) { throw new NotSupportedException("The server has no full-text index."); }
+        public DataSet FullTextSearchInDB(string key) { return FullTextSearch(null, key); }
+
+        /// <summary>The documents of the folder and its subfolders whose text holds the key.</summary>
+        public DataSet FullTextSearchInFolder(short sFolderClsID, int iFolderObjID, string key)
+        {
+            HashSet<string> scope = new HashSet<string>();
+            AddFolderDocuments((IGalvazoObject)ObjectStore.RetrieveObject(sFolderClsID, iFolderObjID), scope);
+            return FullTextSearch(scope, key);
+        }
+
+        /// <summary>The documents of the product, its folders and its parts' drawings whose text holds the key.</summary>
+        public DataSet FullTextSerachInProduct(short sProdClassID, int iProdObjID, string key)
+        {
+            IGalvazoObject product = (IGalvazoObject)ObjectStore.RetrieveObject(sProdClassID, iProdObjID);
+            HashSet<string> scope = new HashSet<string>();
+            foreach (IGalvazoObject doc in product.RetrieveAssociatedObjects("ProductWithDocument", null)) scope.Add(doc.ObjectKey);
+            foreach (IGalvazoObject folder in product.RetrieveAssociatedObjects("ProductForFolders", null)) AddFolderDocuments(folder, scope);
+            foreach (IGalvazoObject part in product.RetrieveAssociatedObjects("ProductOfPart", null)) AddPartDrawings(part, scope);
+            return FullTextSearch(scope, key);
+        }
+
+        private static void AddFolderDocuments(IGalvazoObject folder, HashSet<string> scope)
+        {
+            foreach (IGalvazoObject doc in folder.RetrieveAssociatedObjects("FolderWithDocuments", null)) scope.Add(doc.ObjectKey);
+            foreach (IGalvazoObject sub in folder.RetrieveAssociatedObjects("ParentFolder", null)) AddFolderDocuments(sub, scope);
+        }
+
+        private static void AddPartDrawings(IGalvazoObject part, HashSet<string> scope)
+        {
+            foreach (IGalvazoObject doc in part.RetrieveAssociatedObjects("PartWithDrawings", null)) scope.Add(doc.ObjectKey);
+            foreach (IGalvazoObject sub in part.RetrieveAssociatedObjects("ParentAssemblyPart", null)) AddPartDrawings(sub, scope);
+        }
+
+        /// <summary>
+        /// The document masters whose name, code or drawing number contain the key (a query with the
+        /// key as its value), within the scope's object keys when one is given; one row per master
+        /// in the columns the desktop's search results read.
+        /// </summary>
+        private DataSet FullTextSearch(HashSet<string> scope, string key)
+        {
+            IGalvazoQuery query = ObjectStore.NewQuery();
+            query.QueryCondition.QueriedClassID = 1000;
+            foreach (string attr in new[] { "name", "code", "drawno" })
+            {
+                IGalvazoQueryWhere where = ObjectStore.NewQueryWhere();
+                where.PropertyName = attr;
+                where.OperatorType = EnumWhereOperatorTypes.OP_Contain;
+                where.OperatorValue = key ?? string.Empty;
+                where.RelationPreWhereLogic = EnumLogicSymbol.LogicOr;
+                query.QueryCondition.AddWhere(where);
+            }
+            DataTable table = new DataTable("FullTextSearch");
+            foreach (string column in new[] { "docClassId", "docId", "docName", "docType", "docCreator", "DocCreateTime", "path", "pathEX" })
+                table.Columns.Add(column);
+            query.Run();
+            foreach (IGalvazoObjectBase doc in query.QueryResult.GetAllObjectBases())
+            {
+                if (scope != null && !scope.Contains(doc.ObjectKey)) continue;
+                string holder = string.Empty;
+                foreach (string role in new[] { "DocumentInFolder", "DrawingInPart", "DocumentInProduct" })
+                    foreach (IGalvazoObject parent in ((IGalvazoObject)doc).RetrieveAssociatedObjects(role, null))
+                        if (holder.Length == 0) holder = parent.GetValueAsString("name");
+                string name = doc.GetValueAsString("name");
+                table.Rows.Add(doc.ClassId, doc.ObjectId, name, Path.GetExtension(name).TrimStart('.'),
+                    doc.GetValueAsString("creator"), doc.GetValueAsString("creation_date"), string.Empty, holder);
+            }
+            DataSet result = new DataSet();
+            result.Tables.Add(table);
+            return result;
+        }
 
         public object GetCommonPropertyValue(string propname)
         {
