@@ -874,12 +874,10 @@ namespace SYDATO.A5.EAP.Service
 
             if (!mAllowNew2DDrawingTag)
             {
-                // This checks permission under the DocumentInFolder relation, while the
-                // process-document check uses DrawingInPart.
                 mAllowNew2DDrawing = EAPLibEngine.Instance.CurSession.CurUser.CheckAllowedNewObject(
                         new EAP2DDrawingEntity().ClassID,
                         this.RawObject as IGalvazoObject,
-                        "DocumentInFolder");
+                        "DrawingInPart");
 
                 mAllowNew2DDrawingTag = true;
             }

@@ -127,6 +127,7 @@ namespace Interop.EAPLib
 
         internal static CxOtlObjectClass Load(ICxOtlIdentifierObject obj)
         {
+            if (obj.get_id() == 0 && Schema.ClassByName(obj.get_class_name()).IsRoot) return (CxOtlObjectClass)obj; // a root is unsaved
             var found = Find(obj.get_class_name(), obj.get_id());
             if (found == null) throw new COMException(string.Format("Object {0} {1} does not exist.", obj.get_class_name(), obj.get_id()));
             return found;

@@ -479,9 +479,7 @@ namespace Interop.EAPLib
 
         public void remove(ICxOtlObject _enter_obj, TRANSACTION_MODE _trans_mode)
         {
-            var link = PlmServer.Load(_enter_obj);
-            if (!link.Class.IsLink) throw new COMException(link.get_class_name() + " is not a link.");
-            link.erase();
+            PlmServer.Load(_enter_obj).erase();
         }
 
         private static void LinkByRole(ICxOtlObject target, string role, ICxOtlObject source, bool reference)

@@ -178,6 +178,22 @@ namespace SYDATO.Tests.Desktop
         }
 
         [Fact]
+        public void NodeMenusSaveTheCurrentDrawingIntoAPartDeleteADrawingAndPaste()
+        {
+            string output = Run("new", "click 产品结构", "select [ZJ] 支架产品/[ZJ-01]支架", "menu 添加文件/当前打开：Drawing1",
+                "select " + Drawing, "menu 删除", "answer Yes",
+                "click 文档树", "select " + FolderDrawing, "menu 复制", "select 公共文档", "menu 粘贴", "quit");
+            Assert.DoesNotContain("error:", output);
+
+            // The next run reads the stored data: the current drawing under the part, ZJ-01.exb
+            // deleted, DZ-02 pasted to the root as well.
+            string stored = Run("click 产品结构", "select [ZJ] 支架产品/[ZJ-01]支架/x", "look", "click 文档树", "select 公共文档/x", "look", "quit");
+            Assert.Contains("node [ZJ] 支架产品/[ZJ-01]支架/Drawing1.exb    1", stored);
+            Assert.DoesNotContain("ZJ-01.exb", stored);
+            Assert.Contains("node 公共文档/DZ-02.exb    1", stored);
+        }
+
+        [Fact]
         public void OptionsAreStoredAndReadBack()
         {
             Run("CX_SYDATO_OPTION", "answer OK localhost;7001;dwg", "quit");

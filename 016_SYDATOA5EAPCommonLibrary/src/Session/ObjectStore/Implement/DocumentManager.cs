@@ -403,11 +403,12 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             return AttachFileToProduct(parent, documentClassName, documentRole, filePath, false, mode);
         }
 
-        /// <summary>Attaches the file as a document of the part; reading the part's structure out of the file needs the CAD program.</summary>
+        /// <summary>Attaches the file as a document of the part; updatepartStructure also updates the part by the file.</summary>
         public IGalvazoMaster InputFileToPart(IGalvazoObject part, string documentClassName, string filePath, bool updatepartStructure, bool keepcheckout, EnumTransactionMode mode)
         {
-            if (updatepartStructure) throw NoService("reading a part structure out of a file");
-            return AttachFileToProduct(part, documentClassName, null, filePath, keepcheckout, mode);
+            var master = AttachFileToProduct(part, documentClassName, null, filePath, keepcheckout, mode);
+            if (updatepartStructure) UpdatePartByDocument(part, master, filePath, mode);
+            return master;
         }
 
         /// <summary>A new part of the parent's class, named after the file and linked under the parent, holding the file as its document.</summary>
@@ -446,7 +447,20 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         public void LotPrintDocumentInBOM(IGalvazoObject entryObject, string documentClassName, short printMode) { throw NoService("printing"); }
         /// <summary>The server's export, entered at the product or part: it follows the structure down through the parts.</summary>
         public void OutputFileInPS(IGalvazoObject _EntryObject, string _DocmentClassName) { OutputFile(_EntryObject, _DocmentClassName); }
-        public bool UpdatePartByDocument(IGalvazoObject part, IGalvazoMaster document, string filePath, EnumTransactionMode mode) { throw NoService("product structures"); }
+        /// <summary>The part's attributes that the drawing map (SysCfg/CommAppCfg/propnamemap.xml) names take the file's title block fields.</summary>
+        public bool UpdatePartByDocument(IGalvazoObject part, IGalvazoMaster document, string filePath, EnumTransactionMode mode)
+        {
+            string mapFile = Path.Combine(mSession.GetEAPConfigPath(), "SysCfg", "CommAppCfg", "propnamemap.xml");
+            var map = new System.Xml.XmlDocument();
+            if (File.Exists(mapFile)) map.Load(mapFile);
+            var file = new System.Xml.XmlDocument();
+            file.Load(filePath);
+            foreach (System.Xml.XmlElement m in map.SelectNodes("/MAPS/MAP"))
+                foreach (System.Xml.XmlElement att in file.SelectNodes("//Title/Att"))
+                    if (att.GetAttribute("Tag") == m.GetAttribute("name") && att.GetAttribute("Value") != "") part.SetValue(m.GetAttribute("moniker"), att.GetAttribute("Value"));
+            part.Update();
+            return true;
+        }
         public bool UpdatePartByFile(IGalvazoObject part, string documentClassName, string filePath, EnumTransactionMode mode) { throw NoService("product structures"); }
         public void ChangedCheckOutPath(IGalvazoMaster master, string newname) { throw NoService("moving a check-out"); }
         public void GetLightweightFileParam(IGalvazoMaster master, IGalvazoIterator iter, out IGalvazoFile file, out int filetype, out int converttype, out object referencefiles) { throw NoService("lightweight files"); }
