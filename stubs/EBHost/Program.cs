@@ -102,6 +102,16 @@ namespace SYDATO.Stubs.EBHost
             Directory.CreateDirectory(Path.Combine(dir, "AddOn", "Help"));
             foreach (string help in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help")))
                 System.IO.File.Copy(help, Path.Combine(dir, "AddOn", "Help", Path.GetFileName(help)), true);
+            // The drawing map of the EAP configuration folder (the library's, beside the host), also under the
+            // spelling the older line's facade reads (SysCfg\CommAppCfg), which a case-sensitive file system keeps apart.
+            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
+            string map = Path.Combine(config, "SysCfg", "CommAppCfg", "propnamemap.xml");
+            if (!System.IO.File.Exists(map))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(map));
+                try { System.IO.File.Copy(Path.Combine(config, "Syscfg", "CommAppcfg", "propnamemap.xml"), map); }
+                catch (IOException) { } // another host run installed it first
+            }
             Console.WriteLine("PLM registered at {0}", dir);
         }
 
