@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using SYDATO.A5.DesktopManager.CADUI.Global;
 using SYDATO.A5.DesktopManager.Common.Interface;
 using SYDATO.A5.DesktopManager.Helper;
 
@@ -46,15 +47,8 @@ namespace SYDATO.A5.DesktopManager
                 table.Controls.Add(box);
                 table.SetColumnSpan(box, 2);
             }
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
             this.Controls.Add(table);
-            this.Controls.Add(buttons);
+            DialogButtons.AddOkCancel(this);
             this.ClientSize = new Size(340, 380);
         }
 

@@ -234,15 +234,8 @@ namespace SYDATO.A5.DesktopManager.CADUI
                 mList.Items.Add(new ListViewItem(new string[] { item.ProductId, item.ProductName }) { Tag = item });
             }
             mList.DoubleClick += delegate { this.DialogResult = DialogResult.OK; };
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
             this.Controls.Add(mList);
-            this.Controls.Add(buttons);
+            DialogButtons.AddOkCancel(this);
         }
 
         internal RootProductItem SelectedProduct

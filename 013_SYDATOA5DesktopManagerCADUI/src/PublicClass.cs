@@ -203,15 +203,8 @@ namespace SYDATO.A5.DesktopManager.CADUI
                     mBoxes.Add(new KeyValuePair<string, TextBox>(key, box));
                 }
             }
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
             this.Controls.Add(table);
-            this.Controls.Add(buttons);
+            DialogButtons.AddOkCancel(this);
             this.ClientSize = new Size(340, Math.Min(480, 40 + 28 * mBoxes.Count + 34));
         }
 
