@@ -102,14 +102,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
     }
 
     /// <summary>
-    /// The revisions of the document selected in the content that was active before it: a row per
-    /// revision, followed by its iterations.
+    /// A pad following the selection of the tree or view the user selects in: the content made
+    /// active, or the content that one follows when it is such a pad too (the revisions pad and
+    /// the file links pad each become the active pad when opened).
     /// </summary>
-    public class FileRevisionPad : MetaDataGrid, IPadContent, IHasEntityContainer
+    public abstract class FollowerPad : MetaDataGrid, IPadContent, IHasEntityContainer
     {
-        private EntityContainer source;
+        protected EntityContainer source;
 
-        public FileRevisionPad()
+        protected FollowerPad()
         {
             EntityContainer = new EntityContainer();
         }
@@ -118,6 +119,48 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
         public Control Control { get { return this; } }
 
+        public virtual bool InitializeUI()
+        {
+            WorkbenchSingleton.Workbench.ActiveContentChanged += (s, e) => Follow(WorkbenchSingleton.Workbench.ActiveContent as IHasEntityContainer);
+            return true;
+        }
+
+        private void Follow(IHasEntityContainer active)
+        {
+            EntityContainer followed = active is FollowerPad ? ((FollowerPad)active).source : active == null ? null : active.EntityContainer;
+            if (followed == null || followed == source) return;
+            if (source != null) source.SelectedObjectChanged -= Source_SelectedObjectChanged;
+            source = followed;
+            source.SelectedObjectChanged += Source_SelectedObjectChanged;
+            PopulateData();
+        }
+
+        private void Source_SelectedObjectChanged(object sender, EventArgs e) { PopulateData(); }
+
+        public bool PopulateData()
+        {
+            if (source == null)
+                Follow((WorkbenchSingleton.Workbench.ActivePad as IHasEntityContainer) ?? (WorkbenchSingleton.Workbench.ActiveViewContent as IHasEntityContainer));
+            Fill(source == null ? null : source.SelectedMaster);
+            return true;
+        }
+
+        /// <summary>Shows the rows of the followed content's selected document (none when null).</summary>
+        protected abstract void Fill(IGalvazoMaster master);
+
+        public void RedrawContent() { PopulateData(); }
+
+        public bool GetTreeState() { return false; }
+
+        public event EventHandler DataSourceChanged;
+    }
+
+    /// <summary>
+    /// The revisions of the document selected in the tree or view the user selects in: a row per
+    /// revision, followed by its iterations.
+    /// </summary>
+    public class FileRevisionPad : FollowerPad
+    {
         public IGalvazoMaster Master { get { return source == null ? null : source.SelectedMaster; } }
 
         /// <summary>The user may set the current revision (the document is not checked out).</summary>
@@ -136,7 +179,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
         }
 
-        public bool InitializeUI()
+        public override bool InitializeUI()
         {
             InitializeColumns(RevisionMetaData.CreateColumns(), false);
             SelectedObjectChanged += (s, e) =>
@@ -145,102 +188,41 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 EntityContainer.SelectedObject = row == null ? null : row.Entity;
             };
             GetItemContextMenu = () => MenuService.CreateContextMenu(this, "/CM/Workbench/Pads/FileRevision/ContextMenu");
-            WorkbenchSingleton.Workbench.ActiveContentChanged += (s, e) => FollowActiveContent();
-            return true;
+            return base.InitializeUI();
         }
 
-        private void FollowActiveContent()
+        protected override void Fill(IGalvazoMaster master)
         {
-            IHasEntityContainer active = WorkbenchSingleton.Workbench.ActiveContent as IHasEntityContainer;
-            if (active == null || active == this || active.EntityContainer == null || active.EntityContainer == source) return;
-            if (source != null) source.SelectedObjectChanged -= Source_SelectedObjectChanged;
-            source = active.EntityContainer;
-            source.SelectedObjectChanged += Source_SelectedObjectChanged;
-            PopulateData();
-        }
-
-        private void Source_SelectedObjectChanged(object sender, EventArgs e) { PopulateData(); }
-
-        public bool PopulateData()
-        {
-            if (source == null)
-            {
-                IHasEntityContainer active = (WorkbenchSingleton.Workbench.ActivePad as IHasEntityContainer) ?? (WorkbenchSingleton.Workbench.ActiveViewContent as IHasEntityContainer);
-                if (active != null && active != this)
-                {
-                    source = active.EntityContainer;
-                    source.SelectedObjectChanged += Source_SelectedObjectChanged;
-                }
-            }
             List<RevisionMetaData> rows = new List<RevisionMetaData>();
-            if (Master != null)
-                foreach (IGalvazoRevision revision in Master.Revisions)
+            if (master != null)
+                foreach (IGalvazoRevision revision in master.Revisions)
                     rows.Add(new RevisionMetaData(revision));
             SetObjects(rows);
-            return true;
         }
-
-        public void RedrawContent() { PopulateData(); }
-
-        public bool GetTreeState() { return false; }
-
-        public event EventHandler DataSourceChanged;
     }
 
     /// <summary>
-    /// The file links of the document selected in the content that was active before it (what
+    /// The file links of the document selected in the tree or view the user selects in (what
     /// EntityContainer.ViewFileLinks shows): the documents it references through the link class
     /// DocumentExternRef, in that link's columns.
     /// </summary>
-    public class FileLinksPad : MetaDataGrid, IPadContent, IHasEntityContainer
+    public class FileLinksPad : FollowerPad
     {
         private const string LinkClassName = "DocumentExternRef";
-        private EntityContainer source;
 
-        public FileLinksPad()
-        {
-            EntityContainer = new EntityContainer();
-        }
-
-        public EntityContainer EntityContainer { get; private set; }
-
-        public Control Control { get { return this; } }
-
-        public bool InitializeUI()
+        public override bool InitializeUI()
         {
             SelectedObjectChanged += (s, e) => EntityContainer.SelectedObject = SelectedObject as IGalvazoObject;
             GetItemContextMenu = () => MenuService.CreateContextMenu(this, "/CM/Workbench/Pads/FileLinks/ContextMenu");
-            WorkbenchSingleton.Workbench.ActiveContentChanged += (s, e) => Follow(WorkbenchSingleton.Workbench.ActiveContent as IHasEntityContainer);
-            return true;
+            return base.InitializeUI();
         }
 
-        private void Follow(IHasEntityContainer active)
+        protected override void Fill(IGalvazoMaster master)
         {
-            if (active == null || active == this || active.EntityContainer == null || active.EntityContainer == source) return;
-            if (source != null) source.SelectedObjectChanged -= Source_SelectedObjectChanged;
-            source = active.EntityContainer;
-            source.SelectedObjectChanged += Source_SelectedObjectChanged;
-            PopulateData();
-        }
-
-        private void Source_SelectedObjectChanged(object sender, EventArgs e) { PopulateData(); }
-
-        public bool PopulateData()
-        {
-            if (source == null)
-                Follow((WorkbenchSingleton.Workbench.ActivePad as IHasEntityContainer) ?? (WorkbenchSingleton.Workbench.ActiveViewContent as IHasEntityContainer));
             IGalvazoLinkClass link = EAPEntry.Instance.CurrentSession.MetaInfo.GetClassByName(LinkClassName) as IGalvazoLinkClass;
-            IGalvazoMaster master = source == null ? null : source.SelectedMaster;
             InitializeColumns(ListViewColumnMetaDataEx.CreateLinkColmns(link), false);
             SetObjects(master == null ? new List<IGalvazoObject>() : master.RetrieveAssociatedObjects(link.RoleAName, "").ToList());
-            return true;
         }
-
-        public void RedrawContent() { PopulateData(); }
-
-        public bool GetTreeState() { return false; }
-
-        public event EventHandler DataSourceChanged;
     }
 
     /// <summary>

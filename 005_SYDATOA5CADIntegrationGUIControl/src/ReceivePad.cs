@@ -41,6 +41,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         void view_SelectedIndexChanged(object sender, EventArgs e)
         {
             ITestEvent TestEvent = WorkbenchSingleton.Workbench.ActiveContent as ITestEvent;
+            if (TestEvent != null)
+            {
+                // Attached once: a handler attached on an earlier activation is taken off first.
+                TestEvent.SelectedObjectChanged -= new EventHandler(test_SelectedObjectChanged);
+                TestEvent.SelectedObjectChanged += new EventHandler(test_SelectedObjectChanged);
+            }
         }
 
         /// <summary>

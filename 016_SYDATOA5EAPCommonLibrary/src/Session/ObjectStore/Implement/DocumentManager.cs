@@ -187,8 +187,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             }
         }
 
-        /// <summary>Stores the file as a new document master and returns its id.</summary>
-        public uint PutNewFile(string filePath, string className) { return (uint)CreateMaster(className, filePath).ObjectId; }
+        /// <summary>Puts the new file to the server's vault for the iteration that follows (CreateNextIteration makes it); creates no document, so no revision id: 0.</summary>
+        public uint PutNewFile(string filePath, string className) { mSession.ObjectStore.PutVaultFile(filePath); return 0; }
 
         /// <summary>Checks the master out if needed, puts the file in place of the checked-out one and checks it in; returns the new iteration's id.</summary>
         public uint CreateNextIteration(uint docId, string filePath, string className)
