@@ -36,8 +36,8 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
         /// <summary>
         /// The workbench's 注销 ends the shell run as its own process (Application.Exit, then Main
         /// logs off). In the CAD program's process it ends only the session: the program's windows
-        /// stay, the session is logged off, the workbench is built again for the next login and
-        /// closes, and the engine and the add-on are told.
+        /// stay, the workbench is built again for the next login (its conditions still ask the
+        /// session) and closes, the session is logged off, and the engine and the add-on are told.
         /// </summary>
         private void InProcessExit(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
@@ -46,9 +46,9 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
                 return;
             }
             e.Cancel = true;
-            Logout();
             WorkbenchSingleton.ReInitializeWorkbench();
             WorkbenchSingleton.MainForm.Hide();
+            Logout();
             ApplicationService.Instance.OnLoggedOff();
         }
 
