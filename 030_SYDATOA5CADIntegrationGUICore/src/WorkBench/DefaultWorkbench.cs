@@ -195,9 +195,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
                 OnActiveViewChanged();
         }
 
+        /// <summary>
+        /// Removes the view's tab. The tab control takes the focus first: focus left in a removed tab
+        /// moves on to the tab control, which under Mono then reads its selected tab while that tab
+        /// is already gone (ArgumentOutOfRangeException when it was the last).
+        /// </summary>
         internal void CloseView(WorkbenchWindow window)
         {
             viewContents.Remove(window.ViewContent);
+            ActiveControl = views;
             views.TabPages.Remove(window);
             window.ViewContent.Dispose();
             window.Dispose();
