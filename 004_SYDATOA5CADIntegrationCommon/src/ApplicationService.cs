@@ -47,6 +47,17 @@ namespace SYDATO.A5.CAD.Integration.Common
         }
 
         /// <summary>
+        /// The engine logged on when a call made before login asked for it ("您尚未登录..."); the add-on
+        /// follows that login as its own.
+        /// </summary>
+        public event EventHandler LoggedOn;
+
+        public void OnLoggedOn()
+        {
+            if (LoggedOn != null) LoggedOn(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Looks the name up in the integration's string table
         /// (assembly SYDATO.A5.CADIntegration.Resource, SYDATO.A5.CADIntegration.Resource.StringResources);
         /// a name it lacks, or a missing table, gives the name itself.

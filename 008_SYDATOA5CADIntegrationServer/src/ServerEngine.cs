@@ -133,7 +133,7 @@ namespace SYDATO.A5.CAD.Integration.Server
                 {
                     if (ExMessage.Question("您尚未登录CAXA系统管理，或CAXA PLM 协同管理因意外异常退出。\n是否重新登录CAXA PLM 协同管理？") == System.Windows.Forms.DialogResult.OK)
                     {
-                        Login();
+                        if (Login()) ApplicationService.Instance.OnLoggedOn();
                     }
                 }
             }

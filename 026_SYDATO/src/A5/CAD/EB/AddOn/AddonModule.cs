@@ -290,6 +290,8 @@ namespace SYDATO.A5.CAD.EB.AddOn
             CommandEnabler = new CommandEnableHelper();
             // Logged out from the workbench of the shell in this process.
             SYDATO.A5.CAD.Integration.Common.ApplicationService.Instance.LoggedOff += delegate { IsLogged = false; };
+            // Logged in by the engine's own prompt (a call made before login).
+            SYDATO.A5.CAD.Integration.Common.ApplicationService.Instance.LoggedOn += delegate { IsLogged = true; };
         }
 
         public string ApplicationName { get; set; }
