@@ -105,8 +105,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             grid.KeyDown += new KeyEventHandler(grid_KeyDown);
             EntityContainer = new EntityContainer();
             EntityContainer.SelectedObjectPropertiesChanged += new EventHandler(FileMaster_SelectedObjectPropertiesChanged);
-            // Subscribed for the lifetime of the workbench and not removed in Dispose, so the
-            // handler can run after this view is disposed.
+            // Removed in Dispose: a closed list (注销 closes the views) must not reload.
             WorkbenchSingleton.Workbench.ActiveViewContentChanged += new EventHandler(WorkbenchActiveViewContentChanged);
         }
         /// <summary>
@@ -206,6 +205,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
         public override void Dispose()
         {
+            WorkbenchSingleton.Workbench.ActiveViewContentChanged -= new EventHandler(WorkbenchActiveViewContentChanged);
             grid.Dispose();
             grid = null;
         }

@@ -72,7 +72,11 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
         }
 
-        public override void PopulateDataWhenLoad() { }
+        /// <summary>Each page shows its stored values again (a personal page: those of the user logged on now).</summary>
+        public override void PopulateDataWhenLoad()
+        {
+            foreach (OptionPageDescriptor descriptor in pages) descriptor.Page.Refresh();
+        }
 
         /// <summary>Saves the changed pages; false when one of them fails.</summary>
         public bool Save()

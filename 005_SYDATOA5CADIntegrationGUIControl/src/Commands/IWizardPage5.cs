@@ -1,4 +1,5 @@
 using ICSharpCode.Core;
+using SYDATO.A5.CAD.Integration.GUI.ViewContent;
 
 namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
 {
@@ -35,5 +36,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
         }
 
         #endregion
+
+        /// <summary>Runs the call on the view's files, then the view lists the files open again.</summary>
+        public override void Run()
+        {
+            base.Run();
+            if (Owner is IViewContent) (Owner as IViewContent).PopulateData();
+        }
     }
 }

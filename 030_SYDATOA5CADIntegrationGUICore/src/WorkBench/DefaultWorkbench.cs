@@ -153,8 +153,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
         }
 
         /// <summary>
-        /// Brings forward the open view whose Equals(items) is true, handing it the items again;
-        /// else creates one through the first display binding that takes the items. Null when none does.
+        /// Brings forward the open view whose Equals(items) is true, handing it the items again and
+        /// having it fill itself again (it shows the current state); else creates one through the
+        /// first display binding that takes the items. Null when none does.
         /// </summary>
         public IViewContent OpenItems(ArrayList items)
         {
@@ -163,6 +164,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
                 if (open.Equals(items))
                 {
                     open.Arguments = items;
+                    open.PopulateData();
                     views.SelectedTab = (TabPage)open.WorkbenchWindow;
                     return open;
                 }
