@@ -153,8 +153,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
         }
 
         /// <summary>
-        /// Brings forward the open view whose Equals(items) is true, handing it the items again;
-        /// else creates one through the first display binding that takes the items. Null when none does.
+        /// Brings forward the open view whose Equals(items) is true, handing it the items again and
+        /// having it fill itself again (it shows the current state); else creates one through the
+        /// first display binding that takes the items. Null when none does.
         /// </summary>
         public IViewContent OpenItems(ArrayList items)
         {
@@ -163,6 +164,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
                 if (open.Equals(items))
                 {
                     open.Arguments = items;
+                    open.PopulateData();
                     views.SelectedTab = (TabPage)open.WorkbenchWindow;
                     return open;
                 }
@@ -195,9 +197,15 @@ namespace SYDATO.A5.CAD.Integration.GUI.Core.WorkBench
                 OnActiveViewChanged();
         }
 
+        /// <summary>
+        /// Removes the view's tab. The tab control takes the focus first: focus left in a removed tab
+        /// moves on to the tab control, which under Mono then reads its selected tab while that tab
+        /// is already gone (ArgumentOutOfRangeException when it was the last).
+        /// </summary>
         internal void CloseView(WorkbenchWindow window)
         {
             viewContents.Remove(window.ViewContent);
+            ActiveControl = views;
             views.TabPages.Remove(window);
             window.ViewContent.Dispose();
             window.Dispose();
