@@ -151,7 +151,10 @@ namespace Interop.EAPLib
 
     public interface CxPlmSystem { }
 
-    public interface CxCslSecurityCenter { }
+    public interface CxCslSecurityCenter
+    {
+        CxCslPerson get_person(uint _person_id);
+    }
 
     public interface CxDalPersistenceDeviceInfo { }
 

@@ -1,7 +1,8 @@
 // Stand-in for the PLM server's session side: session manager, connection and login, licence calls
 // (always refused: there is no licence server), raw SQL through a transaction's database connection,
 // the object factory, and the revision, document and lifecycle services over the data in PlmServer; the export
-// (output_file) asks for its folder with a folder dialog, as the server's COM client library does.
+// (output_file) asks for its folder with a folder dialog, as the server's COM client library does. Printing stands in
+// for the printer: the latest file of each printed document is recorded in the data folder's print folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +107,17 @@ namespace Interop.EAPLib
         }
     }
 
+    /// <summary>The server's users, any of them by id.</summary>
+    internal class SecurityCenter : CxCslSecurityCenter
+    {
+        public CxCslPerson get_person(uint _person_id)
+        {
+            var user = PlmServer.Schema.Users.FirstOrDefault(u => u.Id == _person_id);
+            if (user == null) throw new COMException("No user has the id " + _person_id + ".");
+            return new CxCslPersonClass { name = user.Name, id = user.Id, ext_name = user.ExtName, description = user.Description };
+        }
+    }
+
     internal class ServerInfo : CxServerInfo
     {
         public string server_ip { get; set; }
@@ -131,7 +143,7 @@ namespace Interop.EAPLib
         public CxCslTransaction create_transaction() { return new Transaction(); }
         public CxDalPersistenceDeviceInfo get_persistence_device() { return null; }
         public CxPlmConnection get_connection() { return connection; }
-        public CxCslSecurityCenter get_security_center() { return null; }
+        public CxCslSecurityCenter get_security_center() { return new SecurityCenter(); }
         public CxOtlVault get_vault() { return new Vault(); }
         public CxMetaDictionary dictionary { get { return PlmServer.Schema; } }
 
@@ -340,9 +352,66 @@ namespace Interop.EAPLib
             return ((IEnumerable<object>)_file_paths).Select(f => (object)CreateDocument(_obj, _document_class_name, _document_role, (string)f, _keep_checkout)).ToArray();
         }
 
-        public void input_folder(CxBclFolder _folder, string _local_path, TRANSACTION_MODE _trans_mode) { throw new NotSupportedException(); }
-        public void print_document(CxOtlDocumentMaster _document) { throw new NotSupportedException("No printer is served here."); }
-        public void lot_print_document(CxBclFolder _folder, string _document_class_name, short _print_mode) { throw new NotSupportedException("No printer is served here."); }
+        /// <summary>
+        /// Imports the local folder under the folder in one transaction: its subfolders become Folders under it, its files
+        /// documents of the class that takes their extension, each with its first iteration in the vault.
+        /// </summary>
+        public void input_folder(CxBclFolder _folder, string _local_path, TRANSACTION_MODE _trans_mode)
+        {
+            PlmServer.RequireLogin();
+            PlmServer.Exec("BEGIN");
+            try
+            {
+                InputFolder(_folder, _local_path);
+                PlmServer.Exec("COMMIT");
+            }
+            catch
+            {
+                PlmServer.Exec("ROLLBACK");
+                throw;
+            }
+        }
+
+        private static void InputFolder(ICxOtlObject folder, string localPath)
+        {
+            foreach (string file in Directory.GetFiles(localPath)) CreateDocument(folder, DocumentClassOf(file).internal_name, null, file, false);
+            foreach (string dir in Directory.GetDirectories(localPath))
+            {
+                var parent = PlmServer.Load(folder);
+                var sub = Stored("Folder", f => f["name"] = Path.GetFileName(dir));
+                Link(LinkBetween(parent.Class, sub.Class, null), parent, sub);
+                InputFolder(sub, dir);
+            }
+        }
+
+        /// <summary>The document class that takes the file's extension, as the client picks it for a single import.</summary>
+        private static MetaClass DocumentClassOf(string file)
+        {
+            var cls = PlmServer.Schema.Classes.FirstOrDefault(c => c.document_type == 1 && c.file_extensions.Split('|').Contains(FileTypeOf(file)));
+            if (cls == null) throw new COMException("No document class takes ." + FileTypeOf(file) + " files.");
+            return cls;
+        }
+
+        /// <summary>The printer's stand-in: the document's latest file is recorded in the print folder of the data folder.</summary>
+        private static void Print(CxOtlObjectClass master)
+        {
+            var iteration = (CxOtlObjectClass)master.get_current_iteration();
+            string printed = Directory.CreateDirectory(Path.Combine(PlmServer.DataFolder, "print")).FullName;
+            File.Copy(Path.Combine(PlmServer.VaultFolder, (string)iteration["vault_file"]), Path.Combine(printed, (string)iteration["file_name"]), true);
+        }
+
+        public void print_document(CxOtlDocumentMaster _document)
+        {
+            PlmServer.RequireLogin();
+            Print(Master(_document));
+        }
+
+        /// <summary>Prints each document of the class under the folder or part (and the parts below it); the print mode is the printer's.</summary>
+        public void lot_print_document(CxBclFolder _folder, string _document_class_name, short _print_mode)
+        {
+            PlmServer.RequireLogin();
+            foreach (var document in DocumentsBelow(PlmServer.Load(_folder), PlmServer.Schema.ClassByName(_document_class_name)).ToList()) Print(document);
+        }
 
         /// <summary>
         /// As the server's client library does: asks for the folder to write to, then writes there the latest file of each

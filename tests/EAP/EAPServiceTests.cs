@@ -23,7 +23,7 @@ namespace SYDATO.Tests.EAP
 
     /// <summary>The older line's jobs through EAPService and 019's entities, on the PLM server stand-in.</summary>
     [Collection("EAPService")]
-    public class EAPServiceTests : IClassFixture<EAPServiceData>, IDisposable
+    public partial class EAPServiceTests : IClassFixture<EAPServiceData>, IDisposable
     {
         private readonly IEAPService service = new EAPService();
         private readonly string folder;

@@ -122,9 +122,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session
             return UserLoginWithUI(null);
         }
 
+        /// <summary>Any user of the server by id, as the server's security center knows it; the logged-on user is the session's own.</summary>
         public IGalvazoUserInfo GetUserInfoByUserID(int UserID)
         {
-            return mCurUser != null && mCurUser.UserObjectID == UserID ? mCurUser : null;
+            if (mCurUser != null && mCurUser.UserObjectID == UserID) return mCurUser;
+            return new GalvazoUserInfo(this, PlmSession.get_security_center().get_person((uint)UserID));
         }
 
         public void SetMonitor(ICustomSystemMonitor monitor) { mMonitor = monitor; }

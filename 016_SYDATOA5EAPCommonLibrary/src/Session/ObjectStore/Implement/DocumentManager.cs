@@ -11,8 +11,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 {
     /// <summary>
     /// Documents on the server: creating masters from files, attaching them to objects, check-out
-    /// files, templates and downloads. Folder sync, printing, lightweight files and the product
-    /// structure tools have no service on the server and say so.
+    /// files, templates and downloads. Folder sync, printing in a part list, lightweight files and
+    /// some product structure tools have no service on the server and say so.
     /// </summary>
     internal class DocumentManager : IDocmentManager
     {
@@ -443,7 +443,38 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             part.LinkToRoleBObject(link.ClassId, document, null);
             return part;
         }
-        public void LotInputFile(IGalvazoObject product, string documentClassName, int fileType, EnumTransactionMode mode, ref List<string> localfilePaths) { throw NoService("product structures"); }
+        /// <summary>
+        /// 产品构型中多文件附加: each file becomes a new part under the product, named after the file, that takes the title block's
+        /// fields through the drawing map (UpdatePartByDocument) and holds the file as its document; the files that fail come
+        /// back in localfilePaths. With no files given it asks for them, as the export asks for its folder.
+        /// </summary>
+        public void LotInputFile(IGalvazoObject product, string documentClassName, int fileType, EnumTransactionMode mode, ref List<string> localfilePaths)
+        {
+            if (localfilePaths.Count == 0)
+                using (var dialog = new System.Windows.Forms.OpenFileDialog { Multiselect = true, InitialDirectory = Environment.CurrentDirectory })
+                    if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) localfilePaths.AddRange(dialog.FileNames);
+            var failed = new List<string>();
+            foreach (string file in localfilePaths)
+            {
+                var part = (IGalvazoObject)mSession.ObjectStore.NewObject("Part");
+                try
+                {
+                    part.SetValue("name", Path.GetFileNameWithoutExtension(file));
+                    part.Insert();
+                    product.LinkToRoleBObject(mSession.MetaInfo.GetLinkClass(product.ClassId, part.ClassId).ClassId, part, null);
+                    UpdatePartByDocument(part, null, file, mode);
+                    AttachFileToProduct(part, documentClassName, null, file, mode);
+                }
+                catch (Exception ex)
+                {
+                    // A failed file leaves no part behind.
+                    ErroLogClass.WriteErroMessage(ex);
+                    if (part.ObjectId != 0) mSession.LifecycleControl.Remove(part, EnumTransactionMode.None);
+                    failed.Add(file);
+                }
+            }
+            localfilePaths = failed;
+        }
         public void LotPrintDocumentInBOM(IGalvazoObject entryObject, string documentClassName, short printMode) { throw NoService("printing"); }
         /// <summary>The server's export, entered at the product or part: it follows the structure down through the parts.</summary>
         public void OutputFileInPS(IGalvazoObject _EntryObject, string _DocmentClassName) { OutputFile(_EntryObject, _DocmentClassName); }

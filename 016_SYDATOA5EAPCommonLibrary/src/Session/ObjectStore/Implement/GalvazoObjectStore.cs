@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Interop.EAPLib;
 using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
 
@@ -183,9 +184,18 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             return true;
         }
 
+        /// <summary>
+        /// Copies the vault file FileName into the folder FilePath when its labels hold each label given with a value; the
+        /// file's labels come back in _FileProperties.
+        /// </summary>
         public bool DownloadVaultFile(string FilePath, string FileName, ref Dictionary<string, string> _FileProperties)
         {
-            throw new NotSupportedException("The vault keeps no file labels.");
+            string labelFile = Path.Combine(VaultPath, FileName + ".labels");
+            if (!File.Exists(labelFile)) return false;
+            var labels = XElement.Load(labelFile).Elements("Label").ToDictionary(e => (string)e.Attribute("name"), e => (string)e.Attribute("value"));
+            if (_FileProperties.Any(l => !string.IsNullOrEmpty(l.Value) && (!labels.ContainsKey(l.Key) || labels[l.Key] != l.Value))) return false;
+            _FileProperties = labels;
+            return DownloadVaultFile(FilePath, FileName);
         }
 
         public bool PutVaultFile(string DataFileFullPath)
@@ -196,9 +206,13 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             return true;
         }
 
+        /// <summary>Copies the file into the vault with its labels beside it (FILE.labels).</summary>
         public bool PutVaultFile(string DataFileFullPath, Dictionary<string, string> _FileProperties)
         {
-            throw new NotSupportedException("The vault keeps no file labels.");
+            if (!PutVaultFile(DataFileFullPath)) return false;
+            new XElement("Labels", _FileProperties.Select(l => new XElement("Label", new XAttribute("name", l.Key), new XAttribute("value", l.Value ?? ""))))
+                .Save(Path.Combine(VaultPath, Path.GetFileName(DataFileFullPath) + ".labels"));
+            return true;
         }
 
         /// <summary>The objects of the class that no link holds at its end B from an object of the same class family.</summary>
