@@ -359,6 +359,7 @@ namespace Interop.EAPLib
         public void input_folder(CxBclFolder _folder, string _local_path, TRANSACTION_MODE _trans_mode)
         {
             PlmServer.RequireLogin();
+            var stored = Directory.CreateDirectory(PlmServer.VaultFolder).GetFiles().Select(f => f.Name).ToList();
             PlmServer.Exec("BEGIN");
             try
             {
@@ -367,7 +368,9 @@ namespace Interop.EAPLib
             }
             catch
             {
+                // The vault files of the rolled-back documents go with them.
                 PlmServer.Exec("ROLLBACK");
+                foreach (var file in Directory.GetFiles(PlmServer.VaultFolder).Where(f => !stored.Contains(Path.GetFileName(f)))) File.Delete(file);
                 throw;
             }
         }
