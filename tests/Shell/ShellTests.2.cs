@@ -98,7 +98,7 @@ namespace SYDATO.Tests.Shell
         }
 
         [Fact]
-        public void RelationsViewFileLinksAndDesignCopyOpenFromTheNodesAndPrintIsRefused()
+        public void RelationsViewFileLinksAndDesignCopyOpenFromTheNodesAndPrintIsRecorded()
         {
             Stored(s =>
             {
@@ -106,14 +106,14 @@ namespace SYDATO.Tests.Shell
                 return drawings.Single(m => m.FileName == "DZ-02.exb").LinkToRoleAObject(drawings.Single(m => m.FileName == "ZJ-01.exb"), null);
             });
             string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "select " + Part, "menu 关联/DrawingInPart", "look",
-                "select " + Part + "/ZJ-01.exb", "menu 关联文件", "look", "menu 打印", "answer OK", "menu 设计复制", "select ZJ-01", "type 新名称=ZJ-02", "menu 设计复制", "answer OK",
+                "select " + Part + "/ZJ-01.exb", "menu 关联文件", "look", "menu 打印", "menu 设计复制", "select ZJ-01", "type 新名称=ZJ-02", "menu 设计复制", "answer OK",
                 "answer Cancel", "quit");
 
             Assert.Contains("tabs: [Part2Drawing]", output);
             Assert.Contains("row ZJ-01.exb", output);
             Assert.Contains("tabs: [关联文件]", output);
             Assert.Contains("row DZ-02.exb", output);
-            Assert.Contains("No printer is served here.", output);
+            Assert.True(File.Exists(Path.Combine(host.Folder, "data", "print", "ZJ-01.exb")));
             Assert.True(File.Exists(Path.Combine(host.WorkDirectory, "admin", "ZJ-02.exb")));
             Assert.Contains("ZJ-02.exb", Stored(s => All(s, "2DDrawing").OfType<IGalvazoMaster>().Select(m => m.FileName).ToArray()));
         }
