@@ -120,6 +120,8 @@ namespace SYDATO.Tests.Desktop
             start.EnvironmentVariables["ALLUSERSPROFILE"] = Path.Combine(folder, "allusers");
             start.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(folder, "tmp")).FullName;
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(folder, "registry");
+            // A home of its own: Mono's file dialogs start in the folder the last run on this machine left in ~/.mono.
+            start.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(folder, "home")).FullName;
             using (var host = Process.Start(start))
             {
                 var input = new StreamWriter(host.StandardInput.BaseStream, new UTF8Encoding(false));

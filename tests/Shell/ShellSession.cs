@@ -42,6 +42,8 @@ namespace SYDATO.Tests.Shell
             start.EnvironmentVariables["EAPWorkDirectory"] = WorkDirectory;
             start.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Folder, "tmp")).FullName;
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Folder, "registry");
+            // A home of its own: Mono's file dialogs start in the folder the last run on this machine left in ~/.mono.
+            start.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Folder, "home")).FullName;
             using (var host = Process.Start(start))
             {
                 var input = new StreamWriter(host.StandardInput.BaseStream, new UTF8Encoding(false));
