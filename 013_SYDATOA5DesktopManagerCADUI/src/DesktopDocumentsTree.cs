@@ -85,7 +85,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         }
 
         /// <summary>
-        /// 根文件夹和根图纸，恢复上次的展开状态
+        /// 根文件夹（根图纸列在其下），恢复上次的展开状态
         /// </summary>
         public void InitUIData()
         {
@@ -103,14 +103,6 @@ namespace SYDATO.A5.DesktopManager.CADUI
                     foreach (IEAPFolderEntity folder in folders)
                     {
                         mDocumentObjectTree.AddRootNode(new FolderNode(folder));
-                    }
-                }
-                CompositeEntity[] drawings = mCurDesktopController.EAPService.GetAllRootDrawingLink();
-                if (null != drawings)
-                {
-                    foreach (CompositeEntity drawing in drawings)
-                    {
-                        mDocumentObjectTree.AddRootNode(new MasterDrawNode(drawing.Entity as IEAPDrawingEntity, drawing.Link));
                     }
                 }
                 List<MyExpandedNode> states = GlobalController.MyDocumentTreeRootNodes;

@@ -100,9 +100,17 @@ namespace SYDATO.A5.DesktopManager.CADUI
                 if (form.ShowDialog() == DialogResult.OK)
                 {
                     form.ApplyValues();
-                    if (entity.Insert())
+                    try
                     {
-                        node.OnSave(entity, ref link);
+                        if (entity.Insert())
+                        {
+                            node.OnSave(entity, ref link);
+                        }
+                    }
+                    catch (SYDATO.A5.EAP.CommonLibrary.GalvazoException ex)
+                    {
+                        // The server refuses the object (an empty name): shown as the object editor does, nothing stored.
+                        SYDATO.A5.Collection.ExMessage.Error(ex);
                     }
                 }
             }

@@ -1,7 +1,7 @@
 // Stand-in for the EB CAD program (see Program.cs): its docking panel. The window that the older
 // add-on's integration side hands the host to dock (AddOnHelper.SwitchChildWnd, which the 2D
 // facade's SetParent reaches) is shown in a panel beside the drawings; a zero handle takes it out
-// again. While the panel is shown, the "select", "menu X", "click", "press", "tab", "drop" and
+// again. While the panel is shown, the "select", "menu X", "click", "press", "tab", "drop", "label" and
 // "look" lines act on it as they act on a dialog (Ui.cs).
 using System;
 using System.Threading;

@@ -6,8 +6,9 @@
 // clicks the button X ("press Enter", with no such button, presses Enter in the field typed into last); "tab X" brings a
 // tab forward; "type L=TEXT" types TEXT into the cell of column L of the selected grid row, else into the field beside
 // the label L (or the field named L); "drop" drops the selected tree node onto the active drawing (the host is
-// the drop target: the tree's drag source is asked for its data and told it was dropped); "look"
-// prints the tabs, tree nodes, list items, grid rows and text boxes that are shown.
+// the drop target: the tree's drag source is asked for its data and told it was dropped); "label TEXT" types TEXT
+// into the tree label being edited and ends the edit (Enter); "look" prints the tabs, tree nodes, list items, grid
+// rows and text boxes that are shown.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,6 +41,7 @@ namespace SYDATO.Stubs.EBHost
                 case "press": action = () => Press(form, rest); break;
                 case "type": action = () => Type(form, rest); break;
                 case "drop": action = Drop; break;
+                case "label": action = () => EditLabel(form, rest); break;
                 case "look": action = () => Look(form); break;
                 default: return false;
             }
@@ -280,6 +282,21 @@ namespace SYDATO.Stubs.EBHost
             selected = field;
             selectedAt = Point.Empty;
             Console.WriteLine("typed {0}={1}", label, text);
+        }
+
+        /// <summary>Types the text into the label of the tree node being edited and ends the edit, as Enter does.</summary>
+        static void EditLabel(Form form, string text)
+        {
+            foreach (var tree in Shown(form).OfType<TreeView>())
+            {
+                var node = All(tree.Nodes).FirstOrDefault(n => n.IsEditing);
+                if (node == null) continue;
+                Shown(tree).OfType<TextBox>().First().Text = text;
+                node.EndEdit(false);
+                Console.WriteLine("labelled {0}", PathOf(node));
+                return;
+            }
+            Console.WriteLine("no label is edited");
         }
 
         /// <summary>

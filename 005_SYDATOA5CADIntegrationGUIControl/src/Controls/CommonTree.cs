@@ -25,6 +25,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls
             CanDragDrop = true;
             // The entity container's Delete raises LinkDeleteAfter on the deleted node's link and then refreshes the parent it left.
             if (link != null) link.OnObjectEvent += (s, e) => { if (e.EventType == EnumObjectEventTypes.LinkDeleteAfter) Remove(); };
+            // A node without a link (a root folder) leaves on the DeleteAfter that the entity's Delete raises.
+            else if (entity != null) entity.OnObjectEvent += (s, e) => { if (e.EventType == EnumObjectEventTypes.DeleteAfter) Remove(); };
         }
 
         public IGalvazoObject Entity { get; protected set; }

@@ -270,11 +270,34 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session
                         if (holder.Length == 0) holder = parent.GetValueAsString("name");
                 string name = doc.GetValueAsString("name");
                 table.Rows.Add(doc.ClassId, doc.ObjectId, name, Path.GetExtension(name).TrimStart('.'),
-                    doc.GetValueAsString("creator"), doc.GetValueAsString("creation_date"), string.Empty, holder);
+                    doc.GetValueAsString("creator"), doc.GetValueAsString("creation_date"), TreePath((IGalvazoObject)doc), holder);
             }
             DataSet result = new DataSet();
             result.Tables.Add(table);
             return result;
+        }
+
+        /// <summary>
+        /// The root-first chain of the tree nodes down to the object, "CLASSID,ID@CLASSID,ID@..." (the desktop's
+        /// 文件定位 reads it): its parts up to the product, or its folders up to the root folder (the unsaved
+        /// FolderOfProduct, which lists the top folders and documents but is not reached from them).
+        /// </summary>
+        private string TreePath(IGalvazoObject obj)
+        {
+            List<string> chain = new List<string>();
+            string top = null;
+            while (obj != null && !chain.Contains(obj.ClassId + "," + obj.ObjectId))
+            {
+                chain.Insert(0, obj.ClassId + "," + obj.ObjectId);
+                top = obj.ClassName;
+                IGalvazoObject holder = null;
+                foreach (string role in new[] { "DocumentInFolder", "DrawingInPart", "DocumentInProduct", "ChildFolder", "FolderInProduct", "SubAssemblyPart", "TopAssemblyInProd" })
+                    foreach (IGalvazoObject parent in obj.RetrieveAssociatedObjects(role, null))
+                        if (holder == null) holder = parent;
+                obj = holder;
+            }
+            if (top != "Product") chain.Insert(0, MetaInfo.GetClassByName("FolderOfProduct").ClassId + ",0");
+            return string.Join("@", chain);
         }
 
         public object GetCommonPropertyValue(string propname)

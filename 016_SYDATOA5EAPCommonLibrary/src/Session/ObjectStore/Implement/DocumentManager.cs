@@ -514,7 +514,14 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         public void Release(IGalvazoObjectBase enterObj, EnumTransactionMode mode) { Call(enterObj, () => Server.release(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode))); }
         public void NewRelease(IGalvazoObject enterObj, EnumTransactionMode mode) { Call(enterObj, () => Server.new_release(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode))); }
         public void Obsolete(IGalvazoObject enterObj, EnumTransactionMode mode) { Call(enterObj, () => Server.obsolete(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode))); }
-        public void Remove(IGalvazoObjectBase enterObj, EnumTransactionMode mode) { Call(null, () => Server.remove(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode))); }
+        /// <summary>Raises the object events as GalvazoObjectBase.Delete does (the trees drop the node on DeleteAfter).</summary>
+        public void Remove(IGalvazoObjectBase enterObj, EnumTransactionMode mode)
+        {
+            enterObj.RaiseEvent(EnumObjectEventTypes.DeleteBefore);
+            Call(null, () => Server.remove(Raw(enterObj), GalvazoEAPHelper.ToRaw(mode)));
+            SessionGlobal.DeleteGalvazoObject(enterObj);
+            enterObj.RaiseEvent(EnumObjectEventTypes.DeleteAfter);
+        }
         public void Copy(IGalvazoObject targetObj, string role, IGalvazoObject sourceObj, EnumTransactionMode mode) { Call(null, () => Server.copy(Raw(targetObj), role, Raw(sourceObj), GalvazoEAPHelper.ToRaw(mode))); }
         public void Copy(IGalvazoObject targetObj, IGalvazoObject sourceObj) { Copy(targetObj, null, sourceObj, EnumTransactionMode.None); }
 
