@@ -62,6 +62,7 @@ namespace SYDATO.Stubs.EBHost
             string line;
             while ((line = ReadLine()) != null)
             {
+                SyncPanel(); // the window the messages handled while waiting for the line handed over
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 Console.WriteLine("> " + line);
@@ -102,17 +103,28 @@ namespace SYDATO.Stubs.EBHost
             Directory.CreateDirectory(Path.Combine(dir, "AddOn", "Help"));
             foreach (string help in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help")))
                 System.IO.File.Copy(help, Path.Combine(dir, "AddOn", "Help", Path.GetFileName(help)), true);
-            // The drawing map of the EAP configuration folder (the library's, beside the host), also under the
-            // spelling the older line's facade reads (SysCfg\CommAppCfg), which a case-sensitive file system keeps apart.
+            // DIR is also the EAP configuration folder (the library's when EAPPath is DIR's parent; 019 checks out
+            // into its checkout~~): the configuration files shipped beside the host, the drawing map also under the
+            // spelling the older line's facade reads (SysCfg\CommAppCfg), which a case-sensitive file system keeps
+            // apart, and an empty list of check-outs, as the install holds them.
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
-            string map = Path.Combine(config, "SysCfg", "CommAppCfg", "propnamemap.xml");
-            if (!System.IO.File.Exists(map))
+            foreach (string file in new[] { "Config/UserConfigs.xml", "EntityTreeConfig.xml", "Syscfg/Commcfg/Vault.xml", "Syscfg/CommAppcfg/propnamemap.xml" })
+                Install(Path.Combine(config, file), Path.Combine(dir, file));
+            Install(Path.Combine(config, "Syscfg", "CommAppcfg", "propnamemap.xml"), Path.Combine(dir, "SysCfg", "CommAppCfg", "propnamemap.xml"));
+            if (!System.IO.File.Exists(Path.Combine(dir, "checkout~~", "checkout.xml")))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(map));
-                try { System.IO.File.Copy(Path.Combine(config, "Syscfg", "CommAppcfg", "propnamemap.xml"), map); }
-                catch (IOException) { } // another host run installed it first
+                Directory.CreateDirectory(Path.Combine(dir, "checkout~~"));
+                System.IO.File.WriteAllText(Path.Combine(dir, "checkout~~", "checkout.xml"), "<Checkout/>");
             }
             Console.WriteLine("PLM registered at {0}", dir);
+        }
+
+        /// <summary>Copies an installed file where it is missing.</summary>
+        static void Install(string from, string to)
+        {
+            if (System.IO.File.Exists(to)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            System.IO.File.Copy(from, to);
         }
 
         /// <summary>

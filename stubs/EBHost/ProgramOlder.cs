@@ -51,12 +51,14 @@ namespace SYDATO.Stubs.EBHost
 
         /// <summary>
         /// A text dropped onto the drawing window (a tree node's drag data, "@:CLASS|ID"): the older
-        /// add-on gets it as its drag data and its drag command event (AddOnHelper.FormWaiting).
+        /// add-on gets it as its drag data and its drag command event (AddOnHelper.FormWaiting). With no
+        /// drawing open there is no drawing window to drop on.
         /// </summary>
         static void DropText(string data)
         {
             ICAD2DInterface cad = Older;
             if (cad == null) { Console.WriteLine("the add-on takes no dropped text"); return; }
+            if (host.Active == null) { Console.WriteLine("no drawing is open: the drop is refused"); return; }
             cad.DragData = data;
             Type helper = addon.GetType("SYDATO.A5.CAD.Common.AddOnHelper");
             object instance = helper.GetProperty("Instance").GetValue(null);

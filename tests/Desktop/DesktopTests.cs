@@ -75,7 +75,7 @@ namespace SYDATO.Tests.Desktop
     /// the 2D facade and the PLM stand-in: each run logs in and works the panel's tabs and menus.
     /// </summary>
     [Collection("Desktop")]
-    public class DesktopTests : IClassFixture<DesktopData>, IDisposable
+    public partial class DesktopTests : IClassFixture<DesktopData>, IDisposable
     {
         private const string Drawing = "[ZJ] 支架产品/[ZJ-01]支架/ZJ-01.exb    1";
         private const string FolderDrawing = "公共文档/图纸/DZ-02.exb    1";
@@ -104,7 +104,7 @@ namespace SYDATO.Tests.Desktop
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string addon = AddOn;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(folder, "plm")}\" --addon \"{addon}\"")
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(folder, "eap", "Config")}\" --addon \"{addon}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,

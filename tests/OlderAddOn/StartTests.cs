@@ -124,5 +124,13 @@ namespace SYDATO.Tests.OlderAddOn
             Assert.Contains("title: 图纸名称=支架; 图纸编号=ZJ-01;", output);
             Assert.Contains("BOM row inserted", output);
         }
+
+        [Fact]
+        public void PartDroppedTwiceOnAnotherDrawingFillsOneBomRowAndUpdatesIt()
+        {
+            string output = host.Run(Login, Admin, "new", "drop @:1019|" + part, "file bom update 0 代号=ZJ-00", "drop @:1019|" + part, "show", "quit");
+
+            Assert.Contains("bom: 序号 | 代号 | 名称 | 数量 | 材料 | 备注\n  1 | ZJ-01 | 支架 |  |  | \n> quit", output.Replace("\r", ""));
+        }
     }
 }

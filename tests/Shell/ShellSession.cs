@@ -7,7 +7,8 @@ namespace SYDATO.Tests.Shell
 {
     /// <summary>
     /// Runs the EB host stand-in with the add-on, the engine and the integration shell, as a user
-    /// does: its own PLM folders (registry folder, PLM data, work folder) and a script of commands.
+    /// does: its own PLM folders (registry folder, which is the EAP folder's Config, PLM data, work
+    /// folder) and a script of commands.
     /// </summary>
     internal sealed class ShellSession : IDisposable
     {
@@ -27,7 +28,7 @@ namespace SYDATO.Tests.Shell
         public string Run(params string[] commands)
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(Folder, "plm")}\""
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(Folder, "eap", "Config")}\""
                 + (AddOn == null ? "" : $" --addon \"{AddOn}\""))
             {
                 UseShellExecute = false,
@@ -40,6 +41,7 @@ namespace SYDATO.Tests.Shell
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["PLMDataFolder"] = Path.Combine(Folder, "data");
             start.EnvironmentVariables["EAPWorkDirectory"] = WorkDirectory;
+            start.EnvironmentVariables["EAPPath"] = Path.Combine(Folder, "eap");
             start.EnvironmentVariables["TMPDIR"] = Directory.CreateDirectory(Path.Combine(Folder, "tmp")).FullName;
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Folder, "registry");
             using (var host = Process.Start(start))

@@ -152,21 +152,12 @@ namespace SYDATO.Tests.Shell
         [Fact]
         public void VaultServerIsSavedAndReadBack()
         {
-            string vault = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "Syscfg", "Commcfg", "Vault.xml");
-            string shipped = File.ReadAllText(vault);
-            try
-            {
-                string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "click 窗口/选项", "tab 服务器", "type 地址：=127.0.0.1", "type 端口：=9000",
-                    "press 保存", "answer OK", "answer Cancel", "CX_SYDATO_TREE", "click 窗口/选项", "tab 服务器", "look", "answer Cancel", "quit");
+            string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "click 窗口/选项", "tab 服务器", "type 地址：=127.0.0.1", "type 端口：=9000",
+                "press 保存", "answer OK", "answer Cancel", "CX_SYDATO_TREE", "click 窗口/选项", "tab 服务器", "look", "answer Cancel", "quit");
 
-                Assert.Contains("保存成功!", output);
-                Assert.Contains("<SERVER_VAULT ip=\"127.0.0.1\" port=\"9000\" />", File.ReadAllText(vault));
-                Assert.Contains("text 9000", output);
-            }
-            finally
-            {
-                File.WriteAllText(vault, shipped);
-            }
+            Assert.Contains("保存成功!", output);
+            Assert.Contains("<SERVER_VAULT ip=\"127.0.0.1\" port=\"9000\" />", File.ReadAllText(Path.Combine(host.Folder, "eap", "Config", "Syscfg", "Commcfg", "Vault.xml")));
+            Assert.Contains("text 9000", output);
         }
 
         [Fact]

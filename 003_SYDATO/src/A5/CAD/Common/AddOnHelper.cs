@@ -276,11 +276,13 @@ namespace SYDATO.A5.CAD.Common
                     case 6: facade.SaveCurrentFile(); break;
                     case 7:
                         // The EAP service shows its login dialog; once logged in, the facade's login
-                        // joins the CAD side (INIT, current user, command states).
+                        // joins the CAD side (INIT, current user, command states) and docks the desktop
+                        // panel again, as the start does (a logout handed the CAD program a zero window).
                         if (facade.LoginWithUI() && facade.IsLogin)
                         {
                             string user = facade.EAPService.CurSysUser.UserName, password = null;
                             facade.Login(ref user, ref password, null, 0);
+                            facade.SetParent(AddOnHelper.Instance.DesktopControl.Handle);
                         }
                         break;
                     case 10: facade.DragObjectToCurrentFile(); break;
