@@ -104,7 +104,7 @@ namespace SYDATO.Tests.Desktop
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string addon = AddOn;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(folder, "plm")}\" --addon \"{addon}\"")
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "EBHost.exe")}\" --plm \"{Path.Combine(folder, "eap", "Config")}\" --addon \"{addon}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
