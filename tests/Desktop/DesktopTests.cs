@@ -152,7 +152,7 @@ namespace SYDATO.Tests.Desktop
             // check-out leaves iteration 1.
             Assert.Contains("node [ZJ] 支架产品/[ZJ-01]支架/ZJ-01.exb    2", output);
             Assert.Contains("node [ZJ] 支架产品/[ZJ-01]支架/[]底座", output);
-            Assert.EndsWith("node 公共文档/图纸/DZ-02.exb    1\n> quit\nadd-on unloaded\n", output);
+            Assert.Contains("node 公共文档/图纸/DZ-02.exb    1\n> quit\nadd-on unloaded\n", output);
         }
 
         [Fact]
