@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Interop.EAPLib;
 using SYDATO.A5.EAP.CommonLibrary.MetaInfo;
@@ -288,15 +289,16 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session
         {
             List<string> chain = new List<string>();
             string top = null;
-            while (obj != null && !chain.Contains(obj.ClassId + "," + obj.ObjectId))
+            string[] holderRoles = { "DocumentInFolder", "DrawingInPart", "DocumentInProduct", "ChildFolder", "FolderInProduct", "SubAssemblyPart", "TopAssemblyInProd" };
+            while (obj != null)
             {
-                chain.Insert(0, obj.ClassId + "," + obj.ObjectId);
+                string node = obj.ClassId + "," + obj.ObjectId;
+                if (chain.Contains(node)) break;
+                chain.Insert(0, node);
                 top = obj.ClassName;
-                IGalvazoObject holder = null;
-                foreach (string role in new[] { "DocumentInFolder", "DrawingInPart", "DocumentInProduct", "ChildFolder", "FolderInProduct", "SubAssemblyPart", "TopAssemblyInProd" })
-                    foreach (IGalvazoObject parent in obj.RetrieveAssociatedObjects(role, null))
-                        if (holder == null) holder = parent;
-                obj = holder;
+                IGalvazoObject child = obj;
+                // The first holder found, asking role by role only until one answers.
+                obj = holderRoles.SelectMany(role => child.RetrieveAssociatedObjects(role, null)).FirstOrDefault();
             }
             if (top != "Product") chain.Insert(0, MetaInfo.GetClassByName("FolderOfProduct").ClassId + ",0");
             return string.Join("@", chain);
