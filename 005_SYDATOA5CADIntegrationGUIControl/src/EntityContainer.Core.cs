@@ -146,6 +146,22 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
         }
 
+        /// <summary>The selected object is released (state 2), the one state the server takes a new release or obsolete from.</summary>
+        private bool IsEntityReleased
+        {
+            get
+            {
+                try
+                {
+                    return SelectedObject != null && EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject) == GalvazoLifecycleState.OnRelease;
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+        }
+
         #region EnableJudge
         /// <summary>
         /// Fills every enable flag from the selection: its class and behaviours, the user's rights,
@@ -162,6 +178,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             bool isFolder = selected && (className == "Folder" || IsKindOf(obj, "Folder"));
             bool isMaster = obj is IGalvazoMaster;
             bool design = selected && !IsEntityPublished;
+            bool released = selected && IsEntityReleased;
 
             // clipboard
             bool clip = selected && SafeHasClipboardBehaviors();
@@ -175,11 +192,11 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             HasLifeCycleBehavior = selected && HasBehavior(obj, "StateControl");
             IsDesignState = design;
             EnableRelease = HasLifeCycleBehavior && design && !isProduct;
-            EnableNewRelease = HasLifeCycleBehavior && !design && !isProduct;
+            EnableNewRelease = HasLifeCycleBehavior && released && !isProduct;
             EnableReleasePro = HasLifeCycleBehavior && design && isProduct;
-            EnableNewReleasePro = HasLifeCycleBehavior && !design && isProduct;
+            EnableNewReleasePro = HasLifeCycleBehavior && released && isProduct;
             EnableStateLock = HasLifeCycleBehavior && design;
-            EnableObsolete = HasLifeCycleBehavior;
+            EnableObsolete = HasLifeCycleBehavior && released;
             PartEnableRelease = EnableRelease && isPart;
             PartEnableNewRelease = EnableNewRelease && isPart;
 

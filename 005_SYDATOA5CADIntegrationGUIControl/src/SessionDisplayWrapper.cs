@@ -53,7 +53,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             list.SelectedIndexChanged += (s, e) => OnSelectedFileChanged();
             list.MouseUp += (s, e) =>
             {
-                if (e.Button != MouseButtons.Right) return;
+                // The item menu opens over a drawing only, as in the other lists.
+                if (e.Button != MouseButtons.Right || list.GetItemAt(e.X, e.Y) == null) return;
                 ContextMenuStrip menu = GetMainContextMenu();
                 if (menu != null) menu.Show(list, e.Location);
             };

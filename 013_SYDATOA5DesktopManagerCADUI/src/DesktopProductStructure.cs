@@ -190,12 +190,14 @@ namespace SYDATO.A5.DesktopManager.CADUI
                 InitUIData();
             }
             IEAPProductEntity product = mCurDesktopController.ProductOfCurDrawing;
-            if (e == EnumDesktopEventTypes.LocateToProduct && null != product && null != mController
-                && product.ObjectKey != GlobalController.CurProductNodeFullPath)
+            // LocateTo names the root product as the first key of its root-first path.
+            string productKey = e == EnumDesktopEventTypes.LocateToProduct ? (null == product ? null : product.ObjectKey)
+                : (mCurDesktopController.CurDrawingFavoritePath ?? string.Empty).Split(new string[] { "@@" }, StringSplitOptions.None)[0];
+            if (null != productKey && null != mController && productKey != GlobalController.CurProductNodeFullPath)
             {
                 foreach (RootProductItem item in mController.AllRootProductItems)
                 {
-                    if (item.RawProductEntity.ObjectKey == product.ObjectKey)
+                    if (item.RawProductEntity.ObjectKey == productKey)
                     {
                         ShowProduct(item);
                         break;

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace SYDATO.Tests.Desktop
 {
-    /// <summary>The desktop trees' delete, folder paste, new part and 文件定位 of a search result.</summary>
+    /// <summary>The desktop trees' delete, folder paste, new part and 文件定位 of a search result, in the product shown or another.</summary>
     public partial class DesktopTests
     {
         [Fact]
@@ -43,6 +43,14 @@ namespace SYDATO.Tests.Desktop
             string output = Run("type cmbSearch=DZ", "press Enter", "click 搜索结果", "select DZ-02.exb", "menu 文件定位", "look", "quit");
 
             Assert.Contains("> look\nnode 公共文档\nnode 公共文档/图纸\nnode 公共文档/图纸/DZ-02.exb    1\n> quit", output);
+        }
+
+        [Fact]
+        public void LocatingASearchResultOfAnotherProductShowsThatProduct()
+        {
+            string output = Run("click 产品结构", "type cmbSearch=DB", "press Enter", "click 搜索结果", "select DB-01.exb", "menu 文件定位", "look", "quit");
+
+            Assert.Contains("> look\nnode [DB] 底板产品\nnode [DB] 底板产品/[DB-01]底板\nnode [DB] 底板产品/[DB-01]底板/DB-01.exb    1\n> quit", output);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace SYDATO.Tests.Desktop
     /// <summary>
     /// The PLM data the desktop's runs start from, stored once through the older line's EAPService:
     /// document folder 公共文档/图纸 with DZ-02.exb, product 支架产品 (ZJ) with part 支架 (ZJ-01) and its
-    /// drawing ZJ-01.exb. Each run works on a copy.
+    /// drawing ZJ-01.exb, and product 底板产品 (DB) with part 底板 (DB-01) and DB-01.exb. Each run works on a copy.
     /// </summary>
     public class DesktopData : IDisposable
     {
@@ -41,17 +41,20 @@ namespace SYDATO.Tests.Desktop
             library.Name = "产品库";
             Assert.True(library.Insert());
             classification.LinkToRoleBObject(1060, (IGalvazoObject)store.RetrieveObject(library.ClassID, library.ObjectID), null);
-            IEAPProductEntity product = service.NewProduct("ZJ");
-            product.Name = "支架产品";
-            Assert.True(product.Insert());
-            library.LinkProduct(product);
-            classification.LinkToRoleBObject(1061, (IGalvazoObject)store.RetrieveObject(product.ClassID, product.ObjectID), null);
-            IEAPPartEntity part = service.NewPart("ZJ-01");
-            part.Name = "支架";
-            Assert.True(part.Insert());
-            IEAPEntityBase link = service.NewPrd2Part();
-            Assert.True(product.SaveLinkToObject(part, ref link));
-            Assert.NotNull(part.AttachFile(DrawingType.Drawing2D, Drawing("ZJ-01", "支架"), false, false));
+            foreach (var names in new[] { new[] { "ZJ", "支架产品", "支架" }, new[] { "DB", "底板产品", "底板" } })
+            {
+                IEAPProductEntity product = service.NewProduct(names[0]);
+                product.Name = names[1];
+                Assert.True(product.Insert());
+                library.LinkProduct(product);
+                classification.LinkToRoleBObject(1061, (IGalvazoObject)store.RetrieveObject(product.ClassID, product.ObjectID), null);
+                IEAPPartEntity part = service.NewPart(names[0] + "-01");
+                part.Name = names[2];
+                Assert.True(part.Insert());
+                IEAPEntityBase link = service.NewPrd2Part();
+                Assert.True(product.SaveLinkToObject(part, ref link));
+                Assert.NotNull(part.AttachFile(DrawingType.Drawing2D, Drawing(names[0] + "-01", names[2]), false, false));
+            }
             service.Logout();
             foreach (var name in new[] { "PLMDataFolder", "EAPWorkDirectory", "EAPPath" })
                 Environment.SetEnvironmentVariable(name, null);

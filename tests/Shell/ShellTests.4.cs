@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SYDATO.Tests.Shell
 {
-    /// <summary>The check-in of a viewed drawing of a folder, and a product's lifecycle from its node.</summary>
+    /// <summary>The check-in of a viewed drawing of a folder, and the lifecycle from a product's or part's node.</summary>
     public partial class ShellTests
     {
         [Fact]
@@ -31,6 +31,16 @@ namespace SYDATO.Tests.Shell
             host.Run(Login, Admin, "CX_SYDATO_TREE", "select 产品树/产品库/支架产品", "menu 发布", "menu 新版发布", "menu 发布", "menu 报废", "answer Cancel", "quit");
 
             Assert.Equal(GalvazoLifecycleState.Obsolete, Stored(s => s.LifecycleControl.GetLifecycleState(All(s, "Product").Single())));
+        }
+
+        [Fact]
+        public void LifecycleMenuOffersObsoleteAndNewReleaseOnlyWhenReleased()
+        {
+            string output = host.Run(Login, Admin, "CX_SYDATO_TREE", "select " + Part, "menu 报废", "menu 发布", "menu 报废", "menu 新版发布", "answer Cancel", "quit");
+
+            Assert.Contains("> menu 报废\nmenu item 报废 is disabled\n", output);
+            Assert.Contains("> menu 新版发布\nmenu item 新版发布 is disabled\n", output);
+            Assert.Equal(GalvazoLifecycleState.Obsolete, Stored(s => s.LifecycleControl.GetLifecycleState(All(s, "Part").Single())));
         }
     }
 }
