@@ -132,33 +132,20 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         /// <summary>The selected object has left the design state (released, locked or obsolete).</summary>
         public bool IsEntityPublished
         {
-            get
-            {
-                if (SelectedObject == null) return false;
-                try
-                {
-                    return EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject) != GalvazoLifecycleState.UnderWorking;
-                }
-                catch
-                {
-                    return false;
-                }
-            }
+            get { return SelectedLifecycleState() != GalvazoLifecycleState.UnderWorking; }
         }
 
-        /// <summary>The selected object is released (state 2), the one state the server takes a new release or obsolete from.</summary>
-        private bool IsEntityReleased
+        /// <summary>The selected object's lifecycle state; under work when nothing is selected or the server can't tell.</summary>
+        private short SelectedLifecycleState()
         {
-            get
+            if (SelectedObject == null) return GalvazoLifecycleState.UnderWorking;
+            try
             {
-                try
-                {
-                    return SelectedObject != null && EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject) == GalvazoLifecycleState.OnRelease;
-                }
-                catch
-                {
-                    return false;
-                }
+                return EAPEntry.Instance.CurrentSession.LifecycleControl.GetLifecycleState(SelectedObject);
+            }
+            catch
+            {
+                return GalvazoLifecycleState.UnderWorking;
             }
         }
 
@@ -177,8 +164,10 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             bool isPart = selected && (className == "Part" || IsKindOf(obj, "Part"));
             bool isFolder = selected && (className == "Folder" || IsKindOf(obj, "Folder"));
             bool isMaster = obj is IGalvazoMaster;
-            bool design = selected && !IsEntityPublished;
-            bool released = selected && IsEntityReleased;
+            // released (2) is the one state the server takes a new release or obsolete from
+            short state = SelectedLifecycleState();
+            bool design = selected && state == GalvazoLifecycleState.UnderWorking;
+            bool released = selected && state == GalvazoLifecycleState.OnRelease;
 
             // clipboard
             bool clip = selected && SafeHasClipboardBehaviors();
