@@ -34,8 +34,8 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
                     return false;
                 // A flags enum's ToString lists every set flag, e.g. "ReadOnly, Archive", so
                 // Contains matches combinations. The disk check runs first and overrides Document;
-                // a missing file makes GetAttributes throw.
-                if (System.IO.File.GetAttributes(FilePath).ToString().Contains("ReadOnly"))
+                // a missing file skips the disk check.
+                if (System.IO.File.Exists(FilePath) && System.IO.File.GetAttributes(FilePath).ToString().Contains("ReadOnly"))
                     return true;
                 if (null != Document)
                     return Document.IsReadOnly;
