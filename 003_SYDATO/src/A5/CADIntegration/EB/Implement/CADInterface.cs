@@ -160,7 +160,7 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
 
                 ICxDocument doc = Server.GetActiveDocument();
 
-                if (doc.GetTemplate().TemplateID == "ID_DEFAULT_TMPL")
+                if (doc == null || doc.GetTemplate().TemplateID == "ID_DEFAULT_TMPL")
                     return null;
 
                 return doc;
@@ -543,9 +543,9 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
             {
                 root.RegisterChild(this);
 
-                // The menu refresh here runs only when the active document's title is null.
-                // Otherwise the refresh waits for the next activation or creation callback.
-                if (Server.GetActiveDocument().TitleName == null)
+                // The menu refresh here runs only when there is no active document or its title is
+                // null. Otherwise the refresh waits for the next activation or creation callback.
+                if (Server.GetActiveDocument() == null || Server.GetActiveDocument().TitleName == null)
                 {
                     this.RefreshMenuStates();
                 }
@@ -1434,15 +1434,21 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
                     {
                         ICxDocument doc = ActiveDocument;
 
-                        file = CreateFileByDocument(doc);
+                        if (doc != null)
+                        {
+                            file = CreateFileByDocument(doc);
 
-                        // The replacement's FilePath is the document title plus the old extension,
-                        // or ".dwg" when the old path had none. For example, title "Part" with old
-                        // path x.exb gives "Part.exb", and with no old extension it gives
-                        // "Part.dwg".
-                        file.FilePath = doc.TitleName + (string.IsNullOrEmpty(ext)?".dwg":ext);
+                            // The replacement's FilePath is the document title plus the old extension,
+                            // or ".dwg" when the old path had none. For example, title "Part" with old
+                            // path x.exb gives "Part.exb", and with no old extension it gives
+                            // "Part.dwg".
+                            if (file != null)
+                            {
+                                file.FilePath = doc.TitleName + (string.IsNullOrEmpty(ext)?".dwg":ext);
 
-                        FileCache.Add(file);
+                                FileCache.Add(file);
+                            }
+                        }
                     }
                     
                 }
@@ -2641,7 +2647,7 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
                     {
                         RefreshToNewFileState();
                     }
-                    else if (Directory.GetParent(filepath).Parent.Parent.FullName.Equals(Directory.GetParent(this.WorkspacePath).FullName, StringComparison.OrdinalIgnoreCase))
+                    else if (this.WorkspacePath != null && Directory.GetParent(filepath).Parent != null && Directory.GetParent(filepath).Parent.Parent != null && Directory.GetParent(filepath).Parent.Parent.FullName.Equals(Directory.GetParent(this.WorkspacePath).FullName, StringComparison.OrdinalIgnoreCase))
                     {
                         XmlDocument doc = new XmlDocument();
                         // With no resolver, no external DTD or entity named inside checkout.xml is
