@@ -55,8 +55,7 @@ namespace SYDATO.A5.CADIntegration.EB.Implement
 
         public T GetPrev(ref int io_pPos)
         {
-            io_pPos++;
-            return (T)this[io_pPos];
+            return (T)this[io_pPos++];
         }
 
         public T GetTail()
