@@ -21,9 +21,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
 
         public bool IsValid(object caller, ICSharpCode.Core.Condition condition)
         {
-            // Throws when EntityContainer is null, because nothing guards against that before
+            // Returns false when EntityContainer is null, because that is checked before
             // SelectedMaster is read.
-            return caller is IHasEntityContainer && (caller as IHasEntityContainer).EntityContainer.SelectedMaster != null;
+            return caller is IHasEntityContainer && (caller as IHasEntityContainer).EntityContainer != null && (caller as IHasEntityContainer).EntityContainer.SelectedMaster != null;
         }
 
         #endregion
