@@ -35,20 +35,19 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Config
         /// <summary>
         /// Reloads the product tree for key "1013|0" and the document tree for key "3278|0" or the
         /// standard parts library name, then refreshes whichever view or pad is active. Every error
-        /// is ignored, including a cast to a pad type that is not active, which gives null and
-        /// throws when its tree is used.
+        /// is ignored; a tree is reloaded only when its pad is the active one.
         /// </summary>
         public void RefreshActiveElement(string objectKey, string objectName)
         {
             try
             {
 
-                if (objectKey == "1013|0")
+                if (objectKey == "1013|0" && SYDATO.A5.CAD.Integration.GUI.Core.WorkBench.WorkbenchSingleton.Workbench.ActivePad is ProdcutBrowserPad)
                 {
                     (SYDATO.A5.CAD.Integration.GUI.Core.WorkBench.WorkbenchSingleton.Workbench.ActivePad as ProdcutBrowserPad).tree.ReloadProductTree();
                 }
 
-                if (objectKey == "3278|0" || objectName == "标准件库")
+                if ((objectKey == "3278|0" || objectName == "标准件库") && SYDATO.A5.CAD.Integration.GUI.Core.WorkBench.WorkbenchSingleton.Workbench.ActivePad is DocumentBrowserPad)
                 {
                     (SYDATO.A5.CAD.Integration.GUI.Core.WorkBench.WorkbenchSingleton.Workbench.ActivePad as DocumentBrowserPad).tree.ReloadDocumentTree();
                 }
