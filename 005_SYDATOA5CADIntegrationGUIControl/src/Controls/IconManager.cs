@@ -101,7 +101,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls
             // from 0; a 160-pixel-wide strip gives 10 tile positions.
             int num = bitmap.Width / 0x10;
             int height = bitmap.Height;
-            for (int i = 0; i < (num - 1); i++)
+            for (int i = 0; i < num; i++)
             {
                 RectangleF ef = new RectangleF((float)(i * 0x10), 0f, (float)0x10, (float)height);
                 Bitmap bitmap2 = bitmap.Clone(ef, PixelFormat.DontCare);
