@@ -55,10 +55,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
                 T tmpObj = default(T);
                 if (objectbase != null)
                 {
-                    // On a miss this caches a fresh default T, not the passed object; later calls
-                    // with the same key get that new instance.
-                    tmpObj = (T)Activator.CreateInstance(typeof(T));
-                    Cache.Add(key, tmpObj);
+                    // On a miss this caches the passed object; later calls
+                    // with the same key get that instance.
+                    Cache.Add(key, objectbase);
                     return Cache[key];
                 }
                 return null;
