@@ -117,7 +117,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Controls.Tree.DragDrop
                 // Only entities of class 1019 can be dragged, and only while the retrieve engine
                 // exists, the node allows drag and drop, and at least one file is open; otherwise
                 // the drag stays cancelled and no drag image is set.
-                if (tn.Entity.ClassId != 1019) return;
+                if (tn.Entity == null || tn.Entity.ClassId != 1019) return;
                 if (SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine == null) return;
                 if (!tn.CanDragDrop || SYDATO.A5.EAP.CommonLibrary.EAPEntry.Instance.RetrieveEngine.OpendFiles.Length == 0) return;
 
