@@ -282,6 +282,8 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     return false;
                 }
             }
+            if (!done)
+                return true;
             //是否已经打开相同名称的文件
             ICxCADFile[] openedFiles =
                 EAPEntry.Instance.RetrieveEngine == null ?
