@@ -145,7 +145,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                 string fatherItem = "{";
                 string tmpItem = null;
 
-                tmpItem = string.Format(" \"MasterObject\":{{ \"ObjectID\":{0},\"ClassID\":{1}, \"name\":\"{2}\"}}", this.SelectedObject.ClassId, this.SelectedObject.ObjectId, this.SelectedObject.Name);
+                tmpItem = string.Format(" \"MasterObject\":{{ \"ObjectID\":{0},\"ClassID\":{1}, \"name\":\"{2}\"}}", this.SelectedObject.ObjectId, this.SelectedObject.ClassId, this.SelectedObject.Name);
                 fatherItem += tmpItem;
                 fatherItem += "}";
 
@@ -165,7 +165,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 			// Single quotes are doubled so the iteration number can sit inside the SQL string
 			// literal. A null version becomes an empty string.
 			string safeVersion = (version ?? string.Empty).Replace("'", "''");
-			if (classname == "3DDocument")
+			if (string.Equals(classname, "3DDocument", StringComparison.OrdinalIgnoreCase))
 			{
 				str.Append(" FROM T_3DDocument");
 				str.Append(" INNER JOIN TI_3DDocumentMascmp1004 ON T_3DDocument.OBJ_ID = TI_3DDocumentMascmp1004.roleA_id");
@@ -175,7 +175,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 				str.Append(" INNER JOIN T_File ON T_3DDocumentItrfile.roleB_id = T_File.OBJ_ID");
 				str.Append(string.Format(" WHERE T_3DDocument.OBJ_ID = {0} AND TI_3DDocumentItr1004.ITERATION_NO='{1}'", Object_id, safeVersion));
 			}
-			else if (classname == "drawing")
+			else if (string.Equals(classname, "drawing", StringComparison.OrdinalIgnoreCase))
 			{
 				str.Append(" FROM T_drawing");
 				str.Append(" INNER JOIN TI_drawingMascmp1002 ON T_drawing.OBJ_ID = TI_drawingMascmp1002.roleA_id");
@@ -185,7 +185,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 				str.Append(" INNER JOIN T_File ON T_drawingItrfile.roleB_id = T_File.OBJ_ID");
 				str.Append(string.Format(" WHERE T_drawing.OBJ_ID = {0} AND TI_drawingItr1002.ITERATION_NO='{1}'", Object_id, safeVersion));
 			}
-			else if (classname == "cappdocument")
+			else if (string.Equals(classname, "cappdocument", StringComparison.OrdinalIgnoreCase))
 			{
 				str.Append(" FROM T_cappdocument");
 				str.Append(" INNER JOIN TI_CappDocumentMascmp1003 ON T_cappdocument.OBJ_ID = TI_CappDocumentMascmp1003.roleA_id");
@@ -198,8 +198,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 			else
 			{
 				// Any class name other than the four handled returns 0 without running a query.
-				// The names are matched case-sensitively, so "Drawing" would also give 0.
-				if (classname != "document")
+				if (!string.Equals(classname, "document", StringComparison.OrdinalIgnoreCase))
 				{
 					return result;
 				}
