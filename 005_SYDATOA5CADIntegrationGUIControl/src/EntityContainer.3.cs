@@ -316,7 +316,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     {
                         foreach (var file in relatedFiles)
                         {
-                            if (Path.GetExtension(newFileHandler.GetClearFileName(file.FullName)).Equals("frm", StringComparison.OrdinalIgnoreCase))
+                            if (Path.GetExtension(newFileHandler.GetClearFileName(file.FullName)).Equals(".frm", StringComparison.OrdinalIgnoreCase))
                             {
                                 IGalvazoMaster formatMaster = EAPEntry.Instance.CurrentSession.DocumentManager.CreateMaster("drawing", file.FullName);
                                 if (formatMaster != null)
@@ -471,7 +471,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             string json = string.Empty;
             if (fileNames.Count() > 0)
             {
-                string arrayFormat = "{{\"DocumentArray\":[{0}]";
+                string arrayFormat = "{{\"DocumentArray\":[{0}]}}";
                 string itemFormat = "{{\"__FilePath__\":\"{0}\"}}";
                 string items = string.Empty;
                 foreach (string fileName in fileNames)
