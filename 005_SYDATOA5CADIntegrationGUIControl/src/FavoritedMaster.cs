@@ -136,12 +136,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         }
 
         /// <summary>
-        /// Hashing uses only the master, so wrappers equal by ObjectId and ClassId but over unequal
-        /// masters can hash differently.
+        /// Hashing uses the master's ObjectId and ClassId, so wrappers equal by ObjectId and ClassId
+        /// hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return Master.GetHashCode();
+            return Master.ObjectId * 31 + Master.ClassId;
         }
 
         /// <summary>
