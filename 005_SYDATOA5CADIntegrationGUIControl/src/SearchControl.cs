@@ -183,11 +183,12 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
         #endregion
         /// <summary>
-        /// This rewrites Value itself, not just the text returned, so after the first call the code
-        /// (e.g. "2") is replaced by its label and the stored condition no longer holds the code.
+        /// Value is swapped for its label only while the text is built and is restored before
+        /// returning, so the stored condition keeps the code (e.g. "2").
         /// </summary>
         public override string ToString()
         {
+            string code = Value;
             switch (ExternalName)
             {
                 case "文档装配分类":
@@ -272,7 +273,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             }
 
             // Example: ExternalName "文档密级", Operate "=", Value "2" gives "文档密级等于<秘密>".
-            return string.Format("{0}{1}<{2}>", ExternalName, DisplayOperate, Value);
+            string text = string.Format("{0}{1}<{2}>", ExternalName, DisplayOperate, Value);
+            Value = code;
+            return text;
         }
 
         public void Refresh()
