@@ -50,15 +50,6 @@ namespace SYDATO.A5.CAD.Integration.Server
         public ServerEngine()
         {
         }
-        /// <summary>
-        /// Dispose never suppresses finalization. An engine disposed explicitly therefore runs
-        /// Dispose again when it is finalized, including the controller logout and the
-        /// AfterEngineDispose event.
-        /// </summary>
-        ~ServerEngine()
-        {
-            Dispose();
-        }
 
         public ServerEngine(string applicationName)
         {
@@ -94,7 +85,7 @@ namespace SYDATO.A5.CAD.Integration.Server
         /// <summary>
         /// Central handler for the wrapped calls. The RPC code drops the cached controller and
         /// offers a new login. A NullReferenceException is read as "not logged in". Any other
-        /// COMException code is ignored without a message.
+        /// COMException code is reported with a message.
         /// </summary>
         private void HandlerException(Exception error)
         {
@@ -124,6 +115,10 @@ namespace SYDATO.A5.CAD.Integration.Server
                         }
 
                     }
+                }
+                else
+                {
+                    ExMessage.Error("SYDATO PLM 协同管理发生意外异常，无法完成请求操作。\n给您带来不便，敬请谅解。\n错误：" + error.ToString());
                 }
             }
             else if (error is NullReferenceException)
