@@ -100,10 +100,10 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
                 }
 
                 // The extension includes the leading dot and is lowercased, for example "Part.PRT"
-                // becomes ".prt". It is matched as a substring of the descriptor's lowercased
+                // becomes ".prt". It is matched as a whole extension within the descriptor's lowercased
                 // Extension text, so one descriptor can list several extensions in one string.
                 var ext = Path.GetExtension(filename).ToLower();
-                if (((FileTypeDescriptor)fileType).Extension.ToLower().Contains(ext))
+                if (ext.Length > 0 && ContainsExtension(((FileTypeDescriptor)fileType).Extension.ToLower(), ext))
                 {
                     isValid = true;
                     break;
@@ -119,6 +119,21 @@ namespace SYDATO.A5.CADIntegration.Server.Shell
             }
 
             return isValid;
+        }
+
+        private static bool ContainsExtension(string list, string ext)
+        {
+            int index = list.IndexOf(ext, StringComparison.Ordinal);
+            while (index >= 0)
+            {
+                int end = index + ext.Length;
+                if (end == list.Length || !char.IsLetterOrDigit(list[end]))
+                {
+                    return true;
+                }
+                index = list.IndexOf(ext, index + 1, StringComparison.Ordinal);
+            }
+            return false;
         }
 
         /// <summary>
