@@ -249,11 +249,11 @@ namespace SYDATO.A5.DesktopManager {
 				// with a separator in the fallback branches, so callers can append a file name
 				// directly.
 				if ("" == mWorkDirectory) {
-					// This getter assumes the product key exists; if OpenSubKey returns null, the
-					// next line throws, and the catch below does not cover it.
+					// If the product key is missing, no subkeys are found and the assembly folder
+					// is used.
 					Microsoft.Win32.RegistryKey rkLocalMachine = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\SYDATO\\SYDATO PLM");
 
-					string[] strValues = rkLocalMachine.GetSubKeyNames();
+					string[] strValues = null == rkLocalMachine ? new string[0] : rkLocalMachine.GetSubKeyNames();
 
 					if (strValues.Length > 0) {
 						try {
@@ -478,11 +478,10 @@ namespace SYDATO.A5.DesktopManager {
 			get {
 				if (!mIsFirstRunTag) {
 					mIsFirstRunTag = true;
-					// This reads mConfiguration directly rather than through Configuration, so the
-					// field must already be loaded (by reading Configuration once) before the
-					// first call, or this throws. The lookup runs only once; after that the cached
+					// This reads through Configuration, which loads the configuration if needed.
+					// The lookup runs only once; after that the cached
 					// value is returned.
-					mIsFirstRun = !mConfiguration.IsUIInit;
+					mIsFirstRun = !((Helper.DesktopConfiguration)Configuration).IsUIInit;
 				}
 
 				return mIsFirstRun;
