@@ -16,6 +16,7 @@ using SYDATO.A5.EAP.ObjectTree;
 using SYDATO.A5.LanguageHelper;
 using SYDATO.A5.Integration.Common;
 using System.Timers;
+using System.Runtime.InteropServices;
 using SYDATO.A5.DesktopManager.CADUI.Global;
 using IconSize = SYDATO.A5.CAD.Integration.GUI.Controls.Controls.IconSize;
 
@@ -42,6 +43,9 @@ namespace SYDATO.A5.DesktopManager.CADUI
         #region Members
 
         bool bl = false;
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         #endregion
 
@@ -320,6 +324,11 @@ namespace SYDATO.A5.DesktopManager.CADUI
                         if (null != icon)
                         {
                             item.Appearance.Image = icon.ToBitmap();
+                            icon.Dispose();
+                        }
+                        if (System.IntPtr.Zero != hIcon)
+                        {
+                            DestroyIcon(hIcon);
                         }
 
                         this.ResultListView.Items.Add(item);
