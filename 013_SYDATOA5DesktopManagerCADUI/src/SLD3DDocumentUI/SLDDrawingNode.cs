@@ -120,12 +120,15 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
         public override void GetMenuState(string name, ref string caption, ref bool enable, ref bool visible, ref ToolStripItem menu)
         {
             //权限预取
-            IEAPPersonEntity Person = GlobalController.CurDesktopController.EAPService.CurSysUser;
+            IEAPPersonEntity Person = (null != GlobalController.CurDesktopController
+                && null != GlobalController.CurDesktopController.EAPService
+                && GlobalController.CurDesktopController.EAPService.HasLogin)
+                ? GlobalController.CurDesktopController.EAPService.CurSysUser : null;
             switch (name)
             {
                 case "mnuOpenDrawing":
                     //查看对象权限
-                    if (true == Person.CheckAuthorizationOnBehaviorMethod(Entity, "BaseBehavior", "View"))
+                    if (null != Person && true == Person.CheckAuthorizationOnBehaviorMethod(Entity, "BaseBehavior", "View"))
                     { enable = true; }
                     else
                     { enable = false; }
