@@ -420,7 +420,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
 
             foreach (IEAPDrawingEntity item in list)
             {
-                InteratorGetLastestDrawing(item, filePath);
+                InteratorGetLastestDrawing(item, item.TempFilePath);
             }
         }
 
