@@ -226,10 +226,11 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         #endregion
         #region 缓存文件操作
         /// <summary>
-        /// Created on the first save or load and then reused. It keeps the file path it was built
-        /// with, even if later calls compute a path for a different LastLoginUser.
+        /// Created on the first save or load and then reused. It is rebuilt when a later call
+        /// computes a different file path, for example for a different LastLoginUser.
         /// </summary>
         internal static DataCacheSerialize mDataCacheSerialize = null;
+        private static string mDataCacheSerializePath = null;
 
 
 
@@ -255,8 +256,8 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                 string FolderPath = ReferenceFilePath;
 
                 // One cache file per login name, for example "...CacheForalice.data" for the user
-                // alice.
-                string FileName = "CAXAA5DesktopManagerFirstPageDataCacheFor" + DesktopManager.CADUI.Global.GlobalController.CurDesktopController.EAPService.LastLoginUser + ".data";  
+                // alice: the user the cache was loaded for, also when another user has logged in since.
+                string FileName = "CAXAA5DesktopManagerFirstPageDataCacheFor" + (DataCache != null && DataCache.OwnerUserName != null ? DataCache.OwnerUserName : DesktopManager.CADUI.Global.GlobalController.CurDesktopController.EAPService.LastLoginUser) + ".data";  
 
                 // When DataCache is null nothing is written, and FolderPath stays the directory
                 // path handed to SetDesktopFirstPageData below.
@@ -266,9 +267,10 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                     FolderPath = FolderPath + FileName;
 
 
-                    if (mDataCacheSerialize == null)
+                    if (mDataCacheSerialize == null || mDataCacheSerializePath != FolderPath)
                     {
                         mDataCacheSerialize = new DataCacheSerialize(FolderPath);
+                        mDataCacheSerializePath = FolderPath;
                     }
 
                     mDataCacheSerialize.Serialize(DataCache);
@@ -350,8 +352,9 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                     {
 
 
-                        if (mDataCacheSerialize == null) {
+                        if (mDataCacheSerialize == null || mDataCacheSerializePath != DesktopFirstPageDataCachePath) {
                             mDataCacheSerialize = new DataCacheSerialize(DesktopFirstPageDataCachePath);
+                            mDataCacheSerializePath = DesktopFirstPageDataCachePath;
                         }
                         System.Diagnostics.Debug.WriteLine("GetDesktopFirstPageDataCache success");
                         return mDataCacheSerialize.DeSerialize();
