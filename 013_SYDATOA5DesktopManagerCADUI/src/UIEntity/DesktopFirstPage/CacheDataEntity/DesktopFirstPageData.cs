@@ -7,6 +7,7 @@ using SYDATO.A5.DesktopManager.CADUI.DialogForm.MainDesignForm;
 using SYDATO.A5.DesktopManager.CADUI.Global;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization;
 using SYDATO.A5.Integration.Common;
 
 
@@ -52,6 +53,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
             try
             {
                 BinaryFormatter deserializer = new BinaryFormatter();
+                deserializer.Binder = new CacheTypeBinder();
                 return (DesktopFirstPageDatas)deserializer.Deserialize(_streamReader);
 
 
@@ -63,6 +65,23 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                     _streamReader.Dispose();
                 }
             }
+        }
+    }
+    /// <summary>
+    /// Binds only the cache's own types (and lists and arrays of them); a file naming any other
+    /// type is refused.
+    /// </summary>
+    internal sealed class CacheTypeBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type _type = Type.GetType(typeName + ", " + assemblyName, false);
+            Type _item = (_type != null && _type.IsGenericType && _type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) ? _type.GetGenericArguments()[0] : (_type != null && _type.IsArray ? _type.GetElementType() : _type);
+            if (_item == null || _item.Assembly != typeof(DesktopFirstPageData).Assembly)
+            {
+                throw new SerializationException(typeName);
+            }
+            return _type;
         }
     }
     #endregion
@@ -108,6 +127,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                 try
                 {
                     BinaryFormatter deserializer = new BinaryFormatter();
+                    deserializer.Binder = new CacheTypeBinder();
                     data = (DesktopFirstPageData)deserializer.Deserialize(_streamReader);
                 }
                 finally
