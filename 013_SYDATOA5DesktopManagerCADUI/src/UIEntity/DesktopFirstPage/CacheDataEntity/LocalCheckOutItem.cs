@@ -149,9 +149,9 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                 if (mXRef == null)
                 {
                     this.mXRef = new List<LocalCheckOutItem>();
-                    // This assumes the item was built from XML. An item built from an entity has
-                    // no element, and this line then throws.
-                    XmlNodeList list = this.mItemElement.ChildNodes;
+                    // An item built from an entity has no element, and then the list stays
+                    // empty.
+                    XmlNodeList list = (this.mItemElement != null) ? this.mItemElement.ChildNodes : null;
                     if ((list != null) &&
                         (list.Count > 0))
                     {
