@@ -276,9 +276,13 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage
                 return;
             }
 
-            // A product that already has a node is not added again. This relies on
-            // ProductNodesOfDesktop having been built by a prior read of Children; before that it
-            // is null and this line throws.
+            // A product that already has a node is not added again. Before the first read of
+            // Children the index is empty.
+            if (this.ProductNodesOfDesktop == null)
+            {
+                this.ProductNodesOfDesktop = new Dictionary<string, MyProductNode>();
+            }
+
             if (this.ProductNodesOfDesktop.ContainsKey(GlobalController.CurDesktopController.ProductOfCurDrawing.ObjectKey))
             {
                 return;
