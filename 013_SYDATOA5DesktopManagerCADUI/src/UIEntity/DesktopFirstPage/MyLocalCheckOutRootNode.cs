@@ -281,6 +281,8 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage
                 // 新打开的图纸非当前用户检出图纸时，需要重新加载个人检出目录下所有图纸
                 // 此处是进行了换图操作
                 GlobalController.CurDesktopController.IntegrationFacade.CADInterface.EnableApplication(false);
+                try
+                {
                 // 清除树子节点集合
                 mChildren = null;
                 // 清除记录所有图纸节点的字典
@@ -289,7 +291,11 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage
 
                 // 主动刷新树
                 LoadChildren(true);
+                }
+                finally
+                {
                 GlobalController.CurDesktopController.IntegrationFacade.CADInterface.EnableApplication(true);
+                }
             }
             else
             {
