@@ -490,16 +490,16 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                     visible = true;
                     if (user.CheckAuthorizationOnBehaviorMethod(this.Entity, "BaseBehavior", "View"))
                     {
-                        // Open/activate is enabled only when this node's local file is the CAD
-                        // application's current file. With no local file attached, it stays
-                        // disabled.
+                        // Open/activate is disabled only when this node's local file is already
+                        // the CAD application's current file. With no local file attached, it is
+                        // enabled.
                         if ((null != mLocalFile) && (mLocalFile == GlobalController.CurDesktopController.IntegrationFacade.CADInterface.CurrentFile))
                         {
-                            enable = true;
+                            enable = false;
                         }
                         else
                         {
-                            enable = false;
+                            enable = true;
                         }
                     }
                     else
@@ -966,6 +966,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
             {
                 LocalFile.RemoveEventHandler(this);
             }
+            GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= new ConfigurationEventsHandler(Configuration_OnConfigurationUpdateEvent);
             base.OnRemovedFromCollection(primaryCollection);
         }
 
