@@ -45,8 +45,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
 
         /// <summary>
         /// Subscribes to configuration changes each time the node joins a collection.
-        /// OnRemovedFromCollection does not unsubscribe, so a node added again receives each event
-        /// once per time it was added.
+        /// OnRemovedFromCollection unsubscribes, so a node added again receives each event once.
         /// </summary>
         protected override void OnAddedToCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
         {
@@ -69,6 +68,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         protected override void OnRemovedFromCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
         {
             base.OnRemovedFromCollection(primaryCollection);
+            GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= new ConfigurationEventsHandler(Configuration_OnConfigurationUpdateEvent);
         }
 
         /// <summary>
