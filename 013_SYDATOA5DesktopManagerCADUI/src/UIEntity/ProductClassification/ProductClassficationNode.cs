@@ -20,13 +20,19 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.ProductClassification
 		}
 
 		/// <summary>
-		/// Subscribes each time the node is added to a collection; no matching unsubscribe appears,
-		/// so re-adding a node adds another handler.
+		/// Subscribes each time the node is added to a collection and unsubscribes when it is removed,
+		/// so re-adding a node keeps a single handler.
 		/// </summary>
 		protected override void OnAddedToCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
 		{
 			base.OnAddedToCollection(primaryCollection);
 			GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent += new ConfigurationEventsHandler(Configuration_OnConfigurationUpdateEvent);
+		}
+
+		protected override void OnRemovedFromCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
+		{
+			GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= new ConfigurationEventsHandler(Configuration_OnConfigurationUpdateEvent);
+			base.OnRemovedFromCollection(primaryCollection);
 		}
 
 		public override bool CanDragDrop
