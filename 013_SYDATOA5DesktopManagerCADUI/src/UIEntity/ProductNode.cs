@@ -816,6 +816,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                 GlobalController.ProductStructureTab.Inited = false;
                 GlobalController.ProductStructureTab.InitUIData();
             }
+            GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= new ConfigurationEventsHandler(Configuration_OnConfigurationUpdateEvent);
             base.OnRemovedFromCollection(primaryCollection);
         }
         public override void ForceRefresh()
