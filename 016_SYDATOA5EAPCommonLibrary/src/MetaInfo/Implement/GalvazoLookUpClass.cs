@@ -139,12 +139,14 @@ namespace SYDATO.A5.EAP.CommonLibrary.MetaInfo.Implement
             _query.Query();
             if (_query.Count > 0)
                 return;
-            sql = System.String.Format("Select * from {0}", this.TableName);
+            sql = System.String.Format("Select max(Obj_id) as MaxId from {0}", this.TableName);
             _query = new Session.ObjectStore.Implement.SQLQuery(sql);
             _query.Query();
-            // The new Obj_id is the row count plus one, e.g. 4 rows give id 5; if ids are not
-            // contiguous from 1, this can collide with an existing id.
-            sql = System.String.Format("Insert Into {0} (Obj_id,Class_id, Lookup) values ({1},{2},'{3}')", this.TableName, _query.Count + 1, this.ClassId, escapedValue);
+            // The new Obj_id is the largest id in use plus one, e.g. ids 1 and 5 give 6; an empty
+            // table gives 1.
+            System.Int32 maxId;
+            System.Int32.TryParse(_query.GetValueAsString("MaxId"), out maxId);
+            sql = System.String.Format("Insert Into {0} (Obj_id,Class_id, Lookup) values ({1},{2},'{3}')", this.TableName, maxId + 1, this.ClassId, escapedValue);
             _query = new Session.ObjectStore.Implement.SQLQuery(sql);
             _query.Query();
         }
