@@ -77,10 +77,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             }
             set
             {
-                // The setter writes only the raw node and leaves the cached role object and id
-                // untouched, so the getters keep returning the earlier end until a new instance is
-                // made.
+                // The setter writes the raw node and clears the cached role object and id, so the
+                // getters read the new end.
                 mRawObject.nodeA = (ICxOtlNode)(value as GalvazoObject).RawObject;
+                mRoleAObject = null;
+                mRoleAObjectID = -1;
             }
         }
         /// <summary>
@@ -101,6 +102,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             set
             {
                 mRawObject.nodeB = (ICxOtlNode)(value as GalvazoObject).RawObject;
+                mRoleBObject = null;
+                mRoleBObjectID = -1;
             }
         }
 
@@ -123,8 +126,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
         {
             get 
             {
-                // -1 marks "not yet read"; once a real id is cached it is never refreshed, so a
-                // later change of nodeA through the setter does not update this value.
+                // -1 marks "not yet read"; the role A setter resets it, so a later change of nodeA
+                // is read again.
                 if (-1 == mRoleAObjectID)
                 {
                     // A resolved role object is preferred over the raw node so both report the
