@@ -205,9 +205,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                 }
                                 break;
                             // For a lookup, the value is accepted as a ready lookup value, a name
-                            // to resolve, or a raw int ID. Any other input, and any non-lookup
-                            // object property, leaves the previous value in place; the text cache
-                            // is still cleared below.
+                            // to resolve, or a raw int ID to resolve. Any other input, and any
+                            // non-lookup object property, leaves the previous value in place; the
+                            // text cache is still cleared below.
                             case EnumMetaDataTypes.PROPERTY_REFCLASS:
                                 {
                                     if (mClassAttribute.IsLookUp)
@@ -220,7 +220,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                         }
                                         else if (value is int)//通过ID设置值
                                         {
-                                            mPropertyValue =value;
+                                            mPropertyValue = mClassAttribute.LookupClass.GetValue((int)value);
                                         }
                                     }
                                 }
@@ -303,7 +303,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
             {
                 // This is true when the attribute's name is one of the keys of its referenced
                 // class's primary identifier.
-                return mClassAttribute != null ? mClassAttribute.ReferencedClass.PrimaryIdentifier.ContainsKey(mClassAttribute.Name) : false;
+                return mClassAttribute != null && mClassAttribute.ReferencedClass != null ? mClassAttribute.ReferencedClass.PrimaryIdentifier.ContainsKey(mClassAttribute.Name) : false;
             }
         }
 
@@ -322,9 +322,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                         // The lookup key is the value's ID padded to 12 digits, followed by the
                         // lookup class ID padded to 12 digits. For example, ID 35 in class 7 gives
                         // "000000000035000000000007". This requires the stored value to be an
-                        // IGalvazoLookUpValue; a value set by name that the lookup does not resolve,
-                        // or an int set by ID, makes the cast yield null and the read throw.
-                        retObj = string.Format("{0}{1}", (mPropertyValue as IGalvazoLookUpValue).ID.ToString().PadLeft(12, '0'),
+                        // IGalvazoLookUpValue; otherwise, such as when unset or set by a name the
+                        // lookup does not resolve, the result is null.
+                        IGalvazoLookUpValue lookupValue = mPropertyValue as IGalvazoLookUpValue;
+                        if (lookupValue != null)
+                            retObj = string.Format("{0}{1}", lookupValue.ID.ToString().PadLeft(12, '0'),
                                 RefClassAttribute.LookupClass.ClassId.ToString().PadLeft(12, '0'));
                     }
                     else if (RefClassAttribute.ReferencedClass != null)
@@ -332,9 +334,11 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                         // The same 24-character layout is used for linked objects: the object ID
                         // followed by the referenced class ID, each padded to 12 digits. This
                         // reads the raw field rather than PropertyValue, so no default is filled
-                        // in first, and a stored value that is not an IGalvazoObjectBase makes the
-                        // read throw.
-                        retObj = string.Format("{0}{1}", (mPropertyValue as IGalvazoObjectBase).ObjectId.ToString().PadLeft(12, '0'),
+                        // in first, and a stored value that is not an IGalvazoObjectBase gives
+                        // null.
+                        IGalvazoObjectBase objectValue = mPropertyValue as IGalvazoObjectBase;
+                        if (objectValue != null)
+                            retObj = string.Format("{0}{1}", objectValue.ObjectId.ToString().PadLeft(12, '0'),
                                 RefClassAttribute.ReferencedClass.ClassId.ToString().PadLeft(12, '0'));
 
                     }
