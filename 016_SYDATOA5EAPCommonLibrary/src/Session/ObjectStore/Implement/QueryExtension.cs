@@ -118,8 +118,12 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 			xmlElement.SetAttribute("Class", galvazoObject.ClassName);
 			xmlElement.SetAttribute("ObjectID", galvazoObject.ObjectId.ToString());
 			// Both ends of the link are written as child "Entity" elements, nodeA first.
-			xmlElement.AppendChild(ToXMLNode(link.nodeA as ICxOtlObject, document));
-			xmlElement.AppendChild(ToXMLNode(link.nodeB as ICxOtlObject, document));
+			var endA = ToXMLNode(link.nodeA as ICxOtlObject, document);
+			if (endA != null)
+				xmlElement.AppendChild(endA);
+			var endB = ToXMLNode(link.nodeB as ICxOtlObject, document);
+			if (endB != null)
+				xmlElement.AppendChild(endB);
 			return xmlElement;
 		}     
 
@@ -162,7 +166,9 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
 						   {
 						   	  continue;
 						   }
-						   child.AppendChild(ToXMLNode(n1, document));
+						   var nextElement = ToXMLNode(n1, document);
+						   if (nextElement != null)
+						   	  child.AppendChild(nextElement);
 						}					
 					}
 				}			 
