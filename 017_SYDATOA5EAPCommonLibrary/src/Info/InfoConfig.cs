@@ -37,7 +37,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Info
 		{
 			// Both Load and Save use the same file under ConfigDirectory\Config, so a renamed path
 			// must be changed in both places.
-			using (FileStream ifstream = new FileStream(Path.Combine(EAPEntry.Instance.EAPApplication.ConfigDirectory, "Config", "InfoConfig.xml"), FileMode.OpenOrCreate))
+			using (FileStream ifstream = new FileStream(Path.Combine(EAPEntry.Instance.EAPApplication.ConfigDirectory, "Config", "InfoConfig.xml"), FileMode.Open))
 			{
 				XmlSerializer xmlReader = new XmlSerializer(typeof(InfoConfig));
 				return xmlReader.Deserialize(ifstream) as InfoConfig;
