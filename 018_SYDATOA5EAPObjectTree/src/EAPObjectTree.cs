@@ -484,9 +484,8 @@ namespace SYDATO.A5.EAP.ObjectTree
         }
 
         /// <summary>
-        /// Registering a type again replaces its menu without hooking click handlers a second time;
-        /// the first registration for a type removes and re-adds the handler so one strip
-        /// registered for several types is hooked once at the top level.
+        /// Registering a type again replaces its menu; each registration removes and re-adds the
+        /// handlers so one strip registered for several types is hooked once at every level.
         /// </summary>
         public void RegisterContextMenu<TNodeType>(ContextMenuStrip menu)
         {
@@ -494,14 +493,11 @@ namespace SYDATO.A5.EAP.ObjectTree
             {
                 Menus.Remove(typeof(TNodeType));
             }
-            else
+            menu.ItemClicked -= OnMenuItemClicked;
+            menu.ItemClicked += OnMenuItemClicked;
+            foreach (ToolStripItem item in menu.Items)
             {
-                menu.ItemClicked -= OnMenuItemClicked;
-                menu.ItemClicked += OnMenuItemClicked;
-                foreach (ToolStripItem item in menu.Items)
-                {
-                    RegisterMenuClickEventHandler(item);
-                }
+                RegisterMenuClickEventHandler(item);
             }
             Menus.Add(typeof(TNodeType), menu);
         }
@@ -515,6 +511,7 @@ namespace SYDATO.A5.EAP.ObjectTree
             ToolStripMenuItem m = menu as ToolStripMenuItem;
             if (null != m)
             {
+                m.DropDownItemClicked -= OnMenuItemClicked;
                 m.DropDownItemClicked += OnMenuItemClicked;
                 foreach (ToolStripItem item in m.DropDownItems)
                 {
