@@ -55,10 +55,10 @@ namespace SYDATO.A5.EAP.ObjectTree
 					return DrawPhase.AfterDrawElement;
 				}
 
-				// The highlight is painted after the foreground phase of the text element.
+				// The highlight is painted before the foreground phase of the text element.
 				if (drawParams.Element is NodeTextUIElement)
 				{
-					return DrawPhase.AfterDrawForeground;
+					return DrawPhase.BeforeDrawForeground;
 				}
 
 				if (drawParams.Element is ImageUIElement)
@@ -132,7 +132,7 @@ namespace SYDATO.A5.EAP.ObjectTree
 							return bDrawed;
 						}
 					}
-					else if (drawPhase == DrawPhase.AfterDrawForeground)
+					else if (drawPhase == DrawPhase.BeforeDrawForeground)
 					{
 						string sText = node.Text;
 						// Contains is an ordinal, case-sensitive match.

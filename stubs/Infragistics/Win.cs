@@ -320,7 +320,8 @@ namespace Infragistics.Win
     {
         None = 0,
         AfterDrawForeground = 1,
-        AfterDrawElement = 2
+        AfterDrawElement = 2,
+        BeforeDrawForeground = 4
     }
 
     /// <summary>What a draw filter gets: the element, the graphics and the area being drawn.</summary>
