@@ -11,8 +11,8 @@ namespace SYDATO.A5.EAP.Service
         public IEAPDrawingEntity Parent
         {
             get {
-                // The parent drawing is cached on first read, and the setter rewrites role A
-                // without updating this cache, so a later read can return the old drawing.
+                // The parent drawing is cached on first read, and the setter clears this
+                // cache when it rewrites role A, so a later read returns the new drawing.
                 if (null == mParent)
                     mParent = EAPEntityFactory<EAPDrawingEntity>.GetEntity((RawObject as IGalvazoLinkObject).RoleAObjectID);
                 return mParent;
@@ -20,6 +20,7 @@ namespace SYDATO.A5.EAP.Service
             set
             {
                 (RawObject as IGalvazoLinkObject).RoleAObject=(value as EAPDrawingEntity).RawObject as IGalvazoObject;
+                mParent = null;
             }
         }
 
@@ -34,6 +35,7 @@ namespace SYDATO.A5.EAP.Service
             set
             {
                 (RawObject as IGalvazoLinkObject).RoleBObject= (value as EAPDrawingEntity).RawObject as IGalvazoObject;
+                mChild = null;
             }
         }
 
