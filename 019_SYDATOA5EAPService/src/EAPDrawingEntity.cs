@@ -845,9 +845,9 @@ return false;
 			{
 				if (this.mLinkObjectOfToParents.ContainsKey((IGalvazoObject)((EAPEntityBase)_OfParentEntity).RawObject))
 				{
-					// Deletes the stored link object but leaves its entry in the cache, so
-					// IsContainToParentLink still returns true afterward.
+					// Deletes the stored link object and removes its entry from the cache.
 					this.mLinkObjectOfToParents[(IGalvazoObject)((EAPEntityBase)_OfParentEntity).RawObject].Delete();
+					this.mLinkObjectOfToParents.Remove((IGalvazoObject)((EAPEntityBase)_OfParentEntity).RawObject);
 					return true;
 				}
 				return false;
