@@ -103,6 +103,7 @@ namespace SYDATO.A5.EAP.Service
                         }
                     }
 
+                    if (null != sc)
                     foreach (KeyValuePair<string, SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.IGalvazoObjectProperty> sd in sc)
                     {
                         {
@@ -193,9 +194,8 @@ namespace SYDATO.A5.EAP.Service
             {
                 // The table is rebuilt whenever it is missing or holds two entries or fewer, so a
                 // table filled earlier by Attributes is replaced here whenever it stays that
-                // small. Rebuilding also adds lookup and enum entries again, so LookupAttrs and
-                // EnumAttrs must not already hold the same keys, or their Add calls meet duplicate
-                // keys.
+                // small. Rebuilding also adds lookup and enum entries again; the collection's Add
+                // keeps an entry whose key is already there.
                 if ((null == mDisplayAttributes || mDisplayAttributes.Count <= 2) && null != RawObject)
                 {
                     #region 版本1.4.0.11及其后的版本修复BUG“对象的未绑定属性无法显示”
@@ -244,6 +244,7 @@ namespace SYDATO.A5.EAP.Service
 
                     // Unlike Attributes, this pass only records display names and lookup tables.
                     // It does not fill values or enum entries for bound properties.
+                    if (null != sc)
                     foreach (KeyValuePair<string, SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.IGalvazoObjectProperty> sd in sc)
                     {
                         string key = sd.Key;
