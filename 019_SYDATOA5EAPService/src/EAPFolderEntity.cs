@@ -270,6 +270,10 @@ namespace SYDATO.A5.EAP.Service
                 {
                     vNewRawing = EAPDrawingEntity.GetEntity(curCompositeObj.RelatedOject) as EAPDrawingEntity;
                 }
+                else
+                {
+                    continue;
+                }
 
 
                 // The parent-to-link pairing is stored so that a later cut from this folder moves
@@ -319,6 +323,10 @@ namespace SYDATO.A5.EAP.Service
                 {
                     vNewRawing = EAPEntityFactory<EAP3DDrawingEntity>
                         .GetEntity(curCompositeObj.RelatedOject);
+                }
+                else
+                {
+                    continue;
                 }
 
 
@@ -637,7 +645,6 @@ namespace SYDATO.A5.EAP.Service
                             return false;
                         }
 
-                        FolderEntity.Delete();
                     }
 
                     //最后删除自身这个节点
