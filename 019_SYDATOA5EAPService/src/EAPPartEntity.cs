@@ -230,8 +230,8 @@ namespace SYDATO.A5.EAP.Service
         /// <returns>零件参考数组</returns>
         public IEAPPart2PartEntity[] GetChildren(IEAPPart2PartEntity LinkCondition)
         {
-            // The query condition qc is built from LinkCondition but is never passed to the
-            // retrieval below. Every child link is returned whatever LinkCondition holds.
+            // The query condition qc built from LinkCondition is not handed to the retrieval: the
+            // store does not apply it. The child links are filtered below by QUALIFICATION_ID.
             IGalvazoQueryCondition qc = EAPLibEngine.Instance.CurSession.ObjectStore.NewQueryCondition();
 
             IGalvazoReadOnlyCollection<IGalvazoCompositeObject> cos = null;
@@ -273,6 +273,10 @@ namespace SYDATO.A5.EAP.Service
             // holds references, so the order does not matter for the returned array.
             foreach (IGalvazoCompositeObject cco in cos)
             {
+                if (null != LinkCondition && LinkCondition.QulificationID != Convert.ToInt32(cco.LinkObject.GetValue("QUALIFICATION_ID")))
+                {
+                    continue;
+                }
                 IEAPPart2PartEntity eeb2 = EAPEntityFactory<EAPPart2PartEntity>.GetEntity(cco.LinkObject);
                 IEAPPart2PartList.Add(eeb2);
                 eeb2.RefSubPart = (IEAPPartEntity)EAPEntityFactory<EAPPartEntity>.GetEntity(cco.RelatedOject);
