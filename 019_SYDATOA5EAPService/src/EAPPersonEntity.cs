@@ -146,10 +146,9 @@ namespace SYDATO.A5.EAP.Service
             
             FileAttrib.Add("name", "");
             bool ret = EAPLibEngine.Instance.CurSession.ObjectStore.DownloadVaultFile(DataFilePath, DataFileName, ref FileAttrib);
-            // The download result in ret is never used: the method always returns true and always
-            // clears the online flag.
+            // The method returns the download result in ret and always clears the online flag.
             mIsOnLine = false;
-            return true;
+            return ret;
         }
 
         /// <summary>
