@@ -71,6 +71,7 @@ namespace SYDATO.A5.EAP.Service
                     catch{}
                 }
 
+                Array.Resize(ref myCol, Count);
                 return myCol;
             }
             catch
@@ -457,6 +458,11 @@ namespace SYDATO.A5.EAP.Service
                     oneDrawing = EAP3DDrawingEntity.GetEntity(oneObj.RelatedOject) as EAPDrawingEntity;
                 }
 
+                if (null == oneDrawing)
+                {
+                    continue;
+                }
+
                 // Keeps the product-to-drawing link on the drawing. CutToMe later reads it back
                 // through LinkObjectOfToParent to find the link to move.
                 oneDrawing.LinkObjectOfToParent(RawObject as IGalvazoObject, oneObj.LinkObject);
@@ -499,6 +505,11 @@ namespace SYDATO.A5.EAP.Service
                 else if (oneObj.RelatedClassID == EAPEntityFactory<EAP3DDrawingEntity>.ClassID)
                 {
                     oneDrawing = EAP3DDrawingEntity.GetEntity(oneObj.RelatedOject) as EAPDrawingEntity;
+                }
+
+                if (null == oneDrawing)
+                {
+                    continue;
                 }
 
                 oneDrawing.LinkObjectOfToParent(RawObject as IGalvazoObject, oneObj.LinkObject);
@@ -605,11 +616,11 @@ namespace SYDATO.A5.EAP.Service
             }
 
             // This runs on every call, after the cache, so a checked-out or frozen product always
-            // reports false. It also overwrites the cached flag, so once false is stored it stays
-            // false for this instance even if the state changes back.
+            // reports false. The cached flag is left as is, so the answer follows the state when
+            // it changes back.
             if (State == EntityState.CHECKED_OUT || State == EntityState.FROZEN)
             {
-                mAllowNew2DDrawing = false;
+                return false;
             }
             return mAllowNew2DDrawing;
         }
@@ -628,7 +639,7 @@ namespace SYDATO.A5.EAP.Service
             // over the user's permission.
             if (State == EntityState.CHECKED_OUT || State == EntityState.FROZEN)
             {
-                mAllowNewPart = false;
+                return false;
             }
             return mAllowNewPart;
         }
