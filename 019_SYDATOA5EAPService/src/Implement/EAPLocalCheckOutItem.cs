@@ -108,7 +108,7 @@ public class EAPLocalCheckOutItem
         }
         set
         {
-            if (value == "" && mItemElement != null)
+            if (value != "" && mItemElement != null)
             {
                 mFileFullPath = value;
                 mItemElement.SetAttribute("filepath", mFileFullPath);
