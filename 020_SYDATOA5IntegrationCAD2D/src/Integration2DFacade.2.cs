@@ -1470,6 +1470,7 @@ namespace SYDATO.A5.Integration.CAD2D
                                 RefreshMenus();
                                 return true;
                             }
+                            return false;
                         }
                         else if (btresult == 1)
                         {
