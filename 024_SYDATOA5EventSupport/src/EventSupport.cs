@@ -172,12 +172,17 @@ namespace SYDATO.A5.EventSupport
             }
             catch(System.Reflection.TargetInvocationException)
             {
-                // When a listener throws, the whole call is queued once and retried later;
-                // listeners that already ran are called again on each retry.
+                // When a listener throws, the whole call is queued and retried once later;
+                // listeners that already ran are called again on that retry.
                 if (!taskList.Contains(invocation))
                 {
                     taskList.Add(invocation);
                     if (!timer.Enabled) timer.Enabled = true;
+                }
+                else
+                {
+                    taskList.Remove(invocation);
+                    if (taskList.Count == 0) timer.Enabled = false;
                 }
             }
             catch
