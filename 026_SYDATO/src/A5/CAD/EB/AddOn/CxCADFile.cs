@@ -294,7 +294,7 @@ namespace SYDATO.A5.CAD.EB.AddOn
             {
                 if (Document != null)
                 {
-                    if (FullName == null)
+                    if (string.IsNullOrEmpty(FullName))
                     {
 
                         if (null == SaveDialog)
