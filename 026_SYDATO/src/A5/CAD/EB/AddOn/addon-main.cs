@@ -21,8 +21,9 @@ namespace SYDATO.A5.CAD.EB.AddOn
             if (AddOnHelper.Instance.ApplicationName == "New SYDATO EB AddOn")
             {
                 // ActiveFile returns null when no document is active or it uses the default
-                // template, and this dereference then throws.
-                if (AddOnHelper.Instance.Engine.RetrieveEngine.ActiveFile.IsNew)
+                // template; in that case no save is done here.
+                var activeFile = AddOnHelper.Instance.Engine.RetrieveEngine.ActiveFile;
+                if (activeFile != null && activeFile.IsNew)
                 {
                     AddOnHelper.Instance.Engine.Save();
                 }
