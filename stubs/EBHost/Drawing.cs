@@ -119,6 +119,7 @@ namespace SYDATO.Stubs.EBHost
 
         // ICxDataBase, ICxDbDraft, ICxDbPaper, ICxDbDictionary
         public bool ModifyFlag { get; set; }
+        void ICxDbDraft._VtblGap1_2() { }                // ModifyFlag's two slots in the program's vtable
         public ICxDbPaper GetCurPaper() { return this; }
         public ICxBomTable GetBomTable() { return Headers == null ? null : new BomTable(this); }
         public ICxDbDictionary GetDictionary() { return this; }

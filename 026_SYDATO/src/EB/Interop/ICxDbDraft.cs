@@ -11,6 +11,8 @@ namespace SYDATO.EB.Interop
 	[ComImport]
 	public interface ICxDbDraft : ICxDataBase
 	{
+		void _VtblGap1_2();
+
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		[DispId(1878654994)]
 		[return: MarshalAs(UnmanagedType.Interface)]
