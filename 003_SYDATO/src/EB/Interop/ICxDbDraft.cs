@@ -9,6 +9,8 @@ using System.Runtime.InteropServices;
 [ComImport, Guid("2FBCDF75-3CFD-4D41-B424-111E41BDD3A2"), TypeIdentifier]
 public interface ICxDbDraft : ICxDataBase
 {
+	void _VtblGap1_2();
+
 	/// <summary>
 	/// This interface derives from ICxDataBase, so a draft also carries ModifyFlag.
 	/// </summary>
