@@ -11,6 +11,8 @@ namespace SYDATO.EB.Interop
 	[ComImport]
 	public interface ICxCmdContext : ICxCmdBase
 	{
+		void _VtblGap1_8();
+
 		[DispId(2147352580)]
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		[return: MarshalAs(UnmanagedType.Interface)]
