@@ -115,5 +115,14 @@ namespace SYDATO.Tests.AddOn
             Assert.Contains("您尚未登录CAXA系统管理", output);
             Assert.Contains("CX_SYDATO_CHECKIN ended", output);
         }
+
+        [Fact]
+        public void CheckInWithNoDrawingOpenReachesTheEngine()
+        {
+            string output = EBHostSession.Run(EBHostSession.NewPlmFolder(), "CX_SYDATO_CHECKIN", "answer Cancel", "quit");
+
+            Assert.DoesNotContain("CX_SYDATO_CHECKIN failed", output);
+            Assert.Contains("您尚未登录CAXA系统管理", output);
+        }
     }
 }

@@ -74,6 +74,22 @@ namespace SYDATO.Tests.OlderAddOn
         }
 
         [Fact]
+        public void CommandStatesFollowTheUserForADrawingInAFolderUnderTheRoot()
+        {
+            string plm = EBHostSession.NewPlmFolder();
+            // A folder directly under the root (e.g. /tmp): the folder's parent has no parent.
+            string file = Path.Combine(Path.GetPathRoot(plm), plm.Split(Path.DirectorySeparatorChar)[1], Path.GetFileName(plm) + ".exb");
+            try
+            {
+                string output = Run(plm, "new", "file saveas " + file, "cad user admin", "quit");
+
+                Assert.Contains("command CX_SYDATO_LOGOUT enabled\n", output);
+                Assert.Contains("user: admin\n", output);
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
         public void CommandKeysReachTheCommandEvents()
         {
             string output = Run(EBHostSession.NewPlmFolder(), "cad events", "CX_SYDATO_LOGIN", "CX_SYDATO_CHECKIN", "CX_SYDATO_SAVEAS", "quit");

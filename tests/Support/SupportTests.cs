@@ -20,6 +20,17 @@ namespace SYDATO.Tests.Support
             public int Raise(string what) { Heard.Add(what); return answer; }
         }
 
+        /// <summary>Fails on "saved" always, on "closed" the first time only.</summary>
+        private class Failing : IRaised
+        {
+            private bool closedOnce;
+            public int Raise(string what)
+            {
+                if (what == "saved" || !closedOnce) { closedOnce |= what == "closed"; throw new System.InvalidOperationException(what); }
+                return 0;
+            }
+        }
+
         [Fact]
         public void EventSupportCallsEveryHandlerOnce()
         {
@@ -39,6 +50,23 @@ namespace SYDATO.Tests.Support
             support.RemoveEventHandler(first);
             support.EventSender.Raise("closed");
             Assert.Single(first.Heard);
+        }
+
+        [Fact]
+        public void EventSupportRetriesAFailedCallOnceAndThenTheNextQueuedCall()
+        {
+            var support = new EventSupport<IRaised>();
+            var first = new Listener(1);
+            support.AddEventHandler(first);
+            support.AddEventHandler(new Failing());
+
+            support.EventSender.Raise("saved");
+            support.EventSender.Raise("closed");
+            // The retry timer ticks each second on this thread's message loop.
+            for (var until = System.DateTime.Now.AddSeconds(3.5); System.DateTime.Now < until; System.Threading.Thread.Sleep(50))
+                System.Windows.Forms.Application.DoEvents();
+
+            Assert.Equal(new[] { "saved", "closed", "saved", "closed" }, first.Heard);
         }
 
         [Fact]
