@@ -148,11 +148,11 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
                     else
                     {
                         (child as EAPLocalFile).Delete();
-                        RemoveChildObject(childs[0]);
+                        RemoveChildObject(child);
                     }
                     continue;
                 }
-                RemoveChildObject(childs[0]);
+                RemoveChildObject(child);
             }
         }
 
