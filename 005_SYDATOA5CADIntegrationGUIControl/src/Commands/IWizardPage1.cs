@@ -42,6 +42,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
             // The short-circuit order matters: the selected file host is checked before CanExcute
             // runs, so subclasses never see a container without a selection.
             return caller is IHasEntityContainer &&
+                   (caller as IHasEntityContainer).EntityContainer != null &&
                    (caller as IHasEntityContainer).EntityContainer.SelectedFileHost != null &&
                    CanExcute((caller as IHasEntityContainer).EntityContainer);
         }
