@@ -10,7 +10,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls.Commands
 		{
             // True only when something is selected and its ObjectId is positive. An id of zero or
             // below counts as no entity.
-            return caller is IHasEntityContainer && (caller as IHasEntityContainer).EntityContainer.SelectedObject != null && (caller as IHasEntityContainer).EntityContainer.SelectedObject.ObjectId>0;
+            return caller is IHasEntityContainer && (caller as IHasEntityContainer).EntityContainer != null && (caller as IHasEntityContainer).EntityContainer.SelectedObject != null && (caller as IHasEntityContainer).EntityContainer.SelectedObject.ObjectId>0;
 		}
 	}
 }
