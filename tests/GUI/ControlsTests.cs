@@ -344,6 +344,14 @@ namespace SYDATO.Tests.GUI
         }
 
         [Fact]
+        public void ConditionTextShowsTheLabelAndKeepsTheCode()
+        {
+            var item = new SearchAttributeItem { ExternalName = "文档密级", Operate = "=", Value = "2" };
+            Assert.Equal("文档密级等于<秘密>", item.ToString());
+            Assert.Equal("2", item.Value);
+        }
+
+        [Fact]
         public void OptionsViewSavesThePersonalSettingsAndShowsThemAgain()
         {
             Config("UserConfigs.xml", "<Configs><Users><User UserName='admin' AutoLogin='false'/></Users></Configs>");
