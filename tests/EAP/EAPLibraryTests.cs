@@ -331,5 +331,36 @@ namespace SYDATO.Tests.EAP
             session.ObjectStore.FailOperation();
             Assert.Null(session.ObjectStore.RetrieveObject("Part", id));
         }
+
+        [Fact]
+        public void LookupValueAddedAfterADeletedOneGetsAFreeId()
+        {
+            Login();
+            Count("delete from Material where Obj_id = 1");
+            var material = session.MetaInfo.GetLookUpClassByName("Material");
+            material.GetType().GetMethod("AddValue").Invoke(material, new object[] { "Copper" });
+            Assert.Equal(1, Count("select * from Material where Lookup = 'Copper'"));
+        }
+
+        [Fact]
+        public void LookupSetByIdShowsItsName()
+        {
+            Login();
+            var part = session.ObjectStore.NewObject("Part");
+            part.SetValue("material", 2);
+            Assert.Equal("Aluminium", part.GetValueAsString("material"));
+        }
+
+        [Fact]
+        public void LinkEndSetAgainIsReadAgain()
+        {
+            Login();
+            var link = session.ObjectStore.NewOneLevelLink("Part2Part", (IGalvazoObject)NewPart("Gearbox", "G-1"), (IGalvazoObject)NewPart("Gear", "G-2"), null);
+            Assert.Equal("Gearbox", link.RoleAObject.GetValueAsString("name"));
+            var shaft = (IGalvazoObject)NewPart("Shaft", "G-3");
+            link.RoleAObject = shaft;
+            Assert.Equal(shaft.ObjectId, link.RoleAObject.ObjectId);
+            Assert.Equal(shaft.ObjectId, link.RoleAObjectID);
+        }
     }
 }
