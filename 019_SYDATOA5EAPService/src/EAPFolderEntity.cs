@@ -1198,9 +1198,8 @@ namespace SYDATO.A5.EAP.Service
             {
                 if (mLinkObjectOfToParents.ContainsKey((_OfParentEntity as EAPEntityBase).RawObject as IGalvazoObject))
                 {
-                    // Only the link is deleted. The map entry stays, so IsContainToParentLink
-                    // still returns true afterwards.
                     mLinkObjectOfToParents[(_OfParentEntity as EAPEntityBase).RawObject as IGalvazoObject].Delete();
+                    mLinkObjectOfToParents.Remove((_OfParentEntity as EAPEntityBase).RawObject as IGalvazoObject);
                     return true;
                 }
 
