@@ -1428,7 +1428,7 @@ namespace SYDATO.A5.EAP.Service
             //判断状态，如果是校审中、已发布不让创建节点
             if (State == 3 || State == 2)
             {
-                mAllowNew3DFolder = false;
+                return false;
             }
             return mAllowNew3DFolder;
         }
