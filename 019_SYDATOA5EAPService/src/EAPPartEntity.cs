@@ -376,8 +376,7 @@ namespace SYDATO.A5.EAP.Service
             {
                 EAPDrawingEntity d = null;
                 // The related object is mapped to an entity type by its class id. A class id
-                // matching none of the four branches leaves d null, and the next statement then
-                // throws NullReferenceException.
+                // matching none of the four branches is skipped.
                 if (cco.RelatedClassID == EAPEntityFactory<EAPDrawingEntity>.ClassID)
                 {
                     d = EAPEntityFactory<EAPDrawingEntity>.GetEntity(cco.RelatedOject);
@@ -393,6 +392,10 @@ namespace SYDATO.A5.EAP.Service
                 else if (cco.RelatedClassID == EAPEntityFactory<EAP3DDrawingEntity>.ClassID)
                 {
                     d = EAPDrawingEntity.GetEntity(cco.RelatedOject) as EAPDrawingEntity;
+                }
+                else
+                {
+                    continue;
                 }
                 // The link to this part is recorded on the drawing so that cut/paste can later
                 // find the link to move.
