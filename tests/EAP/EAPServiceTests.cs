@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using SYDATO.A5.EAP.Common;
 using SYDATO.A5.EAP.CommonLibrary;
 using SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore;
@@ -171,6 +172,51 @@ namespace SYDATO.Tests.EAP
             Assert.Equal(shared.ObjectID, toFolder.Folder.ObjectID);
             Assert.True(toFolder.Reference);
             Assert.Single(links.OfType<IEAPPart2DrawingEntity>());
+        }
+
+        [Fact]
+        public void ChildPartsAreListedByTheQualificationOfTheirLinks()
+        {
+            IEAPPartEntity top = service.NewPart("ZZ-01");
+            top.Name = "总装";
+            Assert.True(top.Insert());
+            foreach (int qualification in new[] { 1, 2 })
+            {
+                IEAPPartEntity sub = service.NewPart("ZZ-0" + (qualification + 1));
+                sub.Name = "部件" + qualification;
+                Assert.True(sub.Insert());
+                IEAPPart2PartEntity link = service.NewPart2Part();
+                link.QulificationID = qualification;
+                IEAPEntityBase saved = link;
+                Assert.True(top.SaveLinkToObject(sub, ref saved));
+            }
+            IEAPPart2PartEntity condition = service.NewPart2Part();
+            condition.QulificationID = 2;
+            Assert.Equal("部件2", top.GetChildren(condition).Single().RefSubPart.Name);
+            Assert.Equal(2, top.GetChildren(null).Length);
+        }
+
+        [Fact]
+        public void FolderIsDeletedWithAllItsSubfolders()
+        {
+            IEAPFolderEntity top = NewRootFolder("旧图");
+            foreach (string name in new[] { "甲", "乙" })
+            {
+                IEAPFolderEntity sub = service.NewFolder(1006);
+                sub.Name = name;
+                Assert.True(sub.InsertToParent(top));
+            }
+            // Each delete asks for confirmation: answer Yes.
+            EventHandler yes = delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box != null) box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
+            };
+            Application.Idle += yes;
+            try { Assert.True(top.DeleteCurFolder(true)); }
+            finally { Application.Idle -= yes; }
+            Assert.DoesNotContain(service.GetAllRootFolders().Single().Children, f => f.Name == "旧图");
+            Assert.Null(EAPLibEngine.Instance.CurSession.ObjectStore.RetrieveObject(top.ClassID, top.ObjectID));
         }
 
         [Fact]
