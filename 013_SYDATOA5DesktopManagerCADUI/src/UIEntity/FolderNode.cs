@@ -73,8 +73,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                IEAPFolderEntity entity = base.Entity as IEAPFolderEntity;
-                return entity;
+                return base.Entity as IEAPFolderEntity;
             }
         }
         /// <summary>
@@ -84,8 +83,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                bool isAllow = GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
-                return isAllow;
+                return GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
             }
         }
         /// <summary>
@@ -215,8 +213,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
 
         public override string LoadDisplayText()
         {
-            string name = Entity.Name;
-            return name;
+            return Entity.Name;
         }
 
         public override Image LoadClassIcon()
@@ -258,7 +255,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                 ForeColor = Color.Red;
                 return GlobalController.CurDesktopController.Configuration.NewDrawingIcon;
             }
-            else if (Entity.State == 2)
+            else if (Entity.State == StateEnum.Release)
             {
                 StateInfo = LangHelper.GetString("UIRelease");
                 return GlobalController.CurDesktopController.Configuration.FolderReleaseIcon;
@@ -400,7 +397,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                             enable = true;
                             // States above 1 block cut, delete and rename. The paste check uses
                             // the same limit (State <= 1).
-                            if (((IEAPEntityBase)Entity).State > 1)
+                            if (Entity.State > StateEnum.Edit)
                             {
                                 enable = false;
                             }
@@ -438,7 +435,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                     // Paste needs data on the clipboard and this folder in state 0 or 1. It also
                     // refuses to put a class 1006 entity into a class 1007 folder. The item is
                     // hidden whenever it is disabled.
-                    enable = PublicClass.Instance.ClipBorad.HasData && ((IEAPEntityBase)Entity).State <= 1 && ((((IEAPEntityBase)Entity).ClassID != 1007 || PublicClass.Instance.ClipBorad.Current.Data.Entity.ClassID != 1006));
+                    enable = PublicClass.Instance.ClipBorad.HasData && Entity.State <= StateEnum.Edit && (Entity.ClassID != 1007 || PublicClass.Instance.ClipBorad.Current.Data.Entity.ClassID != 1006);
                     visible = enable;
                     break;
                 case "mnuDelFolder":
@@ -451,7 +448,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                     if (GlobalController.CurDesktopController.EAPService.CurSysUser.CheckAuthorizationOnBehaviorMethod(Entity, "BaseBehavior", "Delete") == true)
                     {
                         enable = true;
-                        if (((IEAPEntityBase)Entity).State > 1)
+                        if (Entity.State > StateEnum.Edit)
                         {
                             enable = false;
                         }
@@ -472,7 +469,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                     if (GlobalController.CurDesktopController.EAPService.CurSysUser.CheckAuthorizationOnBehaviorMethod(Entity, "BaseBehavior", "Edit") == true)
                     {
                         enable = true;
-                        if (((IEAPEntityBase)Entity).State > 1)
+                        if (Entity.State > StateEnum.Edit)
                         {
                             enable = false;
                         }
@@ -602,7 +599,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                         enable = true;
                     }
                     // A folder in state 2 cannot import, even with the InputFolder right.
-                    if (Entity.State == 2)
+                    if (Entity.State == StateEnum.Release)
                     {
                         enable = false;
                     }
@@ -1100,7 +1097,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                 {
                     ///修改实体的名称
                     Entity.Name = Text;
-                    ((IEAPEntityBase)Entity).Update();
+                    Entity.Update();
                 }
                 else
                 {
@@ -1108,7 +1105,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                     // A class 3278 folder is linked to the parent ProductNode's entity, and any
                     // other folder is inserted into the parent FolderNode's entity. If the parent
                     // is of the other type, the cast throws, is caught, and the node is removed.
-                    if (((IEAPEntityBase)Entity).ClassID == 3278)
+                    if (Entity.ClassID == 3278)
                     {
                         if (Entity.LinkToProduct(((ProductNode)Parent).Entity))
                         {
@@ -1219,8 +1216,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
             get
             {
                 // Folder nodes never take part in drag and drop.
-                bool drag = false;
-                return drag;
+                return false;
             }
         }
         /// <summary>
@@ -1229,8 +1225,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         /// <returns></returns>
         public override string ToString()
         {
-            string strExpand = Text;
-            return strExpand;
+            return Text;
         }
 
         #endregion
