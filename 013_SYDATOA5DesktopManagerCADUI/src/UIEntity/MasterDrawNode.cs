@@ -120,8 +120,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                bool flag = Global.GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
-                return flag;
+                return Global.GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
             }
         }
         /// <summary>
@@ -447,7 +446,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                     // Check-out is offered only in State 1 and only when the drawing is not
                     // already checked out. It then still depends on the VersionControl/Checkout
                     // permission.
-                    if (this.Entity.State == 1)
+                    if (this.Entity.State == State.CheckOut)
                     {
                         StateExtEnum state = this.Entity.CheckInOutState;
                         //已经被检出的不可以签出
@@ -478,7 +477,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                         enable = false;
                         break;
                     }
-                    if (this.Entity.State == 1)
+                    if (this.Entity.State == State.CheckOut)
                     {
                         // Check-in needs all three: the drawing is checked out, by the current
                         // user, on this computer. A checkout the same user made on another machine
@@ -507,7 +506,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                         enable = false;
                         break;
                     }
-                    if (this.Entity.State == 1)
+                    if (this.Entity.State == State.CheckOut)
                     {
                         // Undo checkout only requires that the current user holds the checkout,
                         // whichever computer it was made on. This is looser than check-in.
@@ -672,8 +671,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
             {
                 // The display path used in the properties panel is the node's ToString text, not
                 // the @@-joined key path.
-                string s = ToString();
-                return s;
+                return ToString();
             }
         }
         private void GetTreeNodeFullPath(SYDATO.A5.EAP.ObjectTree.TreeNodeBase _CurTreeNode, ref string _FullPath)

@@ -26,8 +26,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                IEAPPrd2PartEntity retEntity = base.LinkEntity as IEAPPrd2PartEntity;
-                return retEntity;
+                return base.LinkEntity as IEAPPrd2PartEntity;
             }
 
         }
@@ -35,8 +34,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                IEAPPrd2PartEntity retEntity = Prd2PartLinkEntity ;
-                return retEntity;
+                return Prd2PartLinkEntity ;
             }
         }
 
@@ -51,7 +49,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                 case "mnuCutPart":
                     // Cut is allowed only while the entity state is at or below Local; any higher
                     // state disables it.
-                    if (Entity.State > (int)EAPEntityStatus.Local)
+                    if (Entity.State > EAPEntityStatus.Local)
                     {
                         enable = false;
                     }
