@@ -127,20 +127,17 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
 
         public override string LoadDisplayText()
         {
-            string result = this.LocalFile.Name;
-            return result;
+            return this.LocalFile.Name;
         }
 
         public override Image LoadClassIcon()
         {
-            Image result = GlobalController.CurDesktopController.Configuration.Drawing2DClassIcon;
-            return result;
+            return GlobalController.CurDesktopController.Configuration.Drawing2DClassIcon;
         }
 
         public override Image LoadStateIcon()
         {
-            Image result = GlobalController.CurDesktopController.Configuration.NewDrawingIcon;
-            return result;
+            return GlobalController.CurDesktopController.Configuration.NewDrawingIcon;
         }
 
         public override void DoubleClickNode(ref bool allowexpand)
@@ -165,15 +162,13 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         {
             get
             {
-                Dictionary<string, object> result = new Dictionary<string, object>();
-                return result;
+                return new Dictionary<string, object>();
             }
         }
 
         public override TreeNodeBase CreateNode(string key, object value)
         {
-            TreeNodeBase result = null;
-            return result;
+            return null;
         }
 
         #endregion

@@ -227,8 +227,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
             get
             {
                 //初始化子节点
-                Dictionary<string, object> children = new Dictionary<string, object>();
-                return children;
+                return new Dictionary<string, object>();
             }
         }
 
@@ -240,8 +239,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         /// <returns></returns>
         public override TreeNodeBase CreateNode(string key, object value)
         {
-            TreeNodeBase node = null;
-            return node;
+            return null;
         }
 
         /// <summary>

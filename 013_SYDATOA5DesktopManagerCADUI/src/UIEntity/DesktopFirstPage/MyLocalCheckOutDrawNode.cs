@@ -102,8 +102,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage
                     // A LocalCheckOutItem child becomes another checked-out node, so references
                     // can nest. Anything else, such as a history version, is left to the base
                     // class.
-                    MyLocalCheckOutDrawNode newNode = new MyLocalCheckOutDrawNode(value as LocalCheckOutItem);
-                    return newNode;
+                    return new MyLocalCheckOutDrawNode(value as LocalCheckOutItem);
                 }
                 else
                 {

@@ -51,22 +51,19 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
 
         public override System.Drawing.Image LoadClassIcon()
         {
-            System.Drawing.Image returnValue = GlobalController.CurDesktopController.Configuration.CommonFolderIcon;
-            return returnValue;
+            return GlobalController.CurDesktopController.Configuration.CommonFolderIcon;
         }
 
         public override string LoadDisplayText()
         {
-            string returnValue = LangHelper.GetString("UICommonDoc");
-            return returnValue;
+            return LangHelper.GetString("UICommonDoc");
         }
 
         public override bool IsAllowToExpandTag
         {
             get
             {
-                bool returnValue = GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
-                return returnValue;
+                return GlobalController.CurDesktopController.Configuration.TreeNodeIsAllowToExpand;
             }
         }
 
@@ -117,8 +114,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
         {
             get
             {
-                MyCommoanFolder returnValue = mCommoanFolder;
-                return returnValue;
+                return mCommoanFolder;
             }
         }
 

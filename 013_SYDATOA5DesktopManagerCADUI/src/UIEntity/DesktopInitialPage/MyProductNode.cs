@@ -107,16 +107,14 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
         {
             get
             {
-                IEAPProductEntity _Result = base.Entity as IEAPProductEntity;
-                return _Result;
+                return base.Entity as IEAPProductEntity;
             }
         }
 
 
         public override string LoadDisplayText()
         {
-            string _Result = Entity.IdentityNo + " [" + Entity.Name + "]";
-            return _Result;
+            return Entity.IdentityNo + " [" + Entity.Name + "]";
         }
 
  
@@ -128,8 +126,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
         public override System.Drawing.Image LoadClassIcon()
         {
             ClassInfo =LangHelper.GetString("UIParentProduct"); 
-            System.Drawing.Image _Result = GlobalController.CurDesktopController.Configuration.ProductClassIcon;
-            return _Result;
+            return GlobalController.CurDesktopController.Configuration.ProductClassIcon;
         }
 
         /// <summary>

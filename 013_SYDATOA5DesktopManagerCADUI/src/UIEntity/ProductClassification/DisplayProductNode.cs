@@ -82,8 +82,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.ProductClassification
         public override string LoadDisplayText()
         {
             // For example, IdentityNo "P-100" and Name "Gear" give "[P-100] Gear".
-            string lvText = "[" + Entity.IdentityNo + "] " + Entity.Name;
-            return lvText;
+            return "[" + Entity.IdentityNo + "] " + Entity.Name;
         }
 
         public override Image LoadClassIcon()

@@ -48,8 +48,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                short returnValue = mExpandedNodeClassID;
-                return returnValue;
+                return mExpandedNodeClassID;
             }
             set { mExpandedNodeClassID = value; }
         }
@@ -60,8 +59,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                int returnValue = mExpandedNodeObjectID;
-                return returnValue;
+                return mExpandedNodeObjectID;
             }
             set { mExpandedNodeObjectID = value; }
         }
@@ -72,8 +70,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                short returnValue = mExpandedNodeLinkClassID;
-                return returnValue;
+                return mExpandedNodeLinkClassID;
             }
             set { mExpandedNodeLinkClassID = value; }
         }
@@ -84,8 +81,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                int returnValue = mExpandedNodeLinkObjectID;
-                return returnValue;
+                return mExpandedNodeLinkObjectID;
             }
             set { mExpandedNodeLinkObjectID = value; }
         }
@@ -97,8 +93,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
             // For example, ClassID 12 and ObjectID 345 give "12|345".
             get 
             {
-                string returnValue = ExpandedNodeClassID.ToString() + "|" + ExpandedNodeObjectID.ToString();
-                return returnValue;
+                return ExpandedNodeClassID.ToString() + "|" + ExpandedNodeObjectID.ToString();
             }
         }
         /// <summary>
@@ -108,8 +103,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                string returnValue = mExpandedNodeText;
-                return returnValue;
+                return mExpandedNodeText;
             }
             set { mExpandedNodeText = value; }
         }
@@ -120,8 +114,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get
             {
-                List<MyExpandedNode> returnValue = mExpandedChildrenNode;
-                return returnValue;
+                return mExpandedChildrenNode;
             }
             set { mExpandedChildrenNode = value; }
         }
@@ -132,8 +125,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                bool returnValue = isSelectedNode;
-                return returnValue;
+                return isSelectedNode;
             }
             set { isSelectedNode = value; }
         }
@@ -144,8 +136,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get 
             {
-                bool returnValue = isExpandedNode;
-                return returnValue;
+                return isExpandedNode;
             }
             set { isExpandedNode = value; }
         }
