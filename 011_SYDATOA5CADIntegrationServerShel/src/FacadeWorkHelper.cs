@@ -15,7 +15,6 @@ using System.IO;
 using SYDATO.A5.CAD.Integration.GUI.Interface;
 using System.Threading;
 using SYDATO.A5.EAP.CommonLibrary.Compatible;
-using ExamClientAX;
 using Microsoft.Win32;
 
 namespace SYDATO.A5.CADIntegration.Server.Shell

@@ -246,11 +246,6 @@ namespace SYDATO.A5.CAD.Common
     /// </summary>
     public class FormWaiting : Form, ICADCommandEvent
     {
-        /// <summary>
-        /// 自定义文本消息 (Integration2DFacade.W_TEXT): wParam 10, lParam the message number.
-        /// </summary>
-        const int W_TEXT = 1127;
-
         public FormWaiting()
         {
             Text = "请稍候";
@@ -263,7 +258,7 @@ namespace SYDATO.A5.CAD.Common
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == W_TEXT && m.WParam.ToInt32() == 10)
+            if (m.Msg == Integration2DFacade.W_TEXT && m.WParam.ToInt32() == 10)
             {
                 IIntegration2DFacade facade = AddOnHelper.Instance.IntegrationFacade;
                 switch (m.LParam.ToInt32())
