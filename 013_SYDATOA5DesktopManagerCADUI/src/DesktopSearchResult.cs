@@ -55,8 +55,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                bool flg = bl;
-                return flg;
+                return bl;
             }
             set
             {
@@ -68,8 +67,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                EnumDesktopControlType type = EnumDesktopControlType.FileListTabPageControl;
-                return type;
+                return EnumDesktopControlType.FileListTabPageControl;
             }
         }
 
@@ -77,8 +75,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                EnumDesktopApplicationType type = EnumDesktopApplicationType.GlobalEAP;
-                return type;
+                return EnumDesktopApplicationType.GlobalEAP;
             }
         }
 
@@ -86,8 +83,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                short sort = 4;
-                return sort;
+                return 4;
             }
         }
 
@@ -95,8 +91,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                string text = LangHelper.GetString("UISearchResults");
-                return text;
+                return LangHelper.GetString("UISearchResults");
             }
         }
 
@@ -104,8 +99,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
         {
             get
             {
-                string text = LangHelper.GetString("UINotice4");
-                return text;
+                return LangHelper.GetString("UINotice4");
             }
         }
 
@@ -125,8 +119,7 @@ namespace SYDATO.A5.DesktopManager.CADUI
             }
             get
             {
-                IDesktopController controller = mCurDesktopController;
-                return controller;
+                return mCurDesktopController;
             }
         }
 

@@ -272,8 +272,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
             get
             {
                 //初始化子节点
-                Dictionary<string, object> children = new Dictionary<string, object>();
-                return children;
+                return new Dictionary<string, object>();
             }
         }
 
@@ -285,8 +284,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
         /// <returns></returns>
         public override TreeNodeBase CreateNode(string key, object value)
         {
-            TreeNodeBase node = null;
-            return node;
+            return null;
         }
 
         /// <summary>

@@ -133,8 +133,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.ProductClassification
 
         public override string LoadDisplayText()
 		{
-			string className = "[" + Entity.IdentityNo + "] " + Entity.Name;
-			return className;
+			return "[" + Entity.IdentityNo + "] " + Entity.Name;
 		}
 
         public override Image LoadClassIcon()

@@ -105,8 +105,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         {
             get
             {
-                string result = "";
-                return result;
+                return "";
             }
         }
 
