@@ -1353,7 +1353,7 @@ namespace SYDATO.A5.EAP.Service
                 mAllowNew2DDrawingTag = true;
             }
             //判断状态，如果是校审中、已发布不让创建节点
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNew2DDrawing = false;
             }
@@ -1378,7 +1378,7 @@ namespace SYDATO.A5.EAP.Service
                 mAllowNewCAPPDrawingTag = true;
             }
             //判断状态，如果是校审中、已发布不让创建节点
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNewCAPPDrawing = false;
             }
@@ -1402,7 +1402,7 @@ namespace SYDATO.A5.EAP.Service
                 mAllowNewSubFolderTag = true;
             }
             //判断状态，如果是校审中、已发布不让创建节点
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNewSubFolder = false;
             }
@@ -1426,7 +1426,7 @@ namespace SYDATO.A5.EAP.Service
                 mAllowNew3DFolderTag = true;
             }
             //判断状态，如果是校审中、已发布不让创建节点
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 return false;
             }

@@ -863,7 +863,7 @@ namespace SYDATO.A5.EAP.Service
             // States 2 and 3 deny creation regardless of permission. The cached value is
             // overwritten, so once the state leaves 2 or 3, the method still returns false until
             // Refresh.
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNewCAPPDrawing = false;
             }
@@ -888,7 +888,7 @@ namespace SYDATO.A5.EAP.Service
 
                 mAllowNew2DDrawingTag = true;
             }
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNew2DDrawing = false;
             }
@@ -909,7 +909,7 @@ namespace SYDATO.A5.EAP.Service
 
                 mAllowNewSubPartTag = true;
             }
-            if (State == 3 || State == 2)
+            if (State == GalvazoLifecycleState.Obsolete || State == GalvazoLifecycleState.OnRelease)
             {
                 mAllowNewSubPart = false;
             }

@@ -292,7 +292,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
                     {
                         visible = true;
                         enable = false;
-                        if (Entity != null && Entity.State == (int)StateEnum.Available)
+                        if (Entity != null && Entity.State == StateEnum.Available)
                         {
                             StateExtEnum state = Entity.CheckInOutState;
                             // Check-in needs the checkout to belong to the current user on this
@@ -314,7 +314,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
                     {
                         visible = true;
                         enable = false;
-                        if (Entity != null && Entity.State == (int)StateEnum.Available)
+                        if (Entity != null && Entity.State == StateEnum.Available)
                         {
                             StateExtEnum state = Entity.CheckInOutState;
                             if (state != StateExtEnum.CheckedOut)
@@ -339,7 +339,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
                     {
                         visible = true;
                         enable = false;
-                        if (Entity != null && Entity.State == (int)StateEnum.Available)
+                        if (Entity != null && Entity.State == StateEnum.Available)
                         {
                             StateExtEnum state = Entity.CheckInOutState;
                             if (state == StateExtEnum.CheckedOut && (Entity as IEAPDrawingEntity).IsCheckoutByCurrentUser)
@@ -480,17 +480,17 @@ namespace SYDATO.A5.DesktopManager.CADUI.SLD3DDocumentUI
             if (null != Entity)
             {
                 int state = Entity.State;
-                if (state == (int)StateEnum.Obsolete)
+                if (state == StateEnum.Obsolete)
                 {
                     StateInfo = LangHelper.GetString("UIArchieve");
                     return GlobalController.CurDesktopController.Configuration.DrawingObsoleteIcon;
                 }
-                else if (state == (int)StateEnum.Release)
+                else if (state == StateEnum.Release)
                 {
                     StateInfo = LangHelper.GetString("UIRelease");
                     return GlobalController.CurDesktopController.Configuration.DrawingReleaseIcon;
                 }
-                else if (state == (int)StateEnum.Available)
+                else if (state == StateEnum.Available)
                 {
                     // An available entity in any check-in/out state other than these falls through
                     // to the base icon.

@@ -407,7 +407,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
                 case "mnuImportDrawings":
                     visible = true;
                     //如果产品不是发布或归档状态
-                    if (Entity.State != 2 && Entity.State != 3)
+                    if (Entity.State != StateEnum.Release && Entity.State != StateEnum.Obsolete)
                     {
                         enable = false;
                     }

@@ -458,8 +458,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
         }
         public override System.Drawing.Image LoadExtraIcon()
         {
-            System.Drawing.Image tmpImage = null;
-            return tmpImage;
+            return null;
         }
 
         public string LocalCheckOutFileFulPath
@@ -526,7 +525,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                     {
                         enable = false;
                     }
-                    else if (this.Entity.State == 1)
+                    else if (this.Entity.State == State.CheckOut)
                     {
                         StateExtEnum state = Entity.CheckInOutState;
                         if (state == StateExtEnum.CheckOut)
@@ -553,7 +552,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                     {
                         enable = false;
                     }
-                    else if (this.Entity.State == 1)
+                    else if (this.Entity.State == State.CheckOut)
                     {
                         StateExtEnum state = Entity.CheckInOutState;
                         // Check-in needs the checkout to belong to this user on this computer,
@@ -580,7 +579,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopInitialPage
                     {
                         enable = false;
                     }
-                    else if (this.Entity.State == 1)
+                    else if (this.Entity.State == State.CheckOut)
                     {
                         StateExtEnum state = Entity.CheckInOutState;
                         if ((state == StateExtEnum.CheckOut)
