@@ -6,6 +6,6 @@ namespace SYDATO.A5.CAD.Integration.Common.PropertyGrid { internal static class 
 namespace SYDATO.A5.CAD.Integration.Common.Event { internal static class NamespaceMarker { } }
 namespace SYDATO.A5.CAD.Integration.Common.Config
 {
-    /// <summary>Named by an alias in the controls part (EntityContainer.3.cs); no member is read from it.</summary>
+    /// <summary>Named by an alias in the controls part (EntityContainer.FolderFilesAndMenuFlags.cs); no member is read from it.</summary>
     public static class Config { }
 }
