@@ -1,6 +1,6 @@
 // Stand-in for the PLM server's type library (Interop.EAPLib / Interop.PLMComApiLib): the interfaces,
 // coclasses and enums that the EAP library (016/017) uses and that the declarations in
-// 016_SYDATOA5EAPCommonLibrary/src/Interop do not hold. Members are the ones the library calls; the
+// SYDATO.A5.EAP.CommonLibrary/src/Interop do not hold. Members are the ones the library calls; the
 // work is done by the classes in PlmServer.cs over a local data folder.
 using System;
 using System.Runtime.InteropServices;

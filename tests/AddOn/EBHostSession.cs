@@ -31,7 +31,7 @@ namespace SYDATO.Tests.AddOn
         /// <summary>The older add-on's CAD side, in 002's output folder beside its commands.</summary>
         public static string OlderAddOn
         {
-            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_SYDATOA5/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../SYDATO.A5.CADIntegration.EB.Actions/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
         }
 
         /// <summary>A run with the given add-on (--addon), null for the host's own.</summary>

@@ -100,7 +100,7 @@ namespace SYDATO.Tests.Desktop
         /// <summary>The older add-on's CAD side, in 002's output folder beside its commands and the desktop panel.</summary>
         private static string AddOn
         {
-            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_SYDATOA5/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../SYDATO.A5.CADIntegration.EB.Actions/bin/Debug/SYDATO.A5.CADIntegration.EB.Implement.dll")); }
         }
 
         private string Run(params string[] commands)
