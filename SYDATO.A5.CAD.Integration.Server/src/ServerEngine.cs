@@ -313,8 +313,7 @@ namespace SYDATO.A5.CAD.Integration.Server
             StringBuilder path = new StringBuilder(260);
             SHGetFolderPath(IntPtr.Zero, 46, IntPtr.Zero, 0, path); //获取父目录的目录
             string fatherDirectory = Directory.GetParent(path.ToString()).FullName;
-            string execPath = Path.Combine(fatherDirectory, exe);
-            return execPath;
+            return Path.Combine(fatherDirectory, exe);
         }
 
         /// <summary>

@@ -154,8 +154,7 @@ RawObject.SetValue( "Name" , value );
 		{
 			get
 			{
-				var value = RawObject.GetValueAsString("filetype");
-				return value;
+				return RawObject.GetValueAsString("filetype");
 			}
 			set
 			{
@@ -500,8 +499,7 @@ RawObject.SetValue( "Description" , value );
 			{
 				try
 				{
-					IGalvazoMaster _Master = this.RawObject as IGalvazoMaster;
-					return _Master;
+					return this.RawObject as IGalvazoMaster;
 				}
 				catch
 				{

@@ -59,8 +59,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("drawNo");
-                return ret;
+                return RawObject.GetValueAsString("drawNo");
             }
             set
             {
@@ -77,8 +76,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("Location");
-                return ret;
+                return RawObject.GetValueAsString("Location");
             }
             set
             {
@@ -95,8 +93,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("Name");
-                return ret;
+                return RawObject.GetValueAsString("Name");
             }
             set
             {
@@ -113,8 +110,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("filetype");
-                return ret;
+                return RawObject.GetValueAsString("filetype");
             }
             set
             {
@@ -131,8 +127,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("name");
-                return ret;
+                return RawObject.GetValueAsString("name");
             }
             set
             {
@@ -149,8 +144,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string ret = (string)RawObject.GetValueAsString("Description");
-                return ret;
+                return RawObject.GetValueAsString("Description");
             }
             set
             {
@@ -166,8 +160,7 @@ namespace SYDATO.A5.EAP.Service
             get
             {
                 // Iteration number for this iteration, stored as text.
-                string ret = RawObject.GetValueAsString("ITERATION_NO");
-                return ret;
+                return RawObject.GetValueAsString("ITERATION_NO");
             }
             set
             {

@@ -41,8 +41,7 @@ namespace SYDATO.A5.EAP.Service
 				{
 					// Field names are case-sensitive here: "drawNo", "Name" and "name" are
 					// distinct fields, so FileName and Name read different values.
-					string ret = (string)RawObject.GetValueAsString("drawNo");
-					return ret;
+					return RawObject.GetValueAsString("drawNo");
 				}
 				set 
 				{
@@ -59,8 +58,7 @@ namespace SYDATO.A5.EAP.Service
 			{
 				get
 				{
-					string ret = (string)RawObject.GetValueAsString("Location");
-					return ret;
+					return RawObject.GetValueAsString("Location");
 				}
 				set 
 				{
@@ -79,8 +77,7 @@ namespace SYDATO.A5.EAP.Service
 				{
 					// Reads the capitalised "Name" field, which holds the file name, not the
 					// drawing name stored under "name".
-					string ret = (string)RawObject.GetValueAsString("Name");
-					return ret;
+					return RawObject.GetValueAsString("Name");
 				}
 				set 
 				{
@@ -97,8 +94,7 @@ namespace SYDATO.A5.EAP.Service
 			{
 				get
 				{
-					string ret = (string)RawObject.GetValueAsString("filetype");
-					return ret;
+					return RawObject.GetValueAsString("filetype");
 				}
 				set 
 				{
@@ -115,8 +111,7 @@ namespace SYDATO.A5.EAP.Service
 			{
 				get
 				{
-					string ret = (string)RawObject.GetValueAsString("name");
-					return ret;
+					return RawObject.GetValueAsString("name");
 				}
 				set 
 				{
@@ -133,8 +128,7 @@ namespace SYDATO.A5.EAP.Service
 			{
 				get
 				{
-					string ret = (string)RawObject.GetValueAsString("Description");
-					return ret;
+					return RawObject.GetValueAsString("Description");
 				}
 				set 
 				{
@@ -179,8 +173,7 @@ namespace SYDATO.A5.EAP.Service
       {
         get
         {
-          string ret = RawObject.GetValueAsString("REVISION_NO");
-          return ret;
+          return RawObject.GetValueAsString("REVISION_NO");
         }
         set
         {

@@ -120,8 +120,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string vValue = RawObject.GetValueAsString("name");
-                return vValue;
+                return RawObject.GetValueAsString("name");
             }
 
             set
@@ -134,8 +133,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string vValue = RawObject.GetValueAsString("Description");
-                return vValue;
+                return RawObject.GetValueAsString("Description");
             }
 
             set

@@ -79,8 +79,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("name");
-                return str;
+                return this.RawObject.GetValueAsString("name");
             }
             set
             {
@@ -93,8 +92,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("description");
-                return str;
+                return this.RawObject.GetValueAsString("description");
             }
             set
             {
@@ -127,8 +125,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.GetValueAsString("SourceType");
-                return str;
+                return this.GetValueAsString("SourceType");
             }
         }
         public int AssemblyType
@@ -146,16 +143,14 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.GetValueAsString("AssemblyType");
-                return str;
+                return this.GetValueAsString("AssemblyType");
             }
         }
         public string MaterialNo
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("MaterialNo");
-                return str;
+                return this.RawObject.GetValueAsString("MaterialNo");
             }
             set
             {
@@ -167,8 +162,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("ProcessType");
-                return str;
+                return this.RawObject.GetValueAsString("ProcessType");
             }
             set
             {
@@ -180,8 +174,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("Specification");
-                return str;
+                return this.RawObject.GetValueAsString("Specification");
             }
             set
             {
@@ -213,8 +206,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string str = this.RawObject.GetValueAsString("Material");
-                return str;
+                return this.RawObject.GetValueAsString("Material");
             }
             set
             {

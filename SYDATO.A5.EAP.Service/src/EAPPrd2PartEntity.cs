@@ -28,8 +28,7 @@ public string AssemblyLocation
 {
     get
     {
-        string assemblyLocation = RawObject.GetValueAsString("AssemblyLocation");
-        return assemblyLocation;
+        return RawObject.GetValueAsString("AssemblyLocation");
     }
     set
     {

@@ -100,8 +100,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string rRet = RawObject.GetValueAsString("IdentityNo");
-                return rRet;
+                return RawObject.GetValueAsString("IdentityNo");
             }
             set
             {
@@ -139,8 +138,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string rRet = RawObject.GetValueAsString("name");
-                return rRet;
+                return RawObject.GetValueAsString("name");
             }
             set
             {
@@ -152,8 +150,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string rRet = RawObject.GetValueAsString("description");
-                return rRet;
+                return RawObject.GetValueAsString("description");
             }
             set
             {

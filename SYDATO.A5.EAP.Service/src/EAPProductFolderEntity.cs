@@ -41,8 +41,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string name = RawObject.GetValueAsString("name");
-                return name;
+                return RawObject.GetValueAsString("name");
         }
             set { RawObject.SetValue("name", value); }
         }
@@ -50,8 +49,7 @@ namespace SYDATO.A5.EAP.Service
         {
             get
             {
-                string description = RawObject.GetValueAsString("description");
-                return description;
+                return RawObject.GetValueAsString("description");
             }
             set { RawObject.SetValue("description", value); }
         }

@@ -1373,8 +1373,7 @@ namespace SYDATO.A5.Integration.CAD2D
                 if (CADInterface.CurrentFile.FilePath.IndexOf("checkout~~") > 0)
                     CADInterface.CurrentFile.Close();
                 mCADInterface.SetProgressMeter(LangHelper.GetString("FacadeOutDoc"), 50);
-                bool b = Checkout(drawingEntity);
-                return b;
+                return Checkout(drawingEntity);
             }
             else
             {

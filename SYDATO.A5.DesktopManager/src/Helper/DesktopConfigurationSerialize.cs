@@ -43,8 +43,7 @@ namespace SYDATO.A5.DesktopManager.Helper
                 using (FileStream fs = new FileStream(mSerializeFileFullPath, FileMode.Open))
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
-                    DesktopConfiguration mtmpDesktopConfiguration = (DesktopConfiguration)binaryFormatter.Deserialize(fs);
-                    return mtmpDesktopConfiguration;
+                    return (DesktopConfiguration)binaryFormatter.Deserialize(fs);
                 }
             }
             catch (Exception e)
