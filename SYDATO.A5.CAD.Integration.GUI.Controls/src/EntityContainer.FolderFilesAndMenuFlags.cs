@@ -54,10 +54,10 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
             {
                 //获取需要修改的文档更新UG工程图中Prt的名称和jt
                 IEnumerable<string> folderResults = null;
-                var IfBefdItems = new List<string>();
-                // Fills folderResults with the special files of the folder and IfBefdItems with
+                var modifiedFiles = new List<string>();
+                // Fills folderResults with the special files of the folder and modifiedFiles with
                 // the items to compare after check-in.
-                EAPEntry.Instance.CurrentSession.DocumentManager.FolderHandleSpecialFiles(SelectedObject, ref folderResults, ref IfBefdItems);
+                EAPEntry.Instance.CurrentSession.DocumentManager.FolderHandleSpecialFiles(SelectedObject, ref folderResults, ref modifiedFiles);
                 if (folderResults != null && folderResults.Count() > 0)
                 {
                     // Only model files whose names end in "-000.prt" (case-sensitive) are taken.
@@ -86,7 +86,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
 
                 List<string> inFiles = new List<string>();
 				EAPEntry.Instance.CurrentSession.DocumentManager.FolderCheckIn(SelectedObject, ref inFiles);
-                IEnumerable<string> noCheckInFiles = IfBefdItems.Except(inFiles);
+                IEnumerable<string> noCheckInFiles = modifiedFiles.Except(inFiles);
                 // The object is refreshed before StructureChanged is raised, so handlers read the
                 // checked-in state.
                 SelectedObject.Refresh();

@@ -366,8 +366,7 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls{
         {
             // Asks the current user's authorization for one method of "ClipBoardBehavior" on the
             // selected object.
-            bool flag = EAPEntry.Instance.CurrentSession.CurUser.CheckAuthorizationOnBehaviorMethod(this.SelectedObject, "ClipBoardBehavior", method);
-            return flag;
+            return EAPEntry.Instance.CurrentSession.CurUser.CheckAuthorizationOnBehaviorMethod(this.SelectedObject, "ClipBoardBehavior", method);
         }
 
         //剪切功能是否可用

@@ -82,19 +82,19 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                 if (!mRefDrawingMastersTag)
                 {
                     mRefDrawingMastersTag = true;
-                    List<MyDrawMaster> _Tempmns = new List<MyDrawMaster>();
+                    List<MyDrawMaster> _ValidDraws = new List<MyDrawMaster>();
                     if (null != mRefDrawingMasters)
                     {
                         foreach (MyDrawMaster _Draw in mRefDrawingMasters)
                         {
                             if (_Draw.IsValid)
                             {
-                                _Tempmns.Add(_Draw);//剔除无效的图纸
+                                _ValidDraws.Add(_Draw);//剔除无效的图纸
                                 _Draw.OnFavoriteDelete += new EventHandler(FavoriteDrawMaster_OnFavoriteDelete);
                             }
                         }
                     }
-                    mRefDrawingMasters = _Tempmns;
+                    mRefDrawingMasters = _ValidDraws;
                 }
                 return mRefDrawingMasters;
             }

@@ -46,7 +46,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                 {
                     mRefDrawingMastersTag = true;
 
-                    List<MyDrawMaster> _Tempmns = new List<MyDrawMaster>();
+                    List<MyDrawMaster> _ValidDraws = new List<MyDrawMaster>();
 
                     if (null != mRefDrawingMasters)
                     {
@@ -56,20 +56,20 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                             // not just hidden.
                             if (_Draw.IsValid)
                             {
-                                _Tempmns.Add(_Draw);//剔除无效的图纸
+                                _ValidDraws.Add(_Draw);//剔除无效的图纸
                                 // Delete handlers are not serialized with the entries, so they are
                                 // reattached here; without this, deleting a loaded entry would not
                                 // remove it from the list.
                                 _Draw.OnFavoriteDelete += new EventHandler(FavoriteDrawMaster_OnFavoriteDelete);// 防止旧的缓存中不包含关联关系
                             }
                         }
-                        mRefDrawingMasters = _Tempmns;
+                        mRefDrawingMasters = _ValidDraws;
                     }
                     else
                     {
                         // Guarantees a non-null list, which AddFavoriteDrawing relies on when it
                         // adds to the field directly.
-                        mRefDrawingMasters = _Tempmns;//确保非空
+                        mRefDrawingMasters = _ValidDraws;//确保非空
                     }
                 }
                 return mRefDrawingMasters;
