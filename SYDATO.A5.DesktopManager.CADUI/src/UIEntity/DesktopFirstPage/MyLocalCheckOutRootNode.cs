@@ -283,18 +283,18 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage
                 GlobalController.CurDesktopController.IntegrationFacade.CADInterface.EnableApplication(false);
                 try
                 {
-                // 清除树子节点集合
-                mChildren = null;
-                // 清除记录所有图纸节点的字典
-                mAllLocalCheckOutNodes.Clear();
-                mAllLocalCheckOutNodesExt.Clear();
+                    // 清除树子节点集合
+                    mChildren = null;
+                    // 清除记录所有图纸节点的字典
+                    mAllLocalCheckOutNodes.Clear();
+                    mAllLocalCheckOutNodesExt.Clear();
 
-                // 主动刷新树
-                LoadChildren(true);
+                    // 主动刷新树
+                    LoadChildren(true);
                 }
                 finally
                 {
-                GlobalController.CurDesktopController.IntegrationFacade.CADInterface.EnableApplication(true);
+                    GlobalController.CurDesktopController.IntegrationFacade.CADInterface.EnableApplication(true);
                 }
             }
             else
