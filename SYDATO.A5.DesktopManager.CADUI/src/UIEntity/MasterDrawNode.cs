@@ -57,6 +57,12 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
             Global.GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent += new SYDATO.A5.DesktopManager.Common.Interface.ConfigurationEventsHandler(OnConfigurationUpdateEvent);
         }
 
+        protected override void OnRemovedFromCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
+        {
+            Global.GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= new SYDATO.A5.DesktopManager.Common.Interface.ConfigurationEventsHandler(OnConfigurationUpdateEvent);
+            base.OnRemovedFromCollection(primaryCollection);
+        }
+
         #region 公共方法
 
         /// <summary>

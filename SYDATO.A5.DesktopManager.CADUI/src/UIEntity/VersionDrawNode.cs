@@ -43,9 +43,15 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity
         protected override void OnAddedToCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
         {
             base.OnAddedToCollection(primaryCollection);
-            // The handler is added each time the node joins a collection and is never removed
-            // here, so a node added more than once gets the update more than once.
+            // The handler is added each time the node joins a collection and removed when it
+            // leaves one, so a node added again gets each update once.
             GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent += OnConfigurationUpdateEvent;
+        }
+
+        protected override void OnRemovedFromCollection(Infragistics.Shared.KeyedSubObjectsCollectionBase primaryCollection)
+        {
+            GlobalController.CurDesktopController.Configuration.OnConfigurationUpdateEvent -= OnConfigurationUpdateEvent;
+            base.OnRemovedFromCollection(primaryCollection);
         }
 
         /// <summary>
