@@ -62,9 +62,12 @@ namespace SYDATO.Tests.Support
 
             support.EventSender.Raise("saved");
             support.EventSender.Raise("closed");
-            // The retry timer ticks each second on this thread's message loop.
-            for (var until = System.DateTime.Now.AddSeconds(3.5); System.DateTime.Now < until; System.Threading.Thread.Sleep(50))
-                System.Windows.Forms.Application.DoEvents();
+            // Three ticks of the retry timer, made here: under Mono a Windows Forms timer does not
+            // tick reliably in a test process that has run other message loops.
+            var hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var interceptor = typeof(EventSupport<IRaised>).GetField("Supporter", hidden).GetValue(support);
+            for (int i = 0; i < 3; i++)
+                interceptor.GetType().GetMethod("timer_Tick", hidden).Invoke(interceptor, new object[] { null, System.EventArgs.Empty });
 
             Assert.Equal(new[] { "saved", "closed", "saved", "closed" }, first.Heard);
         }
