@@ -894,20 +894,23 @@ namespace Infragistics.Win.UltraWinTree
             }
             TreeNodeUIElement row = ElementOf(node, e.Bounds);
             List<UIElementDrawParams> parts = new List<UIElementDrawParams>();
+            List<DrawPhase> partPhases = new List<DrawPhase>();
             foreach (UIElement part in new UIElement[] { row.ChildElements[0], row.ChildElements[0].ChildElements[0], row.ChildElements[0].ChildElements.Count > 1 ? row.ChildElements[0].ChildElements[1] : null })
             {
                 if (part == null)
                     continue;
                 UIElementDrawParams drawParams = new UIElementDrawParams(part, e.Graphics, part.Rect);
-                if ((drawFilter.GetPhasesToFilter(ref drawParams) & DrawPhase.BeforeDrawForeground) != 0)
+                DrawPhase phases = drawFilter.GetPhasesToFilter(ref drawParams);
+                if ((phases & DrawPhase.BeforeDrawForeground) != 0)
                     drawFilter.DrawElement(DrawPhase.BeforeDrawForeground, ref drawParams);
                 parts.Add(drawParams);
+                partPhases.Add(phases);
             }
             TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? Font, e.Bounds, fore, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
             for (int i = 0; i < parts.Count; i++)
             {
                 UIElementDrawParams drawParams = parts[i];
-                DrawPhase phases = drawFilter.GetPhasesToFilter(ref drawParams);
+                DrawPhase phases = partPhases[i];
                 if ((phases & DrawPhase.AfterDrawForeground) != 0)
                     drawFilter.DrawElement(DrawPhase.AfterDrawForeground, ref drawParams);
                 if ((phases & DrawPhase.AfterDrawElement) != 0)

@@ -226,11 +226,10 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
         #endregion
         #region 缓存文件操作
         /// <summary>
-        /// Created on the first save or load and then reused. It is rebuilt when a later call
-        /// computes a different file path, for example for a different LastLoginUser.
+        /// Made anew for each save or load, for the file path of that call (the path differs, for
+        /// example, for a different LastLoginUser).
         /// </summary>
         internal static DataCacheSerialize mDataCacheSerialize = null;
-        private static string mDataCacheSerializePath = null;
 
 
 
@@ -267,11 +266,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                     FolderPath = FolderPath + FileName;
 
 
-                    if (mDataCacheSerialize == null || mDataCacheSerializePath != FolderPath)
-                    {
-                        mDataCacheSerialize = new DataCacheSerialize(FolderPath);
-                        mDataCacheSerializePath = FolderPath;
-                    }
+                    mDataCacheSerialize = new DataCacheSerialize(FolderPath);
 
                     mDataCacheSerialize.Serialize(DataCache);
 
@@ -352,10 +347,7 @@ namespace SYDATO.A5.DesktopManager.CADUI.UIEntity.DesktopFirstPage.CacheDataEnti
                     {
 
 
-                        if (mDataCacheSerialize == null || mDataCacheSerializePath != DesktopFirstPageDataCachePath) {
-                            mDataCacheSerialize = new DataCacheSerialize(DesktopFirstPageDataCachePath);
-                            mDataCacheSerializePath = DesktopFirstPageDataCachePath;
-                        }
+                        mDataCacheSerialize = new DataCacheSerialize(DesktopFirstPageDataCachePath);
                         System.Diagnostics.Debug.WriteLine("GetDesktopFirstPageDataCache success");
                         return mDataCacheSerialize.DeSerialize();
                     }
