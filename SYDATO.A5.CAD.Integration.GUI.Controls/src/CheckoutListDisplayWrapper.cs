@@ -113,9 +113,9 @@ namespace SYDATO.A5.CAD.Integration.GUI.Controls
         /// </summary>
         private void WorkbenchActiveViewContentChanged(object sender, EventArgs e)
         {
-            // The list is rebuilt whenever any instance of this view type becomes active, so it
-            // shows the current checkout state.
-            if (WorkbenchSingleton.Workbench.ActiveViewContent is CheckoutListDisplayWrapper)
+            // The list is rebuilt whenever this view becomes active, so it shows the current
+            // checkout state.
+            if (WorkbenchSingleton.Workbench.ActiveViewContent == this)
             {
                 PopulateDataWhenLoad();
             }

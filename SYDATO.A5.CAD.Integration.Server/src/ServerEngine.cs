@@ -193,7 +193,7 @@ namespace SYDATO.A5.CAD.Integration.Server
         /// <returns>核心控制器接口</returns>
         private IIntegrationFacade GetController(bool isROT, string applicationName)
         {
-            Stopwatch st = new Stopwatch();
+            Stopwatch st = Stopwatch.StartNew();
             TimeSpan t1 = st.Elapsed;
             IIntegrationFacade ifc = null;
             // Out-of-process path. The helper is registered first, then the shell is started with
@@ -211,8 +211,8 @@ namespace SYDATO.A5.CAD.Integration.Server
                 if (Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess) mainName = ADDON_MAIN_X86;
                 // GetProcessesByName expects the name without ".exe".
                 mainName = Path.GetFileNameWithoutExtension(mainName);
-                // Polls every 500 ms until the shell has published its facade. Any running process
-                // with the shell's name keeps the loop waiting, because there is no time limit.
+                // Polls every 500 ms until the shell has published its facade, for at most a
+                // minute. A shell that ends or never publishes gives no controller.
                 do
                 {
                     System.Threading.Thread.Sleep(500);
@@ -222,7 +222,8 @@ namespace SYDATO.A5.CAD.Integration.Server
                     }
                     ifc = ServerHelper.Instance.CurrentDeliver(applicationName).Facade;
                 }
-                while (ifc == null);
+                while (ifc == null && st.Elapsed.TotalMinutes < 1);
+                if (ifc == null) return null;
                 ifc.RetrieveEngine = RetrieveEngine;
                 // The first controller stored for a name stays. A later one is returned but not
                 // cached.

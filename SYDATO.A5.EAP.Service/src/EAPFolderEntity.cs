@@ -150,7 +150,8 @@ namespace SYDATO.A5.EAP.Service
             }
             set
             {
-                RawObject.SetValue("Name", value);
+                // Not stored: a 3D folder is its own class (EAP3DFolderEntity), and the folder's
+                // name stays as it is.
             }
 
         }

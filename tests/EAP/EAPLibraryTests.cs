@@ -352,6 +352,13 @@ namespace SYDATO.Tests.EAP
         }
 
         [Fact]
+        public void UnsetNumberIsReadAsItsDeclaredType()
+        {
+            Login();
+            Assert.Equal(0d, (double)session.ObjectStore.NewObject("Part").GetValue("weight"));
+        }
+
+        [Fact]
         public void LinkEndSetAgainIsReadAgain()
         {
             Login();

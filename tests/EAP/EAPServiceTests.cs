@@ -94,6 +94,7 @@ namespace SYDATO.Tests.EAP
             IEAPFolderEntity top = NewRootFolder("图纸");
             IEAPFolderEntity sub = service.NewFolder(1006);
             sub.Name = "零件图";
+            sub.Is3DFolder = false;
             Assert.True(sub.InsertToParent(top));
             IEAPFolderEntity listed = service.GetAllRootFolders().Single().Children.Single(f => f.Name == "图纸");
             Assert.Equal(new[] { "零件图" }, listed.Children.Select(f => f.Name));
@@ -134,6 +135,9 @@ namespace SYDATO.Tests.EAP
             Assert.Equal("admin", record.UserName);
             Assert.Same(drawing, record.CheckOutEntity);
             Assert.Equal(drawing.ObjectID, service.GetDrawingByCheckOutPath(path).ObjectID);
+            var item = new EAPLocalCheckOutItem(drawing);
+            item.FilePath = folder;
+            Assert.Equal(folder + drawing.Name, item.FileFullPath);
 
             File.WriteAllText(path, "v2");
             Assert.True(drawing.CheckIn());

@@ -1,7 +1,11 @@
 using System;
 using System.IO; 
+using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using SYDATO.A5.DesktopManager.Common.Interface;
 using System.Windows.Forms;
 
 namespace SYDATO.A5.DesktopManager.Helper
@@ -43,6 +47,7 @@ namespace SYDATO.A5.DesktopManager.Helper
                 using (FileStream fs = new FileStream(mSerializeFileFullPath, FileMode.Open))
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    binaryFormatter.Binder = new ConfigurationTypeBinder();
                     return (DesktopConfiguration)binaryFormatter.Deserialize(fs);
                 }
             }
@@ -72,6 +77,24 @@ namespace SYDATO.A5.DesktopManager.Helper
                 }
             }
             return assembly;
+        }
+    }
+    /// <summary>
+    /// Binds only the configuration's own types, text and images (and lists and arrays of them);
+    /// a file naming any other type is refused.
+    /// </summary>
+    internal sealed class ConfigurationTypeBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName, false);
+            Type item = (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) ? type.GetGenericArguments()[0] : (type != null && type.IsArray ? type.GetElementType() : type);
+            if (item == null || (item != typeof(string) && !typeof(Image).IsAssignableFrom(item)
+                && item.Assembly != typeof(DesktopConfiguration).Assembly && item.Assembly != typeof(IMetaClassIconDefine).Assembly))
+            {
+                throw new SerializationException(typeName);
+            }
+            return type;
         }
     }
 }

@@ -139,9 +139,11 @@ public class EAPLocalCheckOutItem
         set
         {
             mFileFullPath = value + DocName;
-            // This setter needs an XML-backed item and throws when the item was built from an
-            // entity.
-            mItemElement.SetAttribute("filepath", mFileFullPath);
+            // An item built from an entity has no XML element to update.
+            if (mItemElement != null)
+            {
+                mItemElement.SetAttribute("filepath", mFileFullPath);
+            }
         }
     }
 

@@ -68,8 +68,8 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                         switch (RefClassAttribute.AttributeType)
                         {
                             // Object, Enum, DateTime and String fall back to empty text, while the
-                            // numeric kinds fall back to a boxed int 0 whatever their declared
-                            // width.
+                            // numeric kinds fall back to a boxed 0 of their declared type, except
+                            // Byte, which gets an int 0.
                             case EnumMetaDataTypes.PROPERTY_BLOB://ObjectProperty
                                 {
                                     mPropertyValue = "";
@@ -97,12 +97,12 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                 break;
                             case EnumMetaDataTypes.PROPERTY_DOUBLE:
                                 {
-                                    mPropertyValue = 0;
+                                    mPropertyValue = 0d;
                                 }
                                 break;
                             case EnumMetaDataTypes.PROPERTY_FLOAT:
                                 {
-                                    mPropertyValue = 0;
+                                    mPropertyValue = 0f;
                                 }
                                 break;
                             case EnumMetaDataTypes.PROPERTY_LONG:
@@ -112,7 +112,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                 break;
                             case EnumMetaDataTypes.PROPERTY_MONEY:
                                 {
-                                    mPropertyValue = 0;
+                                    mPropertyValue = 0m;
                                 }
                                 break;
                             case EnumMetaDataTypes.PROPERTY_REFCLASS:
@@ -122,7 +122,7 @@ namespace SYDATO.A5.EAP.CommonLibrary.Session.ObjectStore.Implement
                                 break;
                             case EnumMetaDataTypes.PROPERTY_SHORT:
                                 {
-                                    mPropertyValue = 0;
+                                    mPropertyValue = (short)0;
                                 }
                                 break;
                             case EnumMetaDataTypes.PROPERTY_ENUM:
